@@ -1,0 +1,6 @@
+using UnityEngine;
+public class LevelItemMono : MonoBehaviour
+{
+    public Transform PathNode;
+    public RectTransform typeRect;
+}

@@ -1,0 +1,9 @@
+using Slash.Unity.DataBind.Core.Data;
+
+namespace SolbeTro
+{
+    public class ActivityContext : Context
+    {
+
+    }
+}

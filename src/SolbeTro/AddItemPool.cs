@@ -1,0 +1,11 @@
+using UnityEngine;
+using CC = CustomET.CommonTools;
+
+namespace SolbeTro
+{
+    [ExecuteInEditMode]
+    public class AddItemPool : MonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+    [ExecuteInEditMode]
+    public class AddRoadPrefabToPool : MonoBehaviour
+    {
+    }
+}

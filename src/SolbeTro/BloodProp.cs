@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+    public class BloodProp : PropsBase
+    {
+        public override void GetItem()
+        {
+            base.GetItem();
+            int coinAdd = (int)GameInfo.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_score_prop);
+            GameInfo.Instance.AccountCheck.CurScore += coinAdd;
+            GameUIControl.Instance.ShowScoreAndCoin(coinAdd, 0);
+
+            RoleController.Instance.PlayRestorePowerParticle();
+            int value = 1;
+            GameInfo.Instance.RoleInfo.CurHp += value;
+        }
+    }
+}

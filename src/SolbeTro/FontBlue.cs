@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+    //蓝色字体
+    public class FontBlue : FontBase
+    {
+    }
+}

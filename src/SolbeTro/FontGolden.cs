@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+    //金色字体
+    public class FontGolden : FontBase
+    {
+    }
+}

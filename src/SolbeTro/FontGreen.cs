@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+    //绿色字体
+    public class FontGreen : FontBase
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace SolbeTro
+{
+    [System.Serializable]
+    public class PartnerSkillEvent : UnityEvent
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+namespace SolbeTro
+{
+
+    public class RoadTriggerPointBase : MonoBehaviour
+    {
+
+        public virtual void TriggerPointEnter(Collider col)
+        {
+
+        }
+
+        public virtual void TriggerPointExit(Collider col)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+    public class SlideEndTriggerPoint : RoadTriggerPointBase
+    {
+
+        public override void TriggerPointEnter(Collider col)
+        {
+        }
+    }
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+    public class StayTriggerPoint : RoadTriggerPointBase
+    {
+
+        public override void TriggerPointEnter(Collider col)
+        {
+            RoleController.Instance.Stay();
+        }
+
+    }
+}

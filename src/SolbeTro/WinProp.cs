@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+    public class WinProp : PropsBase
+    {
+        public override void GetItem()
+        {
+            GameController.Instance.Win();
+        }
+    }
+}
