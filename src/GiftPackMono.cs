@@ -1,6 +1,5 @@
 using CustomET;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using SolbeTro;
 using System.Collections;
 using UnityEngine;

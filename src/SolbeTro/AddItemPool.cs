@@ -1,5 +1,4 @@
 using UnityEngine;
-using CC = CustomET.CommonTools;
 
 namespace SolbeTro
 {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using UnityEngine;
 using CustomET;
-using XmlTools;
-using Utilities;
 
 namespace SolbeTro
 {

@@ -3,9 +3,6 @@ using Slash.Unity.DataBind.Core.Presentation;
 using Slash.Unity.DataBind.Foundation.Providers;
 using Slash.Unity.DataBind.Core.Data;
 using UnityEngine;
-using Slash.Extensions.Behaviors.Pools;
-using Slash.Extensions.Pools;
-using Slash.Unity.DataBind.Core.Utils;
 using System;
 using CustomET;
 

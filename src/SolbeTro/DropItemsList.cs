@@ -1,5 +1,4 @@
 using UnityEngine;
-using llo;
 using DG.Tweening;
 using CustomET;
 using System.Collections;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
-using Slash.Unity.DataBind.Core.Utils;
 using Slash.Unity.DataBind.Core.Presentation;
 using CustomET;
 

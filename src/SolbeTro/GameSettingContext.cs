@@ -1,5 +1,4 @@
 using Slash.Unity.DataBind.Core.Data;
-using U3DExt;
 
 namespace SolbeTro
 {

@@ -1,6 +1,5 @@
 using CustomET;
 using DG.Tweening;
-using U3DExt;
 using UnityEngine;
 using UnityEngine.UI;
 

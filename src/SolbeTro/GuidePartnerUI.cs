@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using CustomET;
 using DG.Tweening;
-using U3DExt;
 
 namespace SolbeTro
 {

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using CustomET;
 using System.Collections;
 using DG.Tweening;
-using U3DExt;
 
 namespace SolbeTro
 {

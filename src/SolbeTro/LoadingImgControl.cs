@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using IxrolorFramework;
 namespace SolbeTro
 {
 	public class LoadingImgControl : MonoBehaviour

@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using IxrolorFramework;
 namespace SolbeTro
 {
 	public class MainBgControl : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Slash.Unity.DataBind.Core.Data;
-using Object = Slash.Unity.DataBind.Core.Data.Object;
 using System;
 
 namespace SolbeTro

@@ -1,4 +1,3 @@
-using SolbeTro.Util;
 using Slash.Unity.DataBind.Core.Data;
 using CustomET;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ExtensionMethods;
 using PathologicalGames;
 using CustomET;
 using DG.Tweening;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Slash.Unity.DataBind.Core.Data;
-using Object = Slash.Unity.DataBind.Core.Data.Object;
 using System;
 using CustomET;
 

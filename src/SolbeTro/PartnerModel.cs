@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CustomET;
 using Slash.Unity.DataBind.Core.Data;
-using Object = Slash.Unity.DataBind.Core.Data.Object;
 namespace SolbeTro
 {
     public class PartnerModel : Singleton<PartnerModel>

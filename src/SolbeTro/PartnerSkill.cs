@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using ExtensionMethods;
 using PathologicalGames;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
-using PureMVC;
 
 namespace SolbeTro
 {

@@ -1,5 +1,4 @@
 using Slash.Unity.DataBind.Core.Data;
-using Object = Slash.Unity.DataBind.Core.Data.Object;
 using System;
 
 namespace SolbeTro

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Debug = SolbeTro.Debugs;
 using System;
 using CustomET;
 using Slash.Unity.DataBind.Core.Data;

@@ -1,4 +1,3 @@
-using SolbeTro.Util;
 using System;
 using Slash.Unity.DataBind.Core.Data;
 using Slash.Unity.DataBind.Core.Presentation;

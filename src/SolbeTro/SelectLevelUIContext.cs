@@ -1,5 +1,4 @@
 using System;
-using Debug = SolbeTro.Debugs;
 using Slash.Unity.DataBind.Core.Data;
 using UnityEngine;
 using CustomET;

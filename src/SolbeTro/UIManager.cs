@@ -1,9 +1,6 @@
 using UnityEngine;
-using Proto;
 using Slash.Unity.DataBind.Core.Presentation;
-using com.ootii.Messages;
 using System;
-using StoredData;
 
 namespace SolbeTro
 {
