@@ -1,3 +1,4 @@
+using CustomET;
 using UnityEngine;
 using SolbeTro;
 using UnityEngine.UI;

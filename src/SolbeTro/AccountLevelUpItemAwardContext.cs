@@ -1,3 +1,4 @@
+using CustomET;
 using Slash.Unity.DataBind.Core.Data;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,6 +7,7 @@
  * refreshes only the claimed slot, which then reads those saved values. An expired countdown calls
  * Show again, and every slot refresh also updates the close button and pops ShowSequenceMgr.
  */
+using CustomET;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@
  * normalises that text, validates it with ExchangeCodeTool, grants the configured award bundle and
  * records the code. Any failure shows an error label that floats up and then hides.
  */
+using CustomET;
 using System.Collections.Generic;
 using UnityEngine;
 using Slash.Unity.DataBind.Core.Presentation;

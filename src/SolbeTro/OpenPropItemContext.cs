@@ -1,3 +1,4 @@
+using CustomET;
 using System.Collections.Generic;
 using Slash.Unity.DataBind.Core.Data;
 using UnityEngine;

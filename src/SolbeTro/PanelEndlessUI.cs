@@ -1,3 +1,4 @@
+using CustomET;
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;

@@ -56,6 +56,7 @@ namespace UnityEngine
         public int[] triangles = new int[0];
         public int subMeshCount = 1;
         public void CombineMeshes(CombineInstance[] combine) { CombineMeshes(combine, true); }
+        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices) { CombineMeshes(combine, mergeSubMeshes); }
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes)
         {
             var v = new List<Vector3>(); var tri = new List<int>();
