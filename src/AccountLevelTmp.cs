@@ -13,7 +13,7 @@ public class AccountLevelTmp : MonoBehaviour
     void OnEnable()
     {
         int ownTmp = CustomET.ExtensionTool.ToInt(Singleton<DBMgr>.Instance.GetGameInfo("GameExpTmp"));
-        Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(ownTmp, out orgLvl, out orgPrecent);
+        Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(ownTmp, ref orgLvl, ref orgPrecent);
 
         lvl.text = orgLvl.ToString();
         slider.value = orgPrecent;
@@ -26,7 +26,7 @@ public class AccountLevelTmp : MonoBehaviour
 
         int nowLvl = 0; float nowPrecent = 0;
         Debug.LogWarning(ownTmp + addExp);
-        Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(ownTmp + addExp, out nowLvl, out nowPrecent);
+        Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(ownTmp + addExp, ref nowLvl, ref nowPrecent);
 
         float speed = 0.5f;
         int tempLvl = orgLvl;

@@ -5,6 +5,7 @@
  * must have been accessed first.
  */
 using UnityEngine;
+using SolbeTro;
 
 public class AndroidIFConnecter : MonoBehaviour
 {

@@ -35,7 +35,7 @@ public class CountDownAndShow : MonoBehaviour
         while (seconds >= 0)
         {
             seconds--;
-            SolbeTro.AudioManger.Instance.PlaySound(SolbeTro.AudioManger.SoundName.G_CountDown);
+            AudioManger.Instance.PlaySound(AudioManger.SoundName.G_CountDown);
             yield return new WaitForSeconds(1);
             countDownText.text = seconds.ToString();
         }

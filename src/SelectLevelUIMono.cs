@@ -119,7 +119,7 @@ public class SelectLevelUIMono : UIBoxMono
 
         // isLvlUp becomes true whenever the level computed from GameExpTmp differs from the stored
         // GameLevel.
-        Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(nowExp, out nowLevel, out Precent);
+        Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(nowExp, ref nowLevel, ref Precent);
 
         isLvlUp = curlevel != nowLevel ? true : false;
     }

@@ -109,7 +109,7 @@ namespace SolbeTro
                 int chaZhi = ts.Days;
                 if (chaZhi >= 7)
                 {
-                    Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggGemState", ((int)ActivityEggState.cannotDraw).ToString());
+                    Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggGemState", ((int)ActivityEggState.NotGeted).ToString());
                 }
             }
 
@@ -127,13 +127,13 @@ namespace SolbeTro
 
             if (chaZhi2 > 1)
             {
-                Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggGoldenState", ((int)ActivityEggState.notExist).ToString());
-                Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggSilverState", ((int)ActivityEggState.cannotDraw).ToString());
+                Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggGoldenState", ((int)ActivityEggState.NotSelected).ToString());
+                Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggSilverState", ((int)ActivityEggState.NotGeted).ToString());
             }
             else
             {
-                Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggGoldenState", ((int)ActivityEggState.cannotDraw).ToString());
-                Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggSilverState", ((int)ActivityEggState.notExist).ToString());
+                Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggGoldenState", ((int)ActivityEggState.NotGeted).ToString());
+                Singleton<DBMgr>.Instance.SaveGameInfo("ActivityEggSilverState", ((int)ActivityEggState.NotSelected).ToString());
             }
         }
 

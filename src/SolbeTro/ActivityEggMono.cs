@@ -161,7 +161,7 @@ namespace SolbeTro
             }
 
 
-            if (leftState == ActivityEggState.CooldownNow)
+            if (leftState == ActivityEggState.CantGet)
             {
                 //刷新倒计时
                 DateTime lastLingQuTime = DateTime.Now;
@@ -241,7 +241,7 @@ namespace SolbeTro
             }
 
 
-            if (rightState1 == ActivityEggState.CooldownNow)
+            if (rightState1 == ActivityEggState.CantGet)
             {
                 //刷新倒计时
                 DateTime lastLingQuTime = DateTime.Now;
@@ -294,7 +294,7 @@ namespace SolbeTro
             // Marks silver as done so the next refresh shows golden, and puts golden on cooldown.
             // Both values are saved before the tween completes and refreshes the slot.
             DBMgr.Instance.SaveGameInfo("ActivityEggSilverState", ((int)ActivityEggState.NotSelected).ToString());
-            DBMgr.Instance.SaveGameInfo("ActivityEggGoldenState", ((int)ActivityEggState.CooldownNow).ToString());
+            DBMgr.Instance.SaveGameInfo("ActivityEggGoldenState", ((int)ActivityEggState.CantGet).ToString());
 
             if (eggLeftType == (int)ActivityEggType.ActivityEggSilver)
             {
@@ -316,7 +316,7 @@ namespace SolbeTro
 
             // Puts the gem egg on cooldown and stores the claim time that DealWithRightEggPanel
             // counts the waiting days from.
-            DBMgr.Instance.SaveGameInfo("ActivityEggGemState", ((int)ActivityEggState.CooldownNow).ToString());
+            DBMgr.Instance.SaveGameInfo("ActivityEggGemState", ((int)ActivityEggState.CantGet).ToString());
             DBMgr.Instance.SaveGameInfo("ActivityEggRightLastLingQuTime", DateTime.Now.Ticks.ToString());
             DBMgr.Instance.SaveGameInfo("ActivityEggGemLingQuTimes", (DBMgr.Instance.GetGameInfo("ActivityEggGemLingQuTimes").ToInt() + 1).ToString());
 

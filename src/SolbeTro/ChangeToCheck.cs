@@ -202,7 +202,7 @@ namespace SolbeTro
         {
             if (monster != null && monster.isActive)
             {
-                if (monster.monsterType == MonsterType.SLM)
+                if (monster.monsterType == MonsterModel.MonsterType.SLM)
                 {
                     AudioManger.Instance.PlaySound(AudioManger.SoundName.Mons_Slm_Die);
                     if (monster.isTreadMons)
@@ -210,7 +210,7 @@ namespace SolbeTro
                         GameInfo.Instance.MissionCheck.TreadSLMCounts++;
                     }
                 }
-                else if (monster.monsterType == MonsterType.XRZ)
+                else if (monster.monsterType == MonsterModel.MonsterType.SmallCactus || monster.monsterType == MonsterModel.MonsterType.LargeCactus)
                 {
                     AudioManger.Instance.PlaySound(AudioManger.SoundName.Mons_Xrz_Die);
                     GameInfo.Instance.MissionCheck.KillCactusCounts++;

@@ -128,7 +128,7 @@ namespace SolbeTro
             int[] ItemsArr;
             List<int> ItemIdList = new List<int>();
             int coinCount;
-            if (mons.formType == FormType.FormA)
+            if (mons.formType == FormType.Small)
             {
                 for (int i = (int)smallMonsDropRule[1]; i > 0; i--)
                 {

@@ -103,10 +103,10 @@ namespace SolbeTro
 
             ContextMgr.Instance.EveryDayTask.activityPercent = ((float)ContextMgr.Instance.EveryDayTask.curActivity) / 100f;
 
-            if (ContextMgr.Instance.EveryDayTask.activityAward1.state == AchievementState.canLing ||
-                ContextMgr.Instance.EveryDayTask.activityAward2.state == AchievementState.canLing ||
-                ContextMgr.Instance.EveryDayTask.activityAward3.state == AchievementState.canLing ||
-                ContextMgr.Instance.EveryDayTask.activityAward4.state == AchievementState.canLing)
+            if (ContextMgr.Instance.EveryDayTask.activityAward1.state == AchievementState.FinishNotGeted ||
+                ContextMgr.Instance.EveryDayTask.activityAward2.state == AchievementState.FinishNotGeted ||
+                ContextMgr.Instance.EveryDayTask.activityAward3.state == AchievementState.FinishNotGeted ||
+                ContextMgr.Instance.EveryDayTask.activityAward4.state == AchievementState.FinishNotGeted)
             {
                 ContextMgr.Instance.EveryDayTask.isNotGray = true;
             }
@@ -197,7 +197,7 @@ namespace SolbeTro
                 else
                 {
                     int state = dayTaskState[id.ToInt()].ToInt();
-                    if (state == (int)EveryDayTaskState.cannotLingQu || state == (int)EveryDayTaskState.cannotExsit)
+                    if (state == (int)EveryDayTaskState.NotFinish || state == (int)EveryDayTaskState.NotSelected)
                     {
                         dayTasksByActivity[activity].Add(dayTask);
                     }
@@ -248,16 +248,16 @@ namespace SolbeTro
                 {
                     if (exsitDayTasks.ContainsKey(key))
                     {
-                        if (dayTaskState[key].ToInt() != (int)EveryDayTaskState.cannotLingQu)
+                        if (dayTaskState[key].ToInt() != (int)EveryDayTaskState.NotFinish)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", key, ((int)EveryDayTaskState.cannotLingQu).ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", key, ((int)EveryDayTaskState.NotFinish).ToString());
                         }
                     }
                     else
                     {
                         if (dayTaskState[key].ToInt() != -1)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", key, ((int)EveryDayTaskState.cannotExsit).ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", key, ((int)EveryDayTaskState.NotSelected).ToString());
                         }
                     }
                 }
@@ -265,9 +265,9 @@ namespace SolbeTro
                 {
                     if (exsitDayTasks.ContainsKey(key))
                     {
-                        if (dayTaskState[key].ToInt() == (int)EveryDayTaskState.cannotExsit)
+                        if (dayTaskState[key].ToInt() == (int)EveryDayTaskState.NotSelected)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", key, ((int)EveryDayTaskState.cannotLingQu).ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", key, ((int)EveryDayTaskState.NotFinish).ToString());
                         }
                         AchievementCheckManager.Instance.UpdateEveryDayTaskCurState(
                             (EveryDayTaskType)exsitDayTasks[key]["type"].ToInt()
@@ -277,7 +277,7 @@ namespace SolbeTro
                     {
                         if (dayTaskState[key].ToInt() != -1)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", key, ((int)EveryDayTaskState.cannotExsit).ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", key, ((int)EveryDayTaskState.NotSelected).ToString());
                         }
                     }
                 }
@@ -297,7 +297,7 @@ namespace SolbeTro
                 foreach (var key in activityAwardStatePublicInfoDict.Keys)
                 {
                     var state = activityAwardStatePublicInfoDict[key];
-                    if (state.ToInt() != (int)AchievementState.cannotLing)
+                    if (state.ToInt() != (int)AchievementState.NotFinish)
                     {
                         Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskActivityAwardStates", key, ((int)EveryDayTaskActivityAwardState.cannotLing).ToString());
                     }

@@ -35,7 +35,7 @@ namespace SolbeTro
             int hurt = (base.hurt );
             GameInfo.Instance.RoleInfo.CurHp -= hurt;
             //角色统一受伤入口
-            RoleController.Instance.TouchObstacle();
+            RoleController.Instance.TouchObstacle(true);
         }
 
         public override void TouchPlayerShield()

@@ -41,7 +41,7 @@ namespace SolbeTro
             if (go == button.gameObject)
             {
                 Singleton<SelectLevelModel>.Instance.SetCurLevel(4);
-                Singleton<RoleModel>.Instance.SetRoleForTest(5);
+                Singleton<RoleModel>.Instance.SetRoleForTest(5, true);
                 Show(false);
                 MonoSingletonBase<ContextMgr>.Instance.SelectLevel.ToGo();
             }

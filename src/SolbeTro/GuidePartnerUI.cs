@@ -54,7 +54,7 @@ namespace SolbeTro
         {
             if (go == button.gameObject)
             {
-                ItemUtil.Add(21001);
+                ItemUtil.Add(21001, 1);
                 Show(false);
                 GuideControl.Instance.ShowGuide(GuideControl.GuideState.PartnerChoose);
             }

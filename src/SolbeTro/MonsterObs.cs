@@ -89,7 +89,7 @@ namespace SolbeTro
             {
                 states[i].mons = this;
             }
-            if (formType == FormType.General)
+            if (formType == FormType.Small)
             {
                 MonsHP = GlobalVarMgr.CurFightType == FightType.common ? MonoSingletonBase<ContextMgr>.Instance.SelectLevel.CurLevel.Monster1.ToArray<float>('|')[0] : 100;
             }
@@ -171,7 +171,7 @@ namespace SolbeTro
         public void BeAttack()
         {
             DOTween.Kill("BeAttackTween", false);
-            if (formType == FormType.General)
+            if (formType == FormType.Small)
             {
                 ShortcutExtensions.DOBlendableMoveBy(transform, new Vector3(2, 0, 0), 0.3f).SetId("BeAttackTween").SetEase(Ease.Linear);
             }

@@ -260,8 +260,8 @@ namespace SolbeTro
             GameInfo.Instance.RoleInfo.CurHp = GameInfo.Instance.RoleInfo.maxHp;
             if(!IsPay())
             {
-                AchievementCheckManager.Instance.Check(EveryDayTaskType.FuHuo);
-                AchievementCheckManager.Instance.Check(EveryDayTaskType.FuHuo);
+                AchievementCheckManager.Instance.Check(EveryDayTaskType.FuHuo, 1);
+                AchievementCheckManager.Instance.Check(AchievementType.FuHuo, 1);
             }
 
         }

@@ -219,7 +219,7 @@ namespace SolbeTro
             Singleton<DBMgr>.Instance.SaveGameInfo("GameExp", count.ToString());
             int level = 0;
             float plus = 0;
-            Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(count, out level,out plus);
+            Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(count, ref level,ref plus);
             Singleton<DBMgr>.Instance.SaveGameInfo("GameLevel", level.ToString());
 
             if ( curLevel != level)

@@ -366,7 +366,7 @@ namespace SolbeTro
         private void Tip(string content, System.Action finishCallBack = null)
         {
             //在运行界面直接弹关就行了，其他像主界面要求动效过
-            if (GlobalVarMgr.loadingSceneType == LoadingSceneType.run)
+            if (GlobalVarMgr.loadingSceneType == LoadingType.type_runScene)
             {
                 if (finishCallBack != null)
                 {

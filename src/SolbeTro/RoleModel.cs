@@ -70,7 +70,7 @@ namespace SolbeTro
             int exp = gameinfo["GameExp"].ToInt();
             float precent = 0f;
             int lv = 0;
-            Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(exp, out lv, out precent);
+            Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(exp, ref lv, ref precent);
 
             MonoSingletonBase<ContextMgr>.Instance.UI.Percent = precent;
             MonoSingletonBase<ContextMgr>.Instance.UI.Gold = gameinfo["Gold"].ToInt();

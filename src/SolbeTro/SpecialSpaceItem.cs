@@ -79,7 +79,7 @@ namespace SolbeTro
             {
                 Vector3 v1 = RoleController.Instance.transform.position + new Vector3(2.5f, 2.3f, -7);
                 Vector3 v2 = new Vector3(Random.Range(1.5f, 2.1f), Random.Range(0.8f, 1.1f), 4.36f);
-                PickupItemMgr.Instance.PickupItem_model(PickupItemMgr.ModelName.Silver, v1, v2, GetImperfectHeight: 0.3f);
+                PickupItemMgr.Instance.PickupItem_model(PickupItemMgr.ModelName.Silver, v1, v2, 0.3f);
 
                 GameInfo.Instance.AccountCheck.CurCoin++;
             }
@@ -88,7 +88,7 @@ namespace SolbeTro
         private void BigBreakDrop(int coinCount, int silverCount)
         {
             GameInfo.Instance.AccountCheck.CurCoin += 50;
-            PickupItemMgr.Instance.PickupItem_boss(transform.position + new Vector3(-1f, 2.5f, -7f), coinCount, silverCount, modelDeltaPos: new Vector3(0.8f, 4.1f, 4.36f));
+            PickupItemMgr.Instance.PickupItem_boss(transform.position + new Vector3(-1f, 2.5f, -7f), coinCount, silverCount, new Vector3(0.8f, 4.1f, 4.36f));
         }
 
 
