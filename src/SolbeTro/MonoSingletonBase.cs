@@ -6,26 +6,8 @@ using UnityEngine;
 
 namespace SolbeTro
 {
-    public abstract class MonoSingletonBase<T> : MonoBehaviour where T : MonoBehaviour
+    public abstract class MonoSingletonBase<T> : SingletonMono<T> where T : MonoBehaviour
     {
-        private static T instance;
-
-        public static T Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = FindObjectOfType<T>();
-                    if (instance == null)
-                    {
-                        instance = new GameObject(typeof(T).Name).AddComponent<T>();
-                    }
-                }
-                return instance;
-            }
-        }
-
         public virtual void Init()
         {
         }
