@@ -23,7 +23,6 @@ namespace UnityEngine
         static readonly List<Action> nextFrame = new List<Action>();
         static readonly List<Component> deferred = new List<Component>();
         static int deferDepth;
-        internal static bool isBuildingAsset;
         static bool inFrame;
         static float fixedAccumulator;
         internal static int fixedCount;
@@ -87,7 +86,7 @@ namespace UnityEngine
                 ForEachActive("LateUpdate");
                 SceneManager.ProcessPending();
                 ResumeCoroutines(Coroutine.Kind.EndOfFrame);
-                RunDestroys(false);
+                RunDestroys();
             }
             finally { inFrame = false; }
         }
@@ -249,15 +248,15 @@ namespace UnityEngine
         internal static void ScheduleDestroy(Object obj, float t)
         {
             destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-            if (!inFrame && t <= 0f) RunDestroys(true);
+            if (!inFrame && t <= 0f) RunDestroys();
         }
 
-        static void RunDestroys(bool all)
+        /// <summary>Destroys the queued objects whose time has come.</summary>
+        static void RunDestroys()
         {
             foreach (var kv in destroyQueue.ToArray())
             {
-                if (!all && kv.Value > Time.time + 1e-6f) continue;
-                if (all && kv.Value > Time.time + 1e-6f) continue;
+                if (kv.Value > Time.time + 1e-6f) continue;
                 destroyQueue.Remove(kv);
                 if (!kv.Key.destroyed) DestroyNow(kv.Key);
             }

@@ -104,7 +104,7 @@ namespace UnityEngine
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
-            scene = Engine.isBuildingAsset ? null : SceneManager.activeScene;
+            scene = SceneManager.activeScene;
             all.Add(this);
             AddComponentInternal(typeof(Transform));
             foreach (var t in types) AddComponent(t);
@@ -136,7 +136,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public Scene sceneOf { get { return transform.root.gameObject.scene; } }
 
         public void SetActive(bool value)
         {
