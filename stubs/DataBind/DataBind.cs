@@ -172,7 +172,9 @@ namespace Slash.Unity.DataBind.Core.Presentation
             if (context == null && CreateContext && !string.IsNullOrEmpty(ContextType))
             {
                 Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(ContextType)).FirstOrDefault(x => x != null);
-                if (t != null) context = Activator.CreateInstance(t);
+                if (t != null)
+                    try { context = Activator.CreateInstance(t); }
+                    catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             }
         }
         void OnEnable() { var c = context as Context; if (c != null) c.OnShow(); }

@@ -217,7 +217,7 @@ namespace UnityEngine
         public static void LogError(object message) { Application.Log(Text(message), Environment.StackTrace, LogType.Error); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void LogException(Exception e) { Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace ?? "", LogType.Exception); }
+        public static void LogException(Exception e) { while (e is System.Reflection.TargetInvocationException && e.InnerException != null) e = e.InnerException; Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace ?? "", LogType.Exception); }
         public static void LogException(Exception e, Object context) { LogException(e); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }

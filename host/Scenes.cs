@@ -1,0 +1,159 @@
+/*
+ * The scenes, as the Unity editor would hold them: which of the game's scripts sit on which
+ * objects, their inspector values and references, and the prefabs. Nothing here is game logic.
+ */
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Slash.Unity.DataBind.Core.Presentation;
+using SolbeTro;
+
+public static class Scenes
+{
+    /// <summary>Page objects under Canvas and the ContextMgr field each one shows.</summary>
+    public static readonly string[][] Pages =
+    {
+        new[] { "MainUI", "Main" }, new[] { "SelectLevelUI", "SelectLevel" }, new[] { "RoleUI", "Role" },
+        new[] { "DressUI", "Dress" }, new[] { "PartnerUI", "Partner" }, new[] { "DressDiceUI", "DiceDress" },
+        new[] { "PartnerDiceUI", "DicePartner" }, new[] { "GloryShopUI", "GloryShop" }, new[] { "BuyPlayUI", "OpenProp" },
+        new[] { "FindGemUI", "FindGem" },
+    };
+
+    /// <summary>Sets the player's paths (project = the repository root) and registers the scenes.</summary>
+    public static void Register(string project, string persistent)
+    {
+        Application.persistentDataPath = persistent;
+        Application.streamingAssetsPath = Path.Combine(project, "src", "StreamingAssets");
+        Resources.root = Path.Combine(project, "src", "Resources");
+        var images = Prefab("ImageLoad", typeof(ImageLoad));
+        Wire(images);
+        Resources.Register("ImageLoad/ImageLoad", images);
+        SceneManager.Register("Loading", Loading);
+        SceneManager.Register("UI", UI);
+    }
+
+    /// <summary>The object at a path from a scene root, made with its parents when missing, with the components added.</summary>
+    public static GameObject Obj(string path, params Type[] components)
+    {
+        string[] names = path.Split('/');
+        GameObject go = GameObject.Find(names[0]);
+        if (go == null || go.transform.parent != null) go = new GameObject(names[0]);
+        foreach (string name in names.Skip(1))
+        {
+            Transform child = go.transform.Find(name);
+            go = child != null ? child.gameObject : NewChild(go, name);
+        }
+        foreach (Type t in components) go.AddComponent(t);
+        return go;
+    }
+
+    static GameObject NewChild(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        if (parent.transform is RectTransform || parent.name == "Canvas") go.AddComponent<RectTransform>();
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    /// <summary>The inspector references of the scripts on the object that the scene leaves unset: each gets a child
+    /// object named after the field, carrying the referenced component; lists start empty.</summary>
+    public static void Wire(GameObject go, int depth = 2)
+    {
+        foreach (var script in go.GetComponents<MonoBehaviour>())
+            foreach (var f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || f.IsDefined(typeof(HideInInspector), true) || f.GetValue(script) != null) continue;
+                Type t = f.FieldType;
+                if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) { f.SetValue(script, Activator.CreateInstance(t)); continue; }
+                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) || t.IsAbstract) continue;
+                GameObject child = NewChild(go, f.Name);
+                if (t == typeof(GameObject)) { f.SetValue(script, child); continue; }
+                f.SetValue(script, typeof(Transform).IsAssignableFrom(t) ? child.GetComponent(t) ?? child.AddComponent(t) : child.AddComponent(t));
+                if (depth > 0) Wire(child, depth - 1);
+            }
+    }
+
+    static GameObject Prefab(string name, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.isPrefab = true;
+        return go;
+    }
+
+    static T Get<T>(string path) where T : Component { return Obj(path).GetComponent<T>() ?? Obj(path).AddComponent<T>(); }
+
+    static void Holder(string path, Type context)
+    {
+        var holder = Get<ContextHolder>(path);
+        holder.ContextType = context.FullName;
+        holder.CreateContext = true;
+    }
+
+    /// <summary>The first scene: what lives across scenes, and the loading screen.</summary>
+    static void Loading()
+    {
+        Obj("ContextMgr", typeof(ContextMgr));
+        Obj("SceneInMgr", typeof(SceneInMgr));
+        Obj("AchievementCheckManager", typeof(AchievementCheckManager));
+        Obj("AndroidIFConnecterInit", typeof(AndroidIFConnecterInit));
+        Get<Slider>("Loading/LoadingPanel/Slider");
+        Get<Text>("Loading/LoadingPanel/Slider/Text");
+        Get<RawImage>("Loading/Image");
+        Get<AnimatorManager>("Loading/LoadingPanel/Slider/HandleSlideArea/Handle/dxm_MX");
+        Get<Animator>("Loading/LoadingPanel/Slider/HandleSlideArea/Handle/dxm_MX");
+        Get<RawImage>("Loading/LoadingPanel/ImageBg");
+        Get<Image>("Loading/LoadingPanel/Image");
+        Obj("Loading", typeof(LoadingUIControl), typeof(LoadingImgControl));
+    }
+
+    /// <summary>The UI scene: the managers, the pages and the pop-up windows.</summary>
+    static void UI()
+    {
+        foreach (string[] page in Pages)
+        {
+            GameObject go = Obj("Canvas/" + page[0], typeof(ContextHolder));
+            go.AddComponent<ContextInit>().ContextMgrName = page[1];
+            go.SetActive(false);
+        }
+        Obj("Canvas/MainUI/Main/RightPanel/btngo");
+        Obj("Canvas/SelectLevelUI/SelectLevel/RightPanel/Bottom/ToGo");
+        Obj("Canvas/PartnerUI/Partner/TopPanel/CloseBtn");
+        foreach (string guide in new[] { "RoleUI/Button", "RoleUI/NodeGuide/Mask", "RoleUI/NodeGuide/Image", "RoleUI/NodeGuide/Effect", "PartnerUI/Button", "NewRoleUI/Button" })
+            Obj("Canvas/Guide/" + guide, guide.EndsWith("Button") ? new[] { typeof(Button) } : new Type[0]);
+        Obj("Canvas/Guide/RoleUI", typeof(GuideRoleLevelUpUI));
+        Obj("Canvas/Guide/PartnerUI", typeof(GuidePartnerUI));
+        Obj("Canvas/Guide/NewRoleUI", typeof(GuideNewRoleUI));
+        Wire(Obj("Canvas/GuideControl", typeof(HighlightMask), typeof(GuideControl)));
+        Holder("UIManager", typeof(UIContext));
+        var manager = Get<UIManager>("UIManager");
+        manager.ContextHolder = Get<ContextHolder>("UIManager");
+        manager.OpenMusic = true;
+        Obj("UIManager", typeof(UIControllerMono), typeof(WinManager), typeof(PopWinManager), typeof(TimeCountMgr));
+        Wire(Obj("UIManager"));
+        foreach (Type t in new[] { typeof(MainUIContext), typeof(RoleUIContext), typeof(ShopContext), typeof(SelectLevelUIContext),
+            typeof(DressUIContext), typeof(PartnerUIContext), typeof(DicePartnerUIContext), typeof(DiceDressUIContext),
+            typeof(AccountLevelUpGoldenAwardContext), typeof(AccountLevelUpPowerAwardContext), typeof(AccountLevelUpItemAwardContext),
+            typeof(EveryDayTaskContext), typeof(AchievementContext), typeof(GloryShopContext), typeof(BuyPlayAccountSkillContext),
+            typeof(OpenPropContext), typeof(FindGemContext) })
+            Holder("Contexts/" + t.Name, t);
+        Obj("UIManager", typeof(ModelMgr), typeof(PageView));
+    }
+
+    /// <summary>What the pages' bindings did in the scene: the page object named by UI.Page is the one shown.</summary>
+    public class PageView : MonoBehaviour
+    {
+        void LateUpdate()
+        {
+            string page = ContextMgr.Instance.UI == null ? null : ContextMgr.Instance.UI.Page;
+            foreach (string[] p in Pages)
+            {
+                GameObject go = Obj("Canvas/" + p[0]);
+                if (go.activeSelf != (p[0] == page)) go.SetActive(p[0] == page);
+            }
+        }
+    }
+}
