@@ -49,10 +49,10 @@ public static class Program
         {
             case "frames": Engine.Frames(int.Parse(arg)); break;
             case "wait": Engine.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
-            case "click": Click(Scenes.Obj(arg)); Engine.Frames(1); break;
-            case "command": Command(arg); Engine.Frames(1); break;
-            case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frames(1); break;
-            case "touch": Touch(Scenes.Obj(arg)); Engine.Frames(1); break;
+            case "click": Click(Scenes.Obj(arg)); Engine.Frames(2); break;
+            case "command": Command(arg); Engine.Frames(2); break;
+            case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frames(2); break;
+            case "touch": Touch(Scenes.Obj(arg)); Engine.Frames(2); break;
             case "show": Console.WriteLine(Show(arg)); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("commands: frames N, wait S, click PATH, command PATH [ARG], key KEY, touch PATH, show PATH, quit"); break;

@@ -84,13 +84,35 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>A pool and its prefabs: each prefab an object carrying the given scripts.</summary>
+    static void Pool(string name, params GameObject[] prefabs)
+    {
+        var pool = Obj(name).AddComponent<PathologicalGames.SpawnPool>();
+        pool.poolName = name;
+        foreach (GameObject prefab in prefabs) pool.CreatePrefabPool(prefab.transform);
+    }
+
+    static GameObject[] Prefabs(Type script, params string[] names)
+    {
+        return names.Select(n => { var p = script == null ? Prefab(n) : Prefab(n, script); Wire(p); return p; }).ToArray();
+    }
+
+    /// <summary>A role model: its first child holds the parts named *_head, *_body, *_hand and *_foot.</summary>
+    static GameObject Role(int id)
+    {
+        GameObject role = Prefab("Role" + id, typeof(RoleDressManager));
+        foreach (string part in new[] { "head", "body", "hand", "foot" }) NewChild(role.transform.childCount == 0 ? NewChild(role, "Model") : role.transform.GetChild(0).gameObject, "role" + id + "_" + part);
+        return role;
+    }
+
     static T Get<T>(string path) where T : Component { return Obj(path).GetComponent<T>() ?? Obj(path).AddComponent<T>(); }
 
-    static void Holder(string path, Type context)
+    static ContextHolder Holder(string path, Type context)
     {
         var holder = Get<ContextHolder>(path);
         holder.ContextType = context.FullName;
         holder.CreateContext = true;
+        return holder;
     }
 
     /// <summary>The first scene: what lives across scenes, and the loading screen.</summary>
@@ -113,6 +135,10 @@ public static class Scenes
     /// <summary>The UI scene: the managers, the pages and the pop-up windows.</summary>
     static void UI()
     {
+        Pool("CharactersPool", Enumerable.Range(1, 5).Select(Role)
+            .Concat(Prefabs(null, "LuckyFairy", "zzx_enter_silk", "Partner1", "Partner2", "Partner3", "Partner4")).ToArray());
+        Pool("UIModel", Prefabs(null, "Role1", "Partner1"));
+        Pool("Camera2D", Prefabs(typeof(Camera), "Camera2D"));
         foreach (string[] page in Pages)
         {
             GameObject go = Obj("Canvas/" + page[0], typeof(ContextHolder));
@@ -128,19 +154,25 @@ public static class Scenes
         Obj("Canvas/Guide/PartnerUI", typeof(GuidePartnerUI));
         Obj("Canvas/Guide/NewRoleUI", typeof(GuideNewRoleUI));
         Wire(Obj("Canvas/GuideControl", typeof(HighlightMask), typeof(GuideControl)));
-        Holder("UIManager", typeof(UIContext));
-        var manager = Get<UIManager>("UIManager");
-        manager.ContextHolder = Get<ContextHolder>("UIManager");
+        Holder("Canvas/UIManager", typeof(UIContext));
+        var manager = Get<UIManager>("Canvas/UIManager");
+        manager.ContextHolder = Get<ContextHolder>("Canvas/UIManager");
         manager.OpenMusic = true;
-        Obj("UIManager", typeof(UIControllerMono), typeof(WinManager), typeof(PopWinManager), typeof(TimeCountMgr));
-        Wire(Obj("UIManager"));
+        Obj("Canvas/UIManager", typeof(UIControllerMono), typeof(WinManager), typeof(PopWinManager), typeof(TimeCountMgr));
+        var controller = Obj("Canvas/UIManager").GetComponent<UIControllerMono>();
+        var selectLevel = controller.SelectLevelUIMono = Obj("Canvas/SelectLevelUI/SelectLevel").AddComponent<SelectLevelUIMono>();
+        selectLevel.contextHolder = Obj("Canvas/SelectLevelUI").GetComponent<ContextHolder>();
+        selectLevel.LevelItems = Enumerable.Range(1, 20).Select(i => (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent/Level" + i).transform).ToList();
+        selectLevel.LevelItemsContent = (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent").transform;
+        Wire(selectLevel.gameObject);
+        Wire(Obj("Canvas/UIManager"));
         foreach (Type t in new[] { typeof(MainUIContext), typeof(RoleUIContext), typeof(ShopContext), typeof(SelectLevelUIContext),
             typeof(DressUIContext), typeof(PartnerUIContext), typeof(DicePartnerUIContext), typeof(DiceDressUIContext),
             typeof(AccountLevelUpGoldenAwardContext), typeof(AccountLevelUpPowerAwardContext), typeof(AccountLevelUpItemAwardContext),
             typeof(EveryDayTaskContext), typeof(AchievementContext), typeof(GloryShopContext), typeof(BuyPlayAccountSkillContext),
             typeof(OpenPropContext), typeof(FindGemContext) })
-            Holder("Contexts/" + t.Name, t);
-        Obj("UIManager", typeof(ModelMgr), typeof(PageView));
+            Holder("Contexts/" + t.Name, t).enabled = false;
+        Obj("Canvas/UIManager", typeof(ModelMgr), typeof(PageView));
     }
 
     /// <summary>What the pages' bindings did in the scene: the page object named by UI.Page is the one shown.</summary>

@@ -240,8 +240,7 @@ INSERT INTO PublicInfoList VALUES ('221', '', '', '', '', '', '', '', '', '', ''
 INSERT INTO PublicInfoList VALUES ('222', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '1');
 CREATE TABLE DiceData (Id, IsFirst, CurFree, LastTime);
 INSERT INTO DiceData VALUES ('1', 'True', '2', '0');
-INSERT INTO DiceData VALUES ('2', 'True', '0', '0');
-INSERT INTO DiceData VALUES ('3', 'True', '2', '0');
+INSERT INTO DiceData VALUES ('2', 'True', '2', '0');
 CREATE TABLE DressList (Id, Level, PieceCount);
 INSERT INTO DressList VALUES ('1', '0', '0');
 INSERT INTO DressList VALUES ('2', '0', '0');

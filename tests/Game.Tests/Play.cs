@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using SolbeTro;
+
+namespace Game.Tests
+{
+    /// <summary>Starts the game as the host does, in a new persistent folder, with the game's static state as at launch.</summary>
+    public static class Play
+    {
+        static readonly Assembly game = typeof(ContextMgr).Assembly;
+        static readonly List<KeyValuePair<FieldInfo, object>> launchState = StaticFields().Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToList();
+        public static readonly List<string> Log = new List<string>();
+
+        static IEnumerable<FieldInfo> StaticFields()
+        {
+            return game.GetTypes().Where(t => !t.ContainsGenericParameters)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly);
+        }
+
+        /// <summary>A launch (on a new persistent folder unless one is given): the frames run until the main page shows.</summary>
+        public static string Start(string folder = null)
+        {
+            var db = (DBMgr)typeof(Singleton<DBMgr>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            if (db != null) db.Close();
+            Engine.Reset();
+            foreach (var kv in launchState) kv.Key.SetValue(null, kv.Value);
+            foreach (Type t in game.GetTypes().Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>)))
+                t.BaseType.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            folder = folder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Log.Clear();
+            Application.logMessageReceived += (text, trace, type) => Log.Add(type + ": " + text);
+            Scenes.Register(FindRoot(), folder);
+            SceneManager.Load("Loading");
+            Engine.Wait(5);
+            return folder;
+        }
+
+        static string FindRoot()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "src", "Game.csproj"))) dir = Path.GetDirectoryName(dir);
+            return dir;
+        }
+
+        /// <summary>The errors and exceptions the game logged since the launch.</summary>
+        public static string[] Errors { get { return Log.Where(l => l.StartsWith("Error") || l.StartsWith("Exception")).ToArray(); } }
+    }
+}
