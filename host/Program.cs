@@ -75,8 +75,16 @@ public static class Program
         object target = Context.Resolve(ContextMgr.Instance, path.Substring(0, dot));
         MethodInfo method = target.GetType().GetMethods().First(m => m.Name == path.Substring(dot + 1));
         object[] values = method.GetParameters().Select((p, i) =>
-            parts.Length > 1 && i == 0 ? Convert.ChangeType(parts[1], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
-        method.Invoke(target, values);
+            parts.Length > 1 && i == 0 ? Argument(parts[1], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+        try { method.Invoke(target, values); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+    }
+
+    /// <summary>A command's argument as the bound value would come: text, or the number the method takes.</summary>
+    static object Argument(string text, Type type)
+    {
+        if (type == typeof(object)) return text;
+        return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>The role's colliders meet the object: each trigger script on the role and below it hears of it.</summary>

@@ -32,6 +32,13 @@ public static class Scenes
         var images = Prefab("ImageLoad", typeof(ImageLoad));
         Wire(images);
         Resources.Register("ImageLoad/ImageLoad", images);
+        foreach (var item in new[] { new { path = "Prefabs/PowerShopItem", script = typeof(PowerShopItem) }, new { path = "Prefabs/AwardItem", script = typeof(AwardItemMono) },
+            new { path = "Prefabs/HourseRaceLampItem", script = typeof(Text) }, new { path = "Prefabs/ActivityEggAwradItem", script = typeof(ActivityEggAwardItemMono) } })
+        {
+            GameObject prefab = Prefab(Path.GetFileName(item.path), typeof(RectTransform), item.script);
+            Wire(prefab);
+            Resources.Register(item.path, prefab);
+        }
         SceneManager.Register("Loading", Loading);
         SceneManager.Register("UI", UI);
     }
@@ -69,6 +76,7 @@ public static class Scenes
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || f.IsDefined(typeof(HideInInspector), true) || f.GetValue(script) != null) continue;
                 Type t = f.FieldType;
                 if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) { f.SetValue(script, Activator.CreateInstance(t)); continue; }
+                if (t.IsArray) { f.SetValue(script, Array.CreateInstance(t.GetElementType(), 0)); continue; }
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) || t.IsAbstract) continue;
                 GameObject child = NewChild(go, f.Name);
                 if (t == typeof(GameObject)) { f.SetValue(script, child); continue; }
@@ -103,6 +111,16 @@ public static class Scenes
         GameObject role = Prefab("Role" + id, typeof(RoleDressManager));
         foreach (string part in new[] { "head", "body", "hand", "foot" }) NewChild(role.transform.childCount == 0 ? NewChild(role, "Model") : role.transform.GetChild(0).gameObject, "role" + id + "_" + part);
         return role;
+    }
+
+    /// <summary>A pop-up window (hidden at start) with the context holder its context goes to.</summary>
+    static Devdog.InventorySystem.UI.UIWindow Window(string path, Type context)
+    {
+        GameObject go = Obj(path);
+        if (context == null) go.AddComponent<ContextHolder>(); else Holder(path, context);
+        var window = go.AddComponent<Devdog.InventorySystem.UI.UIWindow>();
+        window.hideOnStart = true;
+        return window;
     }
 
     static T Get<T>(string path) where T : Component { return Obj(path).GetComponent<T>() ?? Obj(path).AddComponent<T>(); }
@@ -165,6 +183,17 @@ public static class Scenes
         selectLevel.LevelItems = Enumerable.Range(1, 20).Select(i => (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent/Level" + i).transform).ToList();
         selectLevel.LevelItemsContent = (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent").transform;
         Wire(selectLevel.gameObject);
+        var wins = Obj("Canvas/UIManager").GetComponent<WinManager>();
+        wins.Winss = new[] { typeof(TipContext), typeof(ItemTipContext), typeof(ItemTipContext), typeof(ItemCostContext), typeof(ItemToPieceContext) }
+            .Select((t, i) => Window("Canvas/Win" + i, t)).ToList();
+        var pops = Obj("Canvas/UIManager").GetComponent<PopWinManager>();
+        pops.AccountLevelUpGoldenAward = Window("Canvas/AccountLevelUpGoldenAward", null);
+        pops.AccountLevelUpPowerAward = Window("Canvas/AccountLevelUpPowerAward", null);
+        pops.AccountLevelUpItemAward = Window("Canvas/AccountLevelUpItemAward", null);
+        pops.GiftPacks = new System.Collections.Generic.List<Devdog.InventorySystem.UI.UIWindow> { Window("Canvas/GiftPack1", null) };
+        var gift = Obj("Canvas/GiftPack1/Panel", typeof(GiftPackMono)).GetComponent<GiftPackMono>();
+        gift.buyButtons = new[] { Obj("Canvas/GiftPack1/Panel/BuyButton", typeof(Button)).GetComponent<Button>() };
+        Wire(gift.gameObject);
         Wire(Obj("Canvas/UIManager"));
         foreach (Type t in new[] { typeof(MainUIContext), typeof(RoleUIContext), typeof(ShopContext), typeof(SelectLevelUIContext),
             typeof(DressUIContext), typeof(PartnerUIContext), typeof(DicePartnerUIContext), typeof(DiceDressUIContext),

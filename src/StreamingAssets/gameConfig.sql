@@ -150,11 +150,11 @@ INSERT INTO ResultReward VALUES ('38', '2_10', '1_100', '1_300', '1_50', '3_2', 
 INSERT INTO ResultReward VALUES ('39', '2_10', '1_100', '1_300', '1_50', '3_2', '2_5', '4_10');
 INSERT INTO ResultReward VALUES ('40', '2_10', '1_100', '1_300', '1_50', '3_2', '2_5', '4_10');
 CREATE TABLE RoleData (ID, Name, InitialHP, SkillDec, SkillIcon, ZhaohuanCostType, ZhaohuanCost, BuyLevel, GoldCost, BuyDec, Gift4, Gift5, PrefabName, EffectName, SkillEffectName, StartGameEffectName, StartGameEffectParent, SoundShow, SoundGame, PlayerIcon);
-INSERT INTO RoleData VALUES ('1', '小美', '3', '技能1\n说明', 'Skill/skill1', '1', '0', '0', '0', '账号{0}级可购买', '1|1', '2|2', 'Role1', 'Attack1_', 'Skill1', 'Start1', 'NULL', 'Role_Bacon_Show', 'Role_Bacon_StartGame', 'Head/role1');
-INSERT INTO RoleData VALUES ('2', '阿强', '3', '技能2\n说明', 'Skill/skill2', '1', '1000', '2', '1000', '账号{0}级可购买', '2|1', '3|2', 'Role2', 'Attack2_', 'Skill2', 'Start2', 'NULL', 'Role_Box_Show', 'Role_Box_StartGame', 'Head/role2');
-INSERT INTO RoleData VALUES ('3', '小白', '4', '技能3\n说明', 'Skill/skill3', '1', '2000', '4', '2000', '账号{0}级可购买', '3|1', '4|2', 'Role3', 'Attack3_', 'Skill3', 'Start3', 'NULL', 'Role_Spider_Show', 'Role_Spider_StartGame', 'Head/role3');
+INSERT INTO RoleData VALUES ('1', '小美', '3', '技能1\n说明', 'Skill/skill1', '2', '0', '0', '0', '账号{0}级可购买', '1|1', '2|2', 'Role1', 'Attack1_', 'Skill1', 'Start1', 'NULL', 'Role_Bacon_Show', 'Role_Bacon_StartGame', 'Head/role1');
+INSERT INTO RoleData VALUES ('2', '阿强', '3', '技能2\n说明', 'Skill/skill2', '2', '100', '2', '1000', '账号{0}级可购买', '2|1', '3|2', 'Role2', 'Attack2_', 'Skill2', 'Start2', 'NULL', 'Role_Box_Show', 'Role_Box_StartGame', 'Head/role2');
+INSERT INTO RoleData VALUES ('3', '小白', '4', '技能3\n说明', 'Skill/skill3', '2', '200', '4', '2000', '账号{0}级可购买', '3|1', '4|2', 'Role3', 'Attack3_', 'Skill3', 'Start3', 'NULL', 'Role_Spider_Show', 'Role_Spider_StartGame', 'Head/role3');
 INSERT INTO RoleData VALUES ('4', '大熊', '4', '技能4\n说明', 'Skill/skill4', '2', '300', '6', '3000', '账号{0}级可购买', '4|1', '5|2', 'Role4', 'Attack4_', 'Skill4', 'Start4', 'NULL', 'Role_Dive_Show', 'Role_Dive_StartGame', 'Head/role4');
-INSERT INTO RoleData VALUES ('5', '妖圣', '5', '技能5\n说明', 'Skill/skill5', '2', '400', '8', '4000', '账号{0}级可购买', '5|1', '6|2', 'Role5', 'Attack5_', 'Skill5', 'Start5', 'NULL', 'Role_Armor_Show', 'Role_Armor_StartGame', 'Head/role5');
+INSERT INTO RoleData VALUES ('5', '妖圣', '5', '技能5\n说明', 'Skill/skill5', '1', '5', '8', '4000', '账号{0}级可购买', '5|1', '6|2', 'Role5', 'Attack5_', 'Skill5', 'Start5', 'NULL', 'Role_Armor_Show', 'Role_Armor_StartGame', 'Head/role5');
 CREATE TABLE PropertyAdd (Id, Name, Dec);
 INSERT INTO PropertyAdd VALUES ('1', '得分加成', '得分+{0}%');
 INSERT INTO PropertyAdd VALUES ('2', '金币加成', '金币+{0}%');
