@@ -49,14 +49,21 @@ public static class Program
         {
             case "frames": Engine.Frames(int.Parse(arg)); break;
             case "wait": Engine.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
-            case "click": Click(Scenes.Obj(arg)); Engine.Frames(2); break;
+            case "click": Click(Existing(arg)); Engine.Frames(2); break;
             case "command": Command(arg); Engine.Frames(2); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frames(2); break;
-            case "touch": Touch(Scenes.Obj(arg)); Engine.Frames(2); break;
+            case "touch": Touch(Existing(arg)); Engine.Frames(2); break;
             case "show": Console.WriteLine(Show(arg)); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("commands: frames N, wait S, click PATH, command PATH [ARG], key KEY, touch PATH, show PATH, quit"); break;
         }
+    }
+
+    static GameObject Existing(string path)
+    {
+        GameObject go = Scenes.Find(path);
+        if (go == null) throw new ArgumentException("no object at " + path);
+        return go;
     }
 
     static void Click(GameObject go)
@@ -101,7 +108,7 @@ public static class Program
         object value = Context.Resolve(ContextMgr.Instance, path);
         if (value == null)
         {
-            var go = GameObject.Find(path.Split('/')[0]) == null ? null : Scenes.Obj(path);
+            var go = Scenes.Find(path);
             var text = go == null ? null : go.GetComponent<Text>();
             value = text != null ? text.text : go != null ? (object)(go.activeInHierarchy ? "shown" : "hidden") : null;
         }

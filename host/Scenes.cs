@@ -41,6 +41,7 @@ public static class Scenes
         }
         SceneManager.Register("Loading", Loading);
         SceneManager.Register("UI", UI);
+        SceneManager.Register("RunScene", RunScene);
     }
 
     /// <summary>The object at a path from a scene root, made with its parents when missing, with the components added.</summary>
@@ -56,6 +57,16 @@ public static class Scenes
         }
         foreach (Type t in components) go.AddComponent(t);
         return go;
+    }
+
+    /// <summary>The object at a path from a scene root (inactive ones too), or null.</summary>
+    public static GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        GameObject root = GameObject.Find(names[0]);
+        Transform t = root == null ? null : root.transform;
+        foreach (string name in names.Skip(1)) t = t == null ? null : t.Find(name);
+        return t == null ? null : t.gameObject;
     }
 
     static GameObject NewChild(GameObject parent, string name)
@@ -108,7 +119,7 @@ public static class Scenes
     /// <summary>A role model: its first child holds the parts named *_head, *_body, *_hand and *_foot.</summary>
     static GameObject Role(int id)
     {
-        GameObject role = Prefab("Role" + id, typeof(RoleDressManager));
+        GameObject role = Prefab("Role" + id, typeof(RoleDressManager), typeof(Animator), typeof(AnimatorManager));
         foreach (string part in new[] { "head", "body", "hand", "foot" }) NewChild(role.transform.childCount == 0 ? NewChild(role, "Model") : role.transform.GetChild(0).gameObject, "role" + id + "_" + part);
         return role;
     }
@@ -202,6 +213,152 @@ public static class Scenes
             typeof(OpenPropContext), typeof(FindGemContext) })
             Holder("Contexts/" + t.Name, t).enabled = false;
         Obj("Canvas/UIManager", typeof(ModelMgr), typeof(PageView));
+    }
+
+    /// <summary>UI children under a root: "path" or "path=Type" (Button (with its Image), Text, Image, RawImage, Slider, ParticleSystem).</summary>
+    static void Widgets(string root, params string[] specs)
+    {
+        foreach (string spec in specs)
+        {
+            string[] parts = spec.Split('=');
+            Type type = parts.Length < 2 ? null : parts[1] == "ParticleSystem" ? typeof(ParticleSystem)
+                : typeof(Button).Assembly.GetType("UnityEngine.UI." + parts[1]) ?? typeof(Button).Assembly.GetType("UnityEngine." + parts[1]);
+            GameObject go = Obj(root + "/" + parts[0]);
+            if (type == typeof(Button) && go.GetComponent<Image>() == null) go.AddComponent<Image>();
+            if (type != null && go.GetComponent(type) == null) go.AddComponent(type);
+        }
+    }
+
+    /// <summary>A prefab of a run item: the script with its data id, a collider child tagged Item, and the named children.</summary>
+    static GameObject Item(string name, Type script, int id = 0, params string[] children)
+    {
+        GameObject item = Prefab(name, script);
+        var itemBase = item.GetComponent<ItemBase>();
+        if (itemBase != null) itemBase.id = id;
+        GameObject col = NewChild(item, "BoxCollider");
+        col.AddComponent<BoxCollider>();
+        col.tag = "Item";
+        foreach (string child in children) NewChild(item, child);
+        Wire(item);
+        return item;
+    }
+
+    /// <summary>The run: the game controller, the role with its checks, the track, the in-run UI and the pools.</summary>
+    static void RunScene()
+    {
+        Obj("DirectionalLight", typeof(Light));
+        Obj("CameraMgr/MainCamera", typeof(Camera), typeof(CameraFollow));
+        Obj("CameraMgr", typeof(CameraMgr));
+        Pool("CharactersPool", Enumerable.Range(1, 5).Select(Role).Concat(new[] { Skateboard() })
+            .Concat(Prefabs(null, "LuckyFairy", "Partner1", "Partner2", "Partner3", "Partner4")).ToArray());
+        Pool("ItemsPool",
+            Item("SmallCoinProp", typeof(CoinProp), 1), Item("MiddleCoinProp", typeof(CoinProp), 2), Item("ChangeToCoinProp", typeof(CoinProp), 2),
+            Item("ScoreProp", typeof(ScoreProp), 3), Item("MiddleLoveScoreProp", typeof(ScoreProp), 4), Item("BloodProp", typeof(BloodProp)),
+            Item("MagnetProp", typeof(MagnetProp)), Item("ShieldProp", typeof(ShieldProp)), Item("WinProp", typeof(WinProp)),
+            Item("MonsterSpaceProp", typeof(MonsterSpaceProp)), Item("MonsterSpaceExitProp", typeof(MonsterSpaceExitProp)),
+            Item("Monster_slm", typeof(SpringMonsObs), 1), Item("Monster_xrz", typeof(StayMonsterObs), 2), Item("KillHelperSnowman", typeof(KillHelperObs), 3),
+            Item("FlyCutter", typeof(FlyCutterObs), 4), Item("Monster_big_boss", typeof(MonsterBossObs)), Item("IceItem", typeof(SpecialSpaceItem), 0, "RoadCollider"));
+        Pool("RoadPool", Road("Road_Flat"));
+        string[] roleEffects = Enumerable.Range(1, 5).SelectMany(i => new[] { "Attack" + i + "_1", "Attack" + i + "_2", "Attack" + i + "_3", "Skill" + i, "Start" + i }).ToArray();
+        Pool("ParticlePool", Prefabs(typeof(ParticleSystem), roleEffects.Concat(new[] { "ATM3_HuDun(xg)", "BianShen_C", "C_JB", "C_JF", "HuiChen_FX",
+            "JN_bisha_fenxing", "JN_chonchi_FX", "JN_fire_huoban", "JN_leidi_baoza", "JN_leidi_feixing", "JN_leidi_guiji", "JN_leidi_xuqi", "JN_leidi_zhuantai",
+            "JN_public_honghuangzhili", "JN_tianshenxiafang_zhuantai", "JiaSu_Chan", "JiaXue", "Js_FuHuo", "Role_Death_FX", "XiFu", "JN_chonjibo2", "Sw_xiaoguai" }).ToArray()));
+        Pool("ItemEffectsPool", Prefabs(typeof(ParticleSystem), "E_P_danchuang_0029", "GuangKaWangCheng", "JN_bossshouji_da", "JN_chonjibo2", "JN_tianshenxiafang",
+            "Role_BaoDian", "SW_ICE_efect(b)", "SW_ICE_efect(s)", "Sw_Xueren", "Sw_xiaoguai", "WanMeiTiShi"));
+        var envParts = Enumerable.Range(1, 5).Select(i => { GameObject part = Prefab("Env" + i); NewChild(part, "StartPoint"); NewChild(part, "EndPoint").transform.localPosition = new Vector3(50, 0, 0); return part; }).ToArray();
+        Pool("EnvironmentPool", envParts);
+        GameObject collect = Prefab("ItemCollect", typeof(RectTransform), typeof(Image));
+        NewChild(collect, "Image").AddComponent<Image>();
+        NewChild(collect, "Text").AddComponent<Text>();
+        Pool("GameUIPool", Prefabs(null, "CountDown", "XinShouZhiYing", "JieSuanUI_ceshi(huang)", "JieSuanUI_ceshi(lan)").Concat(new[] { collect }).ToArray());
+        var role = Obj("Role", typeof(CharacterController), typeof(RoleController));
+        Obj("Role/L Hand"); Obj("Role/R Hand");
+        role.GetComponent<CharacterController>().groundHeight = 0;
+        Wire(role);
+        foreach (Type check in new[] { typeof(MonsterCheck), typeof(KillHelperCheck), typeof(MagnetCheck), typeof(ObsCheck), typeof(EnlargeSpaceCheck), typeof(SectionCheck) })
+            Obj("Role/" + check.Name, typeof(BoxCollider), check);
+        Obj("ChangeToCheck", typeof(BoxCollider), typeof(ChangeToCheck));
+        Wire(Obj("Partner", typeof(PartnerController)));
+        foreach (Type t in new[] { typeof(SectionMgr), typeof(DropItemMgr), typeof(PickupItemMgr), typeof(ItemEffect), typeof(EnvironmentControllor),
+            typeof(BackgroundControllor), typeof(BossSpace), typeof(EnlargeSpace) })
+            Wire(Obj(t.Name, t));
+        Obj("EnvironmentControllor").GetComponent<EnvironmentControllor>().envParts = envParts.Select(p => p.transform).ToArray();
+        foreach (string child in new[] { "TempItem", "ItemsListContainer", "BossDropListContainer" }) Obj("DropItemMgr/" + child);
+        Obj("PickupItemMgr/TempItem/ChipFlag"); Obj("PickupItemMgr/ItemsListContainer");
+        RunUI();
+        Wire(Obj("GameController", typeof(GameController)));
+    }
+
+    static GameObject Skateboard()
+    {
+        GameObject board = Prefab("Skateboard", typeof(Animator), typeof(SkateboardMgr));
+        NewChild(board, "Board").AddComponent<SkinnedMeshRenderer>();
+        Wire(board);
+        return board;
+    }
+
+    static GameObject Road(string name)
+    {
+        GameObject road = Prefab(name, typeof(StaticRoad));
+        var script = road.GetComponent<StaticRoad>();
+        script.startPointTransform = NewChild(NewChild(road, "Start"), "StartPoint").transform;
+        script.endPointTransform = NewChild(NewChild(road, "End"), "EndPoint").transform;
+        script.endPointTransform.localPosition = new Vector3(30, 0, 0);
+        NewChild(script.startPointTransform.parent.gameObject, "EnterCollider").AddComponent<BoxCollider>();
+        NewChild(script.endPointTransform.parent.gameObject, "LeaveCollider").AddComponent<BoxCollider>();
+        NewChild(road, "RoadSafeRebornPoint").transform.localPosition = new Vector3(15, 0, 0);
+        Wire(road);
+        return road;
+    }
+
+    static void RunUI()
+    {
+        string ui = "GameUICanvas/GameUI";
+        Widgets(ui + "/Game", "TopPanel/HpPanel/Layout", "TopPanel/EnergyPanel/Layout", "TopPanel/BGGold/Text=Text", "TopPanel/BGScore/Text=Text",
+            "TopPanel/ButtonMenu=Button", "NodeAttackEffect/TextNum=Text", "NodeAttackEffect/TextScore=Text", "TopPanel/BGTarget/Panel1/TextDec=Text",
+            "BottomPanel/ButtonProp1/Image=Image", "BottomPanel/ButtonProp2/Image=Image", "BottomPanel/ButtonProp3/Image=Image", "TopPanel/BGTarget/Panel1/Text=Text", "TopPanel/BGTarget/Panel1/TextFinish=Text", "TopPanel/BGTarget/Panel2/Text=Text",
+            "TopPanel/BGTarget/Panel3/Text=Text", "TopPanel/BGTarget/PanelBoss", "RightPanel/NodeSpeak/ImageSprite", "RightPanel/NodeSpeak/ImageSpeak=Image",
+            "RightPanel/LayoutCollect", "NodeAttackEffect", "NodeScoreAndCoin/TextScore=Text", "NodeScoreAndCoin/TextCoin=Text",
+            "NodeMissionTips/Mask", "NodeMissionTips/Panel/Text1=Text", "NodeMissionTips/Panel/Text2=Text",
+            "BottomPanel/ButtonAtt=Button", "BottomPanel/ButtonJump=Button", "BottomPanel/ButtonSkill=Button", "BottomPanel/ButtonSkill/Image=Image",
+            "BottomPanel/ButtonProp1=Button", "BottomPanel/ButtonProp2=Button", "BottomPanel/ButtonProp3=Button", "BottomPanel/BossHp",
+            "LeftPanel/ButtonShield=Button", "LeftPanel/ButtonShield/TextNum=Text", "LeftPanel/ButtonShield/TextGem=Text",
+            "LeftPanel/ButtonMagnet=Button", "LeftPanel/ButtonMagnet/TextNum=Text", "LeftPanel/ButtonMagnet/TextGem=Text", "GuideMask", "GiftMask");
+        for (int i = 0; i < 5; i++) Widgets(ui + "/Game/TopPanel/HpPanel/Layout/Hp" + i, "Image=Image", "ImageGreen=Image");
+        for (int i = 0; i < 5; i++) Widgets(ui + "/Game/TopPanel/EnergyPanel/Layout/Mp" + i, "Image=Image");
+        Widgets(ui + "/MenuPanel", "Panel/ButtonContinue=Button", "Panel/ButtonBack=Button");
+        Widgets(ui + "/DeathPanel", "BGPanel/BGCountDown/Image=Image", "BGPanel/BGCountDown/TextCount=Text", "BGPanel/ButtonClose=Button",
+            "BGPanel/ButtonUpgrade=Button", "BGPanel/ButtonReborn=Button", "BGPanel/ButtonReborn/Text=Text", "BGPanel/ButtonReborn/Text2=Text",
+            "BGPanel/ButtonReborn/CostIcon=Image");
+        Widgets(ui, "GameGuide");
+        Widgets(ui + "/ResultLosePanel", "Panel/Button=Button");
+        Widgets(ui + "/ResultXunBaoPanel", "Panel/TextScore=Text", "Panel/TextGold=Text", "Panel/Button=Button");
+        Widgets(ui + "/ResultEndlessPanel", "Panel/NodeScore/TextScore=Text", "Panel/NodeScore/TextScorePercent=Text", "Panel/NodeMetre/TextMetre=Text",
+            "Panel/NodeMetre/TextMetrePercent=Text", "Panel/ImageChaoYue=Image", "Panel/ImageChaoYue/TextTranscend=Text", "Panel/Button=Button",
+            "Panel/LayoutItem/ItemGold/Text=Text", "Panel/LayoutItem/ItemGold/TextPercent=Text", "Panel/LayoutItem/ItemExp/Text=Text",
+            "Panel/LayoutItem/ItemExp/TextPercent=Text", "Panel/LayoutItem/ItemTrophy/Text=Text", "Panel/LayoutItem/ItemTrophy/TextPercent=Text");
+        string[] player = { "TextScore=Text", "ImageQuality=Image", "ImageIcon=Image", "TextName=Text", "ImageCrown=Image", "TextRanking=Text" };
+        Widgets(ui + "/ResultWinPanel", "Panel/TextScore=Text", "Panel/NodeGold/TextGold=Text", "Panel/NodeGold/Text=Text", "Panel/JieSuanUI_Guangyun_SG",
+            "Panel/JieSuanUI_Guangyun_XZ", "Panel/JieSuanUI_Guangyun&huangguang/Particle System=ParticleSystem");
+        for (int i = 0; i < 5; i++) Widgets(ui + "/ResultWinPanel/Panel/LayoutPlus/Plus" + i, "Node/TextScore=Text", "Node/ImageTrue=Image", "Node/ImageFalse=Image");
+        for (int i = 0; i < 10; i++) Widgets(ui + "/ResultWinPanel/Panel/ScrollViewPlayer/Viewport/Content/Player" + i, player);
+        Widgets(ui + "/ResultWinPanel/Panel/ScrollViewPlayer/Viewport/Temp/Item", player);
+        for (int i = 0; i < 3; i++) Widgets(ui + "/ResultWinPanel/Panel/PlayerTemp/Player" + i, player);
+        Widgets(ui + "/RewardPanel", "Panel/ScrollView/Viewport/Content", "Panel/ImageSelete=Image", "Panel/ImageSelete2=Image", "Panel/ButtonStop=Button",
+            "Panel/ButtonReceive=Button", "Panel/ButtonReceive/Text=Text", "Panel/ButtonReceive/TextTips=Text", "Panel/ButtonSure=Button", "Panel/ButtonClose=Button",
+            "EffectLeft", "EffectMid", "EffectRight", "TextBack=Text", "Mask=Button");
+        Obj(ui + "/Game", typeof(PanelGameControl));
+        Obj(ui + "/MenuPanel", typeof(PanelMenuControl));
+        Obj(ui + "/DeathPanel", typeof(PanelDeathControl));
+        Obj(ui + "/ResultLosePanel", typeof(PanelResultLoseControl));
+        Obj(ui + "/ResultWinPanel", typeof(PanelResultWinControl));
+        Obj(ui + "/ResultEndlessPanel", typeof(PanelEndlessControl));
+        Obj(ui + "/ResultXunBaoPanel", typeof(PanelFindGemControl));
+        Obj(ui + "/RewardPanel", typeof(PanelRewardControl));
+        Obj(ui + "/TipMono", typeof(TipMono));
+        Obj("GameUICanvas/GiftPack", typeof(GameUIGiftControl));
+        foreach (var panel in Obj("GameUICanvas").GetComponentsInChildren<MonoBehaviour>(true)) Wire(panel.gameObject, 1);
+        Obj("GameUICanvas", typeof(GameUIControl));
     }
 
     /// <summary>What the pages' bindings did in the scene: the page object named by UI.Page is the one shown.</summary>
