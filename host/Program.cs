@@ -95,7 +95,7 @@ public static class Program
     }
 
     /// <summary>The role's colliders meet the object: each trigger script on the role and below it hears of it.</summary>
-    static void Touch(GameObject go)
+    public static void Touch(GameObject go)
     {
         Collider col = go.GetComponentInChildren<Collider>() ?? go.AddComponent<BoxCollider>();
         foreach (var script in RoleController.Instance.GetComponentsInChildren<MonoBehaviour>().Reverse())

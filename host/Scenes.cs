@@ -72,7 +72,7 @@ public static class Scenes
     static GameObject NewChild(GameObject parent, string name)
     {
         var go = new GameObject(name);
-        if (parent.transform is RectTransform || parent.name == "Canvas") go.AddComponent<RectTransform>();
+        if (parent.transform is RectTransform || parent.name.EndsWith("Canvas")) go.AddComponent<RectTransform>();
         go.transform.SetParent(parent.transform, false);
         return go;
     }
@@ -122,6 +122,13 @@ public static class Scenes
         GameObject role = Prefab("Role" + id, typeof(RoleDressManager), typeof(Animator), typeof(AnimatorManager));
         foreach (string part in new[] { "head", "body", "hand", "foot" }) NewChild(role.transform.childCount == 0 ? NewChild(role, "Model") : role.transform.GetChild(0).gameObject, "role" + id + "_" + part);
         return role;
+    }
+
+    /// <summary>The windows that WinManager opens by index: a tip, two item tips, an item cost, an item turned into pieces.</summary>
+    static void Windows(string canvas, WinManager wins)
+    {
+        wins.Winss = new[] { typeof(TipContext), typeof(ItemTipContext), typeof(ItemTipContext), typeof(ItemCostContext), typeof(ItemToPieceContext) }
+            .Select((t, i) => Window(canvas + "/Win" + i, t)).ToList();
     }
 
     /// <summary>A pop-up window (hidden at start) with the context holder its context goes to.</summary>
@@ -194,9 +201,7 @@ public static class Scenes
         selectLevel.LevelItems = Enumerable.Range(1, 20).Select(i => (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent/Level" + i).transform).ToList();
         selectLevel.LevelItemsContent = (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent").transform;
         Wire(selectLevel.gameObject);
-        var wins = Obj("Canvas/UIManager").GetComponent<WinManager>();
-        wins.Winss = new[] { typeof(TipContext), typeof(ItemTipContext), typeof(ItemTipContext), typeof(ItemCostContext), typeof(ItemToPieceContext) }
-            .Select((t, i) => Window("Canvas/Win" + i, t)).ToList();
+        Windows("Canvas", Obj("Canvas/UIManager").GetComponent<WinManager>());
         var pops = Obj("Canvas/UIManager").GetComponent<PopWinManager>();
         pops.AccountLevelUpGoldenAward = Window("Canvas/AccountLevelUpGoldenAward", null);
         pops.AccountLevelUpPowerAward = Window("Canvas/AccountLevelUpPowerAward", null);
@@ -215,13 +220,13 @@ public static class Scenes
         Obj("Canvas/UIManager", typeof(ModelMgr), typeof(PageView));
     }
 
-    /// <summary>UI children under a root: "path" or "path=Type" (Button (with its Image), Text, Image, RawImage, Slider, ParticleSystem).</summary>
+    /// <summary>UI children under a root: "path" or "path=Type" (Button (with its Image), Text, Image, RawImage, Slider, ParticleSystem, Renderer, UIDepth).</summary>
     static void Widgets(string root, params string[] specs)
     {
         foreach (string spec in specs)
         {
             string[] parts = spec.Split('=');
-            Type type = parts.Length < 2 ? null : parts[1] == "ParticleSystem" ? typeof(ParticleSystem)
+            Type type = parts.Length < 2 ? null : parts[1] == "ParticleSystem" ? typeof(ParticleSystem) : parts[1] == "UIDepth" ? typeof(UIDepth)
                 : typeof(Button).Assembly.GetType("UnityEngine.UI." + parts[1]) ?? typeof(Button).Assembly.GetType("UnityEngine." + parts[1]);
             GameObject go = Obj(root + "/" + parts[0]);
             if (type == typeof(Button) && go.GetComponent<Image>() == null) go.AddComponent<Image>();
@@ -239,6 +244,8 @@ public static class Scenes
         col.AddComponent<BoxCollider>();
         col.tag = "Item";
         foreach (string child in children) NewChild(item, child);
+        if (typeof(MonsterObs).IsAssignableFrom(script))
+            item.GetComponent<MonsterObs>().monsterAnimator = NewChild(item, "Model").AddComponent<Animator>().gameObject.AddComponent<MonsterAnimator>();
         Wire(item);
         return item;
     }
@@ -274,6 +281,12 @@ public static class Scenes
         var role = Obj("Role", typeof(CharacterController), typeof(RoleController));
         Obj("Role/L Hand"); Obj("Role/R Hand");
         role.GetComponent<CharacterController>().groundHeight = 0;
+        var roleController = role.GetComponent<RoleController>();
+        roleController.jumpValue = roleController.twiceJumpValue = roleController.multiJumpValue = roleController.treadValue = roleController.rebornSpeed = 10;
+        roleController.jumpGraityValue = roleController.treadGraityValue = 8;
+        roleController.jumpDownGraityChangeOrigSpeed = roleController.treadDownGraityChangeOriSpeed = 2;
+        roleController.jumpUpGraityChangeSpeed = 1;
+        roleController.hangDownGraityChangeSpeed = 1;
         Wire(role);
         foreach (Type check in new[] { typeof(MonsterCheck), typeof(KillHelperCheck), typeof(MagnetCheck), typeof(ObsCheck), typeof(EnlargeSpaceCheck), typeof(SectionCheck) })
             Obj("Role/" + check.Name, typeof(BoxCollider), check);
@@ -283,8 +296,13 @@ public static class Scenes
             typeof(BackgroundControllor), typeof(BossSpace), typeof(EnlargeSpace) })
             Wire(Obj(t.Name, t));
         Obj("EnvironmentControllor").GetComponent<EnvironmentControllor>().envParts = envParts.Select(p => p.transform).ToArray();
-        foreach (string child in new[] { "TempItem", "ItemsListContainer", "BossDropListContainer" }) Obj("DropItemMgr/" + child);
-        Obj("PickupItemMgr/TempItem/ChipFlag"); Obj("PickupItemMgr/ItemsListContainer");
+        Obj("DropItemMgr/TempItem", typeof(SpriteRenderer));
+        Obj("DropItemMgr/TempItem/ChipFlag", typeof(SpriteRenderer));
+        Wire(Obj("DropItemMgr/ItemsListContainer", typeof(DropItemsList)));
+        Wire(Obj("DropItemMgr/BossDropListContainer", typeof(BossDropItemsList)));
+        Obj("PickupItemMgr/TempItem", typeof(SpriteRenderer));
+        Obj("PickupItemMgr/TempItem/ChipFlag", typeof(SpriteRenderer));
+        Obj("PickupItemMgr/ItemsListContainer");
         RunUI();
         Wire(Obj("GameController", typeof(GameController)));
     }
@@ -330,7 +348,7 @@ public static class Scenes
         Widgets(ui + "/DeathPanel", "BGPanel/BGCountDown/Image=Image", "BGPanel/BGCountDown/TextCount=Text", "BGPanel/ButtonClose=Button",
             "BGPanel/ButtonUpgrade=Button", "BGPanel/ButtonReborn=Button", "BGPanel/ButtonReborn/Text=Text", "BGPanel/ButtonReborn/Text2=Text",
             "BGPanel/ButtonReborn/CostIcon=Image");
-        Widgets(ui, "GameGuide");
+        Obj(ui + "/GameGuide", typeof(HighlightMask), typeof(GuideDeathControl));
         Widgets(ui + "/ResultLosePanel", "Panel/Button=Button");
         Widgets(ui + "/ResultXunBaoPanel", "Panel/TextScore=Text", "Panel/TextGold=Text", "Panel/Button=Button");
         Widgets(ui + "/ResultEndlessPanel", "Panel/NodeScore/TextScore=Text", "Panel/NodeScore/TextScorePercent=Text", "Panel/NodeMetre/TextMetre=Text",
@@ -338,8 +356,8 @@ public static class Scenes
             "Panel/LayoutItem/ItemGold/Text=Text", "Panel/LayoutItem/ItemGold/TextPercent=Text", "Panel/LayoutItem/ItemExp/Text=Text",
             "Panel/LayoutItem/ItemExp/TextPercent=Text", "Panel/LayoutItem/ItemTrophy/Text=Text", "Panel/LayoutItem/ItemTrophy/TextPercent=Text");
         string[] player = { "TextScore=Text", "ImageQuality=Image", "ImageIcon=Image", "TextName=Text", "ImageCrown=Image", "TextRanking=Text" };
-        Widgets(ui + "/ResultWinPanel", "Panel/TextScore=Text", "Panel/NodeGold/TextGold=Text", "Panel/NodeGold/Text=Text", "Panel/JieSuanUI_Guangyun_SG",
-            "Panel/JieSuanUI_Guangyun_XZ", "Panel/JieSuanUI_Guangyun&huangguang/Particle System=ParticleSystem");
+        Widgets(ui + "/ResultWinPanel", "Panel/TextScore=UIDepth", "Panel/TextScore=Text", "Panel/NodeGold/TextGold=Text", "Panel/NodeGold/Text=Text", "Panel/JieSuanUI_Guangyun_SG",
+            "Panel/JieSuanUI_Guangyun_XZ", "Panel/JieSuanUI_Guangyun&huangguang/Particle System=ParticleSystem", "Panel/JieSuanUI_Guangyun&huangguang/Particle System=Renderer");
         for (int i = 0; i < 5; i++) Widgets(ui + "/ResultWinPanel/Panel/LayoutPlus/Plus" + i, "Node/TextScore=Text", "Node/ImageTrue=Image", "Node/ImageFalse=Image");
         for (int i = 0; i < 10; i++) Widgets(ui + "/ResultWinPanel/Panel/ScrollViewPlayer/Viewport/Content/Player" + i, player);
         Widgets(ui + "/ResultWinPanel/Panel/ScrollViewPlayer/Viewport/Temp/Item", player);
@@ -358,7 +376,8 @@ public static class Scenes
         Obj(ui + "/TipMono", typeof(TipMono));
         Obj("GameUICanvas/GiftPack", typeof(GameUIGiftControl));
         foreach (var panel in Obj("GameUICanvas").GetComponentsInChildren<MonoBehaviour>(true)) Wire(panel.gameObject, 1);
-        Obj("GameUICanvas", typeof(GameUIControl));
+        Obj("GameUICanvas", typeof(GameUIControl), typeof(WinManager));
+        Windows("GameUICanvas", Obj("GameUICanvas").GetComponent<WinManager>());
     }
 
     /// <summary>What the pages' bindings did in the scene: the page object named by UI.Page is the one shown.</summary>

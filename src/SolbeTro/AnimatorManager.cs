@@ -56,7 +56,12 @@ namespace SolbeTro
         public void Enter() { Trigger("EnterTrriger"); }
         public void Win() { Trigger("VictoryTrriger"); }
         public void Lose() { Trigger("LoseTrriger"); }
-        public void StartGame() { Trigger("StartTrrigger"); }
+        /// <summary>The start animation ends in the forward run.</summary>
+        public void StartGame()
+        {
+            Trigger("StartTrrigger");
+            IsMoveForward = true;
+        }
         public void Jump() { Trigger("JumpTrriger"); }
         public void JumpTwice() { Trigger("JumpTwiceTrriger"); }
         public void BounceJump() { Trigger("BounceJumpTrriger"); }

@@ -34,11 +34,34 @@ namespace Game.Tests
                 t.BaseType.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             folder = folder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Log.Clear();
-            Application.logMessageReceived += (text, trace, type) => Log.Add(type + ": " + text);
+            Application.logMessageReceived += (text, trace, type) => Log.Add(type + ": " + text + " " + trace.Split('\n').FirstOrDefault(l => l.Contains("/src/")));
             Scenes.Register(FindRoot(), folder);
             SceneManager.Load("Loading");
             Engine.Wait(5);
             return folder;
+        }
+
+        /// <summary>From the main page into level 1, until the role runs.</summary>
+        public static void StartRun()
+        {
+            Start();
+            Program.Run("command Main.IntoGame");
+            Program.Run("command SelectLevel.ToGo");
+            for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
+        }
+
+        /// <summary>The first active object on the track whose name starts with the prefab's name.</summary>
+        public static GameObject Spawned(string prefab)
+        {
+            return SectionMgr.Instance.GetComponentsInChildren<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name.StartsWith(prefab));
+        }
+
+        /// <summary>The role meets the leave collider of the current section, once its roads are out.</summary>
+        public static void PassSection()
+        {
+            var sections = SectionMgr.Instance.CurSectionList;
+            for (int i = 0; i < 500 && sections.leaveColliderList.Count == 0; i++) Engine.Frames(1);
+            Program.Touch(sections.leaveColliderList[0].gameObject);
         }
 
         static string FindRoot()

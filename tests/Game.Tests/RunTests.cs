@@ -1,0 +1,127 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using SolbeTro;
+using Slash.Unity.DataBind.Core.Presentation;
+
+namespace Game.Tests
+{
+    public class RunTests
+    {
+        const string Hud = "GameUICanvas/GameUI/Game/";
+
+        [Fact]
+        public void ALevelStartsForStaminaAndBuildsItsTrackAndHud()
+        {
+            Play.StartRun();
+            Assert.Equal("RunScene", SceneManager.GetActiveScene().name);
+            Assert.Equal(15, ContextMgr.Instance.UI.Power);
+            Assert.NotNull(Play.Spawned("Road_Flat"));
+            Assert.NotNull(Play.Spawned("SmallCoinProp"));
+            Assert.NotEqual("", Scenes.Find(Hud + "TopPanel/BGTarget/Panel1/Text").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+        }
+
+        [Fact]
+        public void JumpLeavesTheGroundAndLosingFocusPausesTheRunUntilContinue()
+        {
+            Play.StartRun();
+            Program.Run("key Space");
+            Engine.Frames(5);
+            Assert.True(RoleController.Instance.transform.position.y > 0);
+            Engine.SendToAll("OnApplicationFocus", false, true);
+            Assert.True(GameInfo.Instance.IsPause);
+            Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/MenuPanel"));
+            Program.Run("click GameUICanvas/GameUI/MenuPanel/Panel/ButtonContinue");
+            Assert.False(GameInfo.Instance.IsPause);
+        }
+
+        [Fact]
+        public void PickupsAddCoinsAndHealthAndTurnTheMagnetOn()
+        {
+            Play.StartRun();
+            Program.Touch(Play.Spawned("SmallCoinProp"));
+            Program.Touch(Play.Spawned("MiddleCoinProp"));
+            Assert.Equal(1 + 5, GameInfo.Instance.AccountCheck.CurCoin);
+            Engine.Frames(1);
+            Assert.Equal("6", Program.Show(Hud + "TopPanel/BGGold/Text"));
+            Assert.Null(Play.Spawned("SmallCoinProp001"));
+            Program.Touch(Play.Spawned("MagnetProp"));
+            Assert.True(RoleController.Instance.isMagnet);
+        }
+
+        [Fact]
+        public void TouchingAMonsterCostsHealthAndAttackingOneInRangeKillsIt()
+        {
+            Play.StartRun();
+            float hp = GameInfo.Instance.RoleInfo.CurHp;
+            Program.Run("touch SectionMgr/MainSection/Section:1/RoadGroup:1/Road_Flat002/End/LeaveCollider");
+            for (int i = 0; i < 2000 && Play.Spawned("Monster_slm") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("Monster_slm"));
+            Assert.Equal(hp - 1, GameInfo.Instance.RoleInfo.CurHp);
+            var monster = Play.Spawned("Monster_xrz") ?? Play.Spawned("Monster_slm");
+            int score = GameInfo.Instance.AccountCheck.CurScore;
+            Engine.CallMessage(MonsterCheck.Instance, "OnTriggerEnter", monster.GetComponentInChildren<Collider>(), true);
+            RoleController.Instance.character.isGrounded = true;
+            Program.Run("key A");
+            Engine.Frames(3);
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Assert.False(monster.GetComponent<MonsterObs>().isActive);
+            Assert.True(GameInfo.Instance.AccountCheck.CurScore > score);
+        }
+
+        [Fact]
+        public void TakingTheGoalWinsTheLevelAndShowsTheResult()
+        {
+            Play.StartRun();
+            int gold = ContextMgr.Instance.UI.Gold;
+            Program.Touch(Play.Spawned("SmallCoinProp"));
+            Play.PassSection();
+            Play.PassSection();
+            RoleController.Instance.transform.position = new Vector3(Play.Spawned("Section:3").transform.position.x + 30, 0, 0);
+            for (int i = 0; i < 500 && Play.Spawned("WinProp") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("WinProp"));
+            Engine.Wait(2);
+            Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultWinPanel"));
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Assert.True(ContextMgr.Instance.UI.Gold > gold);
+            Assert.True(DBMgr.Instance.GetPublicInfo("AllLevelData")[0] != "0", ContextMgr.Instance.SelectLevel.CurLevel.Id + " " + ContextMgr.Instance.SelectLevel.CurLevel.type + " " + string.Join(",", DBMgr.Instance.GetPublicInfo("AllLevelData")));
+        }
+
+        [Fact]
+        public void TheFirstDeathsReviveIsFreeThenGivingUpLeadsToTheLosePanelAndBackToTheLevels()
+        {
+            Play.StartRun();
+            const string ui = "GameUICanvas/GameUI/";
+            GameInfo.Instance.RoleInfo.CurHp = 0;
+            Assert.Equal("shown", Program.Show(ui + "DeathPanel"));
+            Program.Run("click " + ui + "DeathPanel/BGPanel/ButtonReborn");
+            Assert.Equal("hidden", Program.Show(ui + "DeathPanel"));
+            Assert.Equal(GameInfo.Instance.RoleInfo.maxHp, GameInfo.Instance.RoleInfo.CurHp);
+            Assert.Equal("False", DBMgr.Instance.GetGameInfo("IsFirstFreeReborn"));
+
+            GameInfo.Instance.RoleInfo.CurHp = 0;
+            Engine.Wait(4.5f);
+            Program.Run("click " + ui + "DeathPanel/BGPanel/ButtonClose");
+            Assert.Equal("shown", Program.Show(ui + "ResultLosePanel"));
+            Program.Run("click " + ui + "ResultLosePanel/Panel/Button");
+            Engine.Wait(5);
+            Assert.Equal("SelectLevelUI", ContextMgr.Instance.UI.Page);
+        }
+
+        [Fact]
+        public void APaidReviveIsRefusedByTheDevice()
+        {
+            Play.StartRun();
+            GlobalVarMgr.CurLevel = 5;
+            DBMgr.Instance.SaveGameInfo("FreeRebornCount", "1");
+            DBMgr.Instance.SaveGameInfo("IsFirstFreeReborn", "False");
+            GameInfo.Instance.RoleInfo.CurHp = 0;
+            Program.Run("click GameUICanvas/GameUI/DeathPanel/BGPanel/ButtonReborn");
+            Engine.Frames(3);
+            Assert.Equal(0, GameInfo.Instance.RoleInfo.CurHp);
+            Assert.Equal("购买失败", ((TipContext)Scenes.Find("GameUICanvas/Win0").GetComponent<ContextHolder>().Context).Text);
+        }
+    }
+}
