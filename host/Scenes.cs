@@ -244,6 +244,8 @@ public static class Scenes
         col.AddComponent<BoxCollider>();
         col.tag = "Item";
         foreach (string child in children) NewChild(item, child);
+        if (script == typeof(MonsterBossObs))
+            item.GetComponent<MonsterBossObs>().monsBossAnimator = NewChild(item, "Model").AddComponent<Animator>().gameObject.AddComponent<MonsBossAnim>();
         if (typeof(MonsterObs).IsAssignableFrom(script))
             item.GetComponent<MonsterObs>().monsterAnimator = NewChild(item, "Model").AddComponent<Animator>().gameObject.AddComponent<MonsterAnimator>();
         Wire(item);
@@ -335,11 +337,11 @@ public static class Scenes
         Widgets(ui + "/Game", "TopPanel/HpPanel/Layout", "TopPanel/EnergyPanel/Layout", "TopPanel/BGGold/Text=Text", "TopPanel/BGScore/Text=Text",
             "TopPanel/ButtonMenu=Button", "NodeAttackEffect/TextNum=Text", "NodeAttackEffect/TextScore=Text", "TopPanel/BGTarget/Panel1/TextDec=Text",
             "BottomPanel/ButtonProp1/Image=Image", "BottomPanel/ButtonProp2/Image=Image", "BottomPanel/ButtonProp3/Image=Image", "TopPanel/BGTarget/Panel1/Text=Text", "TopPanel/BGTarget/Panel1/TextFinish=Text", "TopPanel/BGTarget/Panel2/Text=Text",
-            "TopPanel/BGTarget/Panel3/Text=Text", "TopPanel/BGTarget/PanelBoss", "RightPanel/NodeSpeak/ImageSprite", "RightPanel/NodeSpeak/ImageSpeak=Image",
+            "TopPanel/BGTarget/Panel3/Text=Text", "TopPanel/BGTarget/PanelBoss/Text1=Text", "TopPanel/BGTarget/PanelBoss/Text2=Text", "RightPanel/NodeSpeak/ImageSprite", "RightPanel/NodeSpeak/ImageSpeak=Image",
             "RightPanel/LayoutCollect", "NodeAttackEffect", "NodeScoreAndCoin/TextScore=Text", "NodeScoreAndCoin/TextCoin=Text",
             "NodeMissionTips/Mask", "NodeMissionTips/Panel/Text1=Text", "NodeMissionTips/Panel/Text2=Text",
             "BottomPanel/ButtonAtt=Button", "BottomPanel/ButtonJump=Button", "BottomPanel/ButtonSkill=Button", "BottomPanel/ButtonSkill/Image=Image",
-            "BottomPanel/ButtonProp1=Button", "BottomPanel/ButtonProp2=Button", "BottomPanel/ButtonProp3=Button", "BottomPanel/BossHp",
+            "BottomPanel/ButtonProp1=Button", "BottomPanel/ButtonProp2=Button", "BottomPanel/ButtonProp3=Button", "BottomPanel/BossHp/Panel", "BottomPanel/BossHp/Temp/Image=Image", "BottomPanel/BossHp/Text=Text",
             "LeftPanel/ButtonShield=Button", "LeftPanel/ButtonShield/TextNum=Text", "LeftPanel/ButtonShield/TextGem=Text",
             "LeftPanel/ButtonMagnet=Button", "LeftPanel/ButtonMagnet/TextNum=Text", "LeftPanel/ButtonMagnet/TextGem=Text", "GuideMask", "GiftMask");
         for (int i = 0; i < 5; i++) Widgets(ui + "/Game/TopPanel/HpPanel/Layout/Hp" + i, "Image=Image", "ImageGreen=Image");

@@ -11,9 +11,10 @@ namespace CustomET
 {
     public static class ExtensionTool
     {
+        /// <summary>An empty text (e.g. a label not yet written) reads as 0.</summary>
         public static int ToInt(this string s)
         {
-            return int.Parse(s, CultureInfo.InvariantCulture);
+            return string.IsNullOrEmpty(s) ? 0 : int.Parse(s, CultureInfo.InvariantCulture);
         }
 
         /// <summary>Reads "true"/"True"/"false"/"False", as bool.ToString and the tables write them.</summary>

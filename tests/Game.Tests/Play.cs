@@ -34,7 +34,7 @@ namespace Game.Tests
                 t.BaseType.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             folder = folder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Log.Clear();
-            Application.logMessageReceived += (text, trace, type) => Log.Add(type + ": " + text + " " + trace.Split('\n').FirstOrDefault(l => l.Contains("/src/")));
+            Application.logMessageReceived += (text, trace, type) => Log.Add(type + ": " + text + " " + string.Join(" < ", trace.Split('\n').Where(l => l.Contains("/src/")).Take(3).Select(l => l.Trim())));
             Scenes.Register(FindRoot(), folder);
             SceneManager.Load("Loading");
             Engine.Wait(5);

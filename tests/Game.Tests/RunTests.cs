@@ -123,5 +123,48 @@ namespace Game.Tests
             Assert.Equal(0, GameInfo.Instance.RoleInfo.CurHp);
             Assert.Equal("购买失败", ((TipContext)Scenes.Find("GameUICanvas/Win0").GetComponent<ContextHolder>().Context).Text);
         }
+
+        [Fact]
+        public void TheBossSpaceIsEnteredFromItsDoorAndLeftWhenTheBossIsKilled()
+        {
+            Play.StartRun();
+            for (int i = 0; i < 500 && Play.Spawned("MonsterSpaceProp") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("MonsterSpaceProp"));
+            Engine.Wait(2);
+            Assert.True(GameInfo.Instance.isBossSpace);
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            var boss = Object.FindObjectOfType<MonsterBossObs>();
+            Assert.NotNull(boss);
+            for (int i = 0; i < 200 && boss.gameObject.activeSelf; i++) boss.BeAttack();
+            Assert.Equal(1, GameInfo.Instance.MissionCheck.KillBossCounts);
+            for (int i = 0; i < 150 && GameInfo.Instance.isBossSpace; i++) Engine.Wait(1);
+            Assert.False(GameInfo.Instance.isBossSpace);
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+        }
+
+        [Fact]
+        public void FullEnergyEntersTheEnlargeSpaceWhereIceBreaksIntoCoins()
+        {
+            Play.StartRun();
+            GameInfo.Instance.RoleInfo.CurMp = GameInfo.Instance.RoleInfo.maxMp;
+            Engine.Wait(2);
+            Assert.True(GameInfo.Instance.isEnlargeSpace);
+            for (int i = 0; i < 500 && Play.Spawned("IceItem") == null; i++) Engine.Frames(1);
+            var ice = Play.Spawned("IceItem");
+            int coins = GameInfo.Instance.AccountCheck.CurCoin;
+            Engine.CallMessage(EnlargeSpaceCheck.Instance, "OnTriggerEnter", ice.GetComponentInChildren<Collider>(), true);
+            EnlargeSpaceCheck.Instance.AttackSSItem();
+            Assert.True(GameInfo.Instance.AccountCheck.CurCoin > coins);
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+        }
+
+        [Fact]
+        public void TheFirstLevelRunsItsTutorial()
+        {
+            Play.StartRun();
+            Assert.True(GameUIControl.Instance.IsGuide);
+            RunGuideController.Instance.JumpGuide();
+            Assert.True(GameInfo.Instance.IsPause);
+        }
     }
 }
