@@ -201,6 +201,8 @@ public static class Scenes
         selectLevel.LevelItems = Enumerable.Range(1, 20).Select(i => (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent/Level" + i).transform).ToList();
         selectLevel.LevelItemsContent = (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent").transform;
         Wire(selectLevel.gameObject);
+        controller.AwardsMono = Obj("Canvas/UIManager/AwardsMono", typeof(Image), typeof(AwardsMono)).GetComponent<AwardsMono>();
+        Wire(controller.AwardsMono.gameObject);
         Windows("Canvas", Obj("Canvas/UIManager").GetComponent<WinManager>());
         var pops = Obj("Canvas/UIManager").GetComponent<PopWinManager>();
         pops.AccountLevelUpGoldenAward = Window("Canvas/AccountLevelUpGoldenAward", null);
@@ -210,6 +212,10 @@ public static class Scenes
         var gift = Obj("Canvas/GiftPack1/Panel", typeof(GiftPackMono)).GetComponent<GiftPackMono>();
         gift.buyButtons = new[] { Obj("Canvas/GiftPack1/Panel/BuyButton", typeof(Button)).GetComponent<Button>() };
         Wire(gift.gameObject);
+        Holder("Canvas/ExchangeCode", typeof(ExchangeCodeContext));
+        var exchange = Obj("Canvas/ExchangeCode", typeof(ExchangeCodeMono)).GetComponent<ExchangeCodeMono>();
+        exchange.contextHolder = Obj("Canvas/ExchangeCode").GetComponent<ContextHolder>();
+        Wire(exchange.gameObject);
         Wire(Obj("Canvas/UIManager"));
         foreach (Type t in new[] { typeof(MainUIContext), typeof(RoleUIContext), typeof(ShopContext), typeof(SelectLevelUIContext),
             typeof(DressUIContext), typeof(PartnerUIContext), typeof(DicePartnerUIContext), typeof(DiceDressUIContext),

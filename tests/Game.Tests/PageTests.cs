@@ -1,0 +1,106 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using SolbeTro;
+using Slash.Unity.DataBind.Core.Presentation;
+
+namespace Game.Tests
+{
+    public class PageTests
+    {
+        static void NoErrors() { Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors)); }
+
+        static string TipText { get { return ((TipContext)Scenes.Find("Canvas/Win0").GetComponent<ContextHolder>().Context).Text; } }
+
+        [Fact]
+        public void PagesChangeAndTheLastOneComesBack()
+        {
+            Play.Start();
+            Program.Run("command UI.SetPage RoleUI");
+            Assert.Equal("shown", Program.Show("Canvas/RoleUI"));
+            Assert.Equal("hidden", Program.Show("Canvas/MainUI"));
+            Program.Run("command UI.ReturnLastPage");
+            Assert.Equal("MainUI", ContextMgr.Instance.UI.Page);
+            NoErrors();
+        }
+
+        [Fact]
+        public void VolumesAreSavedAndMoreGamesGoesToTheDevice()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Gameyinyue = 0.5f;
+            Assert.Equal("0.5", DBMgr.Instance.GetGameInfo("Gameyinyue"));
+            new GameSettingContext().MoreGame();
+            Engine.Frames(1);
+            Assert.Contains("more", AndroidJavaObject.calls);
+        }
+
+        [Fact]
+        public void TheCarouselTurnsAndARoleIsBoughtWithGems()
+        {
+            Play.Start();
+            Program.Run("command Main.rightBtn");
+            Assert.Equal(2, RoleModel.Instance.CurRoleId);
+            Program.Run("command Main.liftBtn");
+            Program.Run("command Main.liftBtn");
+            Assert.Equal(5, RoleModel.Instance.CurRoleId);
+            Program.Run("command Main.rightBtn");
+            Program.Run("command Main.rightBtn");
+            ContextMgr.Instance.UI.Gem = 500;
+            Program.Run("command Main.BuyBtn");
+            Assert.Equal(400, ContextMgr.Instance.UI.Gem);
+            Assert.Equal("1", DBMgr.Instance.GetPublicInfoDict("RoleLevel")[2]);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheRolePageUpgradesARoleWithGems()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Gem = 500;
+            Program.Run("command UI.SetPage RoleUI");
+            Program.Run("command Role.UpOne");
+            Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("RoleLevel")[1]);
+            Assert.True(ContextMgr.Instance.UI.Gem < 500);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheStaminaShopSellsStaminaForGems()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Gem = 100;
+            Program.Run("command UI.ShowPowerShop");
+            var item = Object.FindObjectsOfType<PowerShopItem>().First();
+            item.ClickBuyBtn();
+            Assert.Equal(20 + 5, ContextMgr.Instance.UI.Power);
+            Assert.True(ContextMgr.Instance.UI.Gem < 100);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheExchangeCodeRefusesACodeThatWasNotIssued()
+        {
+            Play.Start();
+            var panel = Object.FindObjectOfType<ExchangeCodeMono>();
+            ((ExchangeCodeContext)panel.contextHolder.Context).enterText = "ABCD-1234-EFGH-5678";
+            int gold = ContextMgr.Instance.UI.Gold;
+            panel.ClickSureBtn();
+            Assert.True(panel.errorTf.gameObject.activeSelf);
+            Assert.Equal(gold, ContextMgr.Instance.UI.Gold);
+            Assert.Equal("", DBMgr.Instance.GetGameInfo("ExchangeCodes"));
+        }
+
+        [Fact]
+        public void BuyingAGiftPackIsRefusedByTheDevice()
+        {
+            Play.Start();
+            var pack = PopWinManager.Instance.ShowGiftPack(5);
+            pack.ClickGetBtn();
+            Engine.Frames(2);
+            Assert.Equal("购买失败", TipText);
+            Assert.False(ShopModel.IsBought("5"));
+        }
+
+    }
+}
