@@ -116,11 +116,14 @@ public static class Scenes
         return names.Select(n => { var p = script == null ? Prefab(n) : Prefab(n, script); Wire(p); return p; }).ToArray();
     }
 
-    /// <summary>A role model: its first child holds the parts named *_head, *_body, *_hand and *_foot.</summary>
+    /// <summary>A role model: its first child holds the parts named *_head, *_body, *_hand and *_foot, and the dresses' parts (off).</summary>
     static GameObject Role(int id)
     {
         GameObject role = Prefab("Role" + id, typeof(RoleDressManager), typeof(Animator), typeof(AnimatorManager));
-        foreach (string part in new[] { "head", "body", "hand", "foot" }) NewChild(role.transform.childCount == 0 ? NewChild(role, "Model") : role.transform.GetChild(0).gameObject, "role" + id + "_" + part);
+        GameObject model = NewChild(role, "Model");
+        string[] parts = { "head", "body", "hand", "foot" };
+        foreach (string part in parts) NewChild(model, "role" + id + "_" + part);
+        for (int i = 0; i < parts.Length; i++) NewChild(model, "dress" + (i + 1) + "_" + parts[i]).SetActive(false);
         return role;
     }
 

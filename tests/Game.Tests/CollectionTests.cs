@@ -1,0 +1,78 @@
+using System.Linq;
+using Xunit;
+using SolbeTro;
+using UnityEngine;
+
+namespace Game.Tests
+{
+    public class CollectionTests
+    {
+        static void NoErrors() { Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors)); }
+
+        [Fact]
+        public void ADressIsUnlockedWornAndUpgradedWithPiecesAndGold()
+        {
+            Play.Start();
+            ItemUtil.Add(11001, 1);
+            Assert.Equal("1", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
+            ItemUtil.Add(111001, 10);
+            Program.Run("command UI.SetPage DressUI");
+            var dress = ContextMgr.Instance.Dress.DressItems.First(d => d.Id == 1);
+            dress.TapDressItem();
+            Assert.Equal("1|0|0|0", DBMgr.Instance.GetPublicInfo("RoleDress")[0]);
+            dress = ContextMgr.Instance.Dress.DressItems.First(d => d.Id == 1);
+            dress.UpLevel();
+            Assert.Equal("2", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
+            Assert.True(ContextMgr.Instance.UI.Gold < 1000);
+            NoErrors();
+        }
+
+        [Fact]
+        public void APartnerIsUnlockedWithPiecesAndEquipped()
+        {
+            Play.Start();
+            Program.Run("command UI.SetPage PartnerUI");
+            ItemUtil.Add(21001, 1);
+            Assert.Equal("1", DBMgr.Instance.GetPublicInfo("PartnerLevel")[0]);
+            ContextMgr.Instance.Partner.ParterItems[0].SelectPartner();
+            Assert.Equal(21001, ContextMgr.Instance.UI.Partner);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheFirstDressDrawIsFreeAndGivesItsFirstItem()
+        {
+            Play.Start();
+            Program.Run("command UI.SetPage DressDiceUI");
+            ContextMgr.Instance.DiceDress.ItemList[0].ToBuy();
+            Assert.Equal("False", DBMgr.Instance.GetUserDic("DiceData")[1]["IsFirst"]);
+            Assert.Equal("1", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheShopListsATabsPacksAndItsBuyButtonIsRefusedUnpaid()
+        {
+            Play.Start();
+            ContextMgr.Instance.Shop.ClickTab(1);
+            Assert.NotEmpty(ContextMgr.Instance.Shop.shopItems);
+            ContextMgr.Instance.Shop.shopItems[0].ClickBuyBtn();
+            Engine.Frames(2);
+            Assert.False(ShopModel.IsBought(ContextMgr.Instance.Shop.shopItems[0].giftPackId.ToString()));
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheGloryShopSellsTheDaysItemForGlory()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Glory = 100;
+            Program.Run("command UI.SetPage GloryShopUI");
+            var item = ContextMgr.Instance.GloryShop.DayItems[0];
+            item.ClickBuyBtn();
+            Assert.Equal(100 - item.cost, ContextMgr.Instance.UI.Glory);
+            Assert.Equal("1", DBMgr.Instance.GetConfigDic("GloryShopDay")[item.id]["state"]);
+            NoErrors();
+        }
+    }
+}
