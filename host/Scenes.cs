@@ -204,6 +204,12 @@ public static class Scenes
         selectLevel.LevelItems = Enumerable.Range(1, 20).Select(i => (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent/Level" + i).transform).ToList();
         selectLevel.LevelItemsContent = (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent").transform;
         Wire(selectLevel.gameObject);
+        controller.ActivityEggMono = Obj("Canvas/UIManager/ActivityEggMono", typeof(ActivityEggMono)).GetComponent<ActivityEggMono>();
+        controller.GloryShopMono = Obj("Canvas/GloryShopUI/GloryShop", typeof(GloryShopMono)).GetComponent<GloryShopMono>();
+        ((GloryShopMono)controller.GloryShopMono).contextHolder = Obj("Canvas/GloryShopUI").GetComponent<ContextHolder>();
+        Wire(controller.ActivityEggMono.gameObject);
+        Wire(controller.GloryShopMono.gameObject);
+        Wire(Obj("Canvas/MainUI/Power", typeof(PowerMono)));
         controller.AwardsMono = Obj("Canvas/UIManager/AwardsMono", typeof(Image), typeof(AwardsMono)).GetComponent<AwardsMono>();
         Wire(controller.AwardsMono.gameObject);
         Windows("Canvas", Obj("Canvas/UIManager").GetComponent<WinManager>());

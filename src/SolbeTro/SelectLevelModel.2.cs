@@ -239,7 +239,7 @@ namespace SolbeTro
                 }
             }
 
-            Dictionary<string, string> tempSelectPart = PartLevel[part];
+            Dictionary<string, string> tempSelectPart = PartLevel[part - 1];
             AwardsContext[] awards = GiftPackModel.GetAwardsContexts(tempSelectPart["Awards"]);
             c.AwardItems.Clear();
             foreach (AwardsContext a in awards)

@@ -86,6 +86,8 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
+        /// <summary>Its target was destroyed (safe mode then kills it, with no callbacks).</summary>
+        internal virtual bool TargetGone { get { var o = target as UnityEngine.Object; return !ReferenceEquals(o, null) && o == null; } }
         public object id;
         public object target;
         public float timeScale = 1;
@@ -240,6 +242,8 @@ namespace DG.Tweening
 
         internal Sequence() { ease = Ease.Linear; }
 
+        internal override bool TargetGone { get { return base.TargetGone || items.Any(i => i.Value.TargetGone); } }
+
         float Place(float at, Tween t)
         {
             DOTween.Remove(t);
@@ -325,8 +329,7 @@ namespace DG.Tweening
             foreach (var t in tweens.ToArray())
             {
                 if (t.updateType != type || !t.active) continue;
-                var o = t.target as UnityEngine.Object;
-                if (!ReferenceEquals(o, null) && o == null) { t.Kill(false); continue; }
+                if (t.TargetGone) { t.Kill(false); continue; }
                 try { t.Update((t.independent ? unscaled : dt) * timeScale); }
                 catch (Exception e) { Debug.LogException(e); }
             }

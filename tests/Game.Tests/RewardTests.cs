@@ -1,0 +1,150 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using SolbeTro;
+using CustomET;
+using Slash.Unity.DataBind.Core.Presentation;
+
+namespace Game.Tests
+{
+    public class RewardTests
+    {
+        static void NoErrors() { Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors)); }
+
+        /// <summary>A list item's view, as the page's item template holds it: the script and the holder of the item's context.</summary>
+        static T ItemView<T>(object context) where T : MonoBehaviour
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.AddComponent<RectTransform>();
+            go.AddComponent<ContextHolder>().Context = context;
+            Scenes.Wire(go.AddComponent<T>().gameObject);
+            typeof(T).GetField("contextHolder").SetValue(go.GetComponent<T>(), go.GetComponent<ContextHolder>());
+            return go.GetComponent<T>();
+        }
+
+        [Fact]
+        public void AFinishedDailyTaskIsClaimedForItsRewardsAndActivity()
+        {
+            Play.Start();
+            int task = DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState").First(kv => kv.Value == "1").Key;
+            var type = (EveryDayTaskType)DBMgr.Instance.GetConfigDic("EveryDayTask")[task]["type"].ToInt();
+            AchievementCheckManager.Instance.Check(type, 100);
+            ContextMgr.Instance.EveryDayTask.OnShow();
+            var item = ContextMgr.Instance.EveryDayTask.Items.First(i => i.id == task);
+            Assert.Equal(EveryDayTaskState.FinishNotGeted, item.eveyDayTaskState);
+            int gold = ContextMgr.Instance.UI.Gold;
+            ItemView<EveryDayTaskItemMono>(item).ClickGetBtn();
+            Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
+            Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState")[task]);
+            Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("EveryDayTaskActivity"));
+            NoErrors();
+        }
+
+        [Fact]
+        public void AReachedAchievementIsClaimedOnce()
+        {
+            Play.Start();
+            AchievementCheckManager.Instance.Check(AchievementType.ShouJiJinBi, 10);
+            ContextMgr.Instance.Achievement.OnShow();
+            var item = ContextMgr.Instance.Achievement.Items.First(i => i.id == 11);
+            Assert.Equal(AchievementState.FinishNotGeted, item.achievementState);
+            int gold = ContextMgr.Instance.UI.Gold;
+            ItemView<AchievementItemMono>(item).ClickGetBtn();
+            Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
+            Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("AchievementCurState")[11]);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheSilverEggIsClaimedAndItsCountdownStarts()
+        {
+            Play.Start();
+            int gold = ContextMgr.Instance.UI.Gold;
+            var eggs = (ActivityEggMono)UIControllerMono.Instance.ActivityEggMono;
+            eggs.Show();
+            eggs.ClickGetBtnLeft();
+            Assert.True(ContextMgr.Instance.UI.Gold > gold);
+            Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("ActivityEggLeftLastLingQuTime"));
+            NoErrors();
+        }
+
+        [Fact]
+        public void AnAccountSkillIsUpgradedWithGold()
+        {
+            Play.Start();
+            var skill = ContextMgr.Instance.BuyPlayAccountSkill.AccountSkillContext;
+            skill.ClickTab("1");
+            int gold = ContextMgr.Instance.UI.Gold;
+            skill.ClickUpGradeBtn();
+            Assert.True(ContextMgr.Instance.UI.Gold < gold);
+            Assert.Equal("1", DBMgr.Instance.GetPublicInfoDict("AccountSkillLvl")[1]);
+            NoErrors();
+        }
+
+        [Fact]
+        public void AnOpenPropIsBoughtThenTheEndlessRunStartsWithIt()
+        {
+            Play.Start();
+            Program.Run("command Main.IntoGame");
+            Program.Run("command UI.SetPage MainUI");
+            Program.Run("command Main.IntoWujin");
+            Program.Run("command GloryShop.ToGo");
+            Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
+            var prop = ContextMgr.Instance.OpenProp.Items[0];
+            prop.ClickBuyBtn();
+            Assert.Equal(500, 1000 - ContextMgr.Instance.UI.Gold);
+            Assert.Equal("1", DBMgr.Instance.GetPublicInfo("OpenPropCount")[0]);
+            ContextMgr.Instance.OpenProp.InToGame();
+            Engine.Wait(5);
+            Assert.Equal("RunScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.Equal(FightType.overLess, GlobalVarMgr.CurFightType);
+            NoErrors();
+        }
+
+        [Fact]
+        public void ATreasureMapIsChosenAndItsRunStarts()
+        {
+            Play.Start();
+            Program.Run("command Main.IntoGame");
+            Program.Run("command UI.SetPage MainUI");
+            Program.Run("command Main.IntoFindGem");
+            ContextMgr.Instance.FindGem.Items[0].OnClickBtn();
+            Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
+            ContextMgr.Instance.OpenProp.InToGame();
+            Engine.Wait(5);
+            Assert.Equal(FightType.findGem, GlobalVarMgr.CurFightType);
+            Assert.Equal("RunScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheLevelSelectTurnsOnlyToOpenedParts()
+        {
+            Play.Start();
+            Program.Run("command Main.IntoGame");
+            Program.Run("command SelectLevel.SelectPartDown");
+            Assert.Equal(1, ContextMgr.Instance.SelectLevel.CurPart.Id);
+            for (int level = 1; level <= 20; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
+            Program.Run("command UI.SetPage MainUI");
+            Program.Run("command Main.IntoGame");
+            Assert.Equal(2, ContextMgr.Instance.SelectLevel.CurPart.Id);
+            Assert.Equal(40, ContextMgr.Instance.SelectLevel.CurPart.AwardItems[0].itemCount);
+            Program.Run("command SelectLevel.SelectPartUp");
+            Assert.Equal(1, ContextMgr.Instance.SelectLevel.CurPart.Id);
+            Program.Run("command SelectLevel.SelectPartDown");
+            Assert.Equal(2, ContextMgr.Instance.SelectLevel.CurPart.Id);
+            NoErrors();
+        }
+
+        [Fact]
+        public void StaminaComesBackOverTime()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Power = 10;
+            DBMgr.Instance.SaveGameInfo("PowerLastAddTime", System.DateTime.Now.AddMinutes(-12).Ticks.ToString());
+            Program.Run("command UI.SetPage RoleUI");
+            Program.Run("command UI.SetPage MainUI");
+            Assert.Equal(12, ContextMgr.Instance.UI.Power);
+        }
+    }
+}
