@@ -104,11 +104,12 @@ public static class Scenes
     }
 
     /// <summary>A pool and its prefabs: each prefab an object carrying the given scripts.</summary>
-    static void Pool(string name, params GameObject[] prefabs)
+    static GameObject Pool(string name, params GameObject[] prefabs)
     {
-        var pool = Obj(name).AddComponent<PathologicalGames.SpawnPool>();
+        var pool = Obj(name).GetComponent<PathologicalGames.SpawnPool>() ?? Obj(name).AddComponent<PathologicalGames.SpawnPool>();
         pool.poolName = name;
         foreach (GameObject prefab in prefabs) pool.CreatePrefabPool(prefab.transform);
+        return pool.gameObject;
     }
 
     static GameObject[] Prefabs(Type script, params string[] names)
@@ -132,6 +133,21 @@ public static class Scenes
     {
         wins.Winss = new[] { typeof(TipContext), typeof(ItemTipContext), typeof(ItemTipContext), typeof(ItemCostContext), typeof(ItemToPieceContext) }
             .Select((t, i) => Window(canvas + "/Win" + i, t)).ToList();
+    }
+
+    /// <summary>The gift pack windows that PopWinManager shows the packs in, by the packs' PrefabId.</summary>
+    static void GiftPacks(string canvas, PopWinManager pops)
+    {
+        pops.GiftPacks = Enumerable.Range(1, 14).Select(i =>
+        {
+            string path = canvas + "/GiftPack" + i;
+            var window = Window(path, null);
+            var gift = Obj(path + "/Panel", typeof(GiftPackMono)).GetComponent<GiftPackMono>();
+            gift.buyButtons = new[] { Obj(path + "/Panel/BuyButton", typeof(Button)).GetComponent<Button>() };
+            Wire(gift.gameObject);
+            Wire(Obj(path + "/Panel/CountDown", typeof(CountDownAndShow)));
+            return window;
+        }).ToList();
     }
 
     /// <summary>A pop-up window (hidden at start) with the context holder its context goes to.</summary>
@@ -217,10 +233,7 @@ public static class Scenes
         pops.AccountLevelUpGoldenAward = Window("Canvas/AccountLevelUpGoldenAward", null);
         pops.AccountLevelUpPowerAward = Window("Canvas/AccountLevelUpPowerAward", null);
         pops.AccountLevelUpItemAward = Window("Canvas/AccountLevelUpItemAward", null);
-        pops.GiftPacks = new System.Collections.Generic.List<Devdog.InventorySystem.UI.UIWindow> { Window("Canvas/GiftPack1", null) };
-        var gift = Obj("Canvas/GiftPack1/Panel", typeof(GiftPackMono)).GetComponent<GiftPackMono>();
-        gift.buyButtons = new[] { Obj("Canvas/GiftPack1/Panel/BuyButton", typeof(Button)).GetComponent<Button>() };
-        Wire(gift.gameObject);
+        GiftPacks("Canvas", pops);
         Holder("Canvas/ExchangeCode", typeof(ExchangeCodeContext));
         var exchange = Obj("Canvas/ExchangeCode", typeof(ExchangeCodeMono)).GetComponent<ExchangeCodeMono>();
         exchange.contextHolder = Obj("Canvas/ExchangeCode").GetComponent<ContextHolder>();
@@ -273,8 +286,8 @@ public static class Scenes
         Obj("DirectionalLight", typeof(Light));
         Obj("CameraMgr/MainCamera", typeof(Camera), typeof(CameraFollow));
         Obj("CameraMgr", typeof(CameraMgr));
-        Pool("CharactersPool", Enumerable.Range(1, 5).Select(Role).Concat(new[] { Skateboard() })
-            .Concat(Prefabs(null, "LuckyFairy", "Partner1", "Partner2", "Partner3", "Partner4")).ToArray());
+        Pool("CharactersPool", Enumerable.Range(1, 5).Select(Role).Concat(new[] { Skateboard(), Prefab("LuckyFairy", typeof(Animator), typeof(FairyAnimator)) })
+            .Concat(Prefabs(null, "Partner1", "Partner2", "Partner3", "Partner4")).ToArray());
         Pool("ItemsPool",
             Item("SmallCoinProp", typeof(CoinProp), 1), Item("MiddleCoinProp", typeof(CoinProp), 2), Item("ChangeToCoinProp", typeof(CoinProp), 2),
             Item("ScoreProp", typeof(ScoreProp), 3), Item("MiddleLoveScoreProp", typeof(ScoreProp), 4), Item("BloodProp", typeof(BloodProp)),
@@ -282,6 +295,9 @@ public static class Scenes
             Item("MonsterSpaceProp", typeof(MonsterSpaceProp)), Item("MonsterSpaceExitProp", typeof(MonsterSpaceExitProp)),
             Item("Monster_slm", typeof(SpringMonsObs), 1), Item("Monster_xrz", typeof(StayMonsterObs), 2), Item("KillHelperSnowman", typeof(KillHelperObs), 3),
             Item("FlyCutter", typeof(FlyCutterObs), 4), Item("Monster_big_boss", typeof(MonsterBossObs)), Item("IceItem", typeof(SpecialSpaceItem), 0, "RoadCollider"));
+        GameObject giftBag = Item("GiftBagProp", typeof(GiftBagProp));
+        giftBag.GetComponent<GiftBagProp>().Type = GiftBagProp.GiftType.Leishen;
+        Pool("ItemsPool", giftBag);
         Pool("RoadPool", Road("Road_Flat"));
         string[] roleEffects = Enumerable.Range(1, 5).SelectMany(i => new[] { "Attack" + i + "_1", "Attack" + i + "_2", "Attack" + i + "_3", "Skill" + i, "Start" + i }).ToArray();
         Pool("ParticlePool", Prefabs(typeof(ParticleSystem), roleEffects.Concat(new[] { "ATM3_HuDun(xg)", "BianShen_C", "C_JB", "C_JF", "HuiChen_FX",
@@ -381,7 +397,14 @@ public static class Scenes
         for (int i = 0; i < 3; i++) Widgets(ui + "/ResultWinPanel/Panel/PlayerTemp/Player" + i, player);
         Widgets(ui + "/RewardPanel", "Panel/ScrollView/Viewport/Content", "Panel/ImageSelete=Image", "Panel/ImageSelete2=Image", "Panel/ButtonStop=Button",
             "Panel/ButtonReceive=Button", "Panel/ButtonReceive/Text=Text", "Panel/ButtonReceive/TextTips=Text", "Panel/ButtonSure=Button", "Panel/ButtonClose=Button",
-            "EffectLeft", "EffectMid", "EffectRight", "TextBack=Text", "Mask=Button");
+            "EffectLeft", "EffectMid", "EffectRight", "TextBack=Text", "Mask=Button", "Panel/ImageSelete=Button");
+        Obj(ui + "/RewardPanel/Panel/ImageSelete").transform.localPosition = new Vector3(400, 0, 0);
+        for (int row = 0; row < 5; row++)
+        {
+            string path = ui + "/RewardPanel/Panel/ScrollView/Viewport/Content/Row" + row;
+            for (int cell = 0; cell < 4; cell++) Widgets(path + "/Viewport/Content/Cell" + cell, "Icon=Image", "Icon/Text=Text");
+            Obj(path).transform.localPosition = new Vector3(0, -60 * row, 0);
+        }
         Obj(ui + "/Game", typeof(PanelGameControl));
         Obj(ui + "/MenuPanel", typeof(PanelMenuControl));
         Obj(ui + "/DeathPanel", typeof(PanelDeathControl));
@@ -393,8 +416,9 @@ public static class Scenes
         Obj(ui + "/TipMono", typeof(TipMono));
         Obj("GameUICanvas/GiftPack", typeof(GameUIGiftControl));
         foreach (var panel in Obj("GameUICanvas").GetComponentsInChildren<MonoBehaviour>(true)) Wire(panel.gameObject, 1);
-        Obj("GameUICanvas", typeof(GameUIControl), typeof(WinManager));
+        Obj("GameUICanvas", typeof(GameUIControl), typeof(WinManager), typeof(PopWinManager));
         Windows("GameUICanvas", Obj("GameUICanvas").GetComponent<WinManager>());
+        GiftPacks("GameUICanvas", Obj("GameUICanvas").GetComponent<PopWinManager>());
     }
 
     /// <summary>What the pages' bindings did in the scene: the page object named by UI.Page is the one shown.</summary>

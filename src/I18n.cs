@@ -67,7 +67,7 @@ public class I18n : Singleton<I18n>
 		var Dic = ByteToDic(bytes);
 		// Indexer assignment replaces any earlier table under the same key instead of merging with
 		// it.
-		m_mapLang[lang] = Dic;
+		m_mapLang[Lang] = Dic;
 	}
 
 

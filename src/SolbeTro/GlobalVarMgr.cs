@@ -10,7 +10,15 @@ namespace SolbeTro
         /// <summary>Which scene the loading screen loads next.</summary>
         public static LoadingType loadingSceneType = LoadingType.type_UIScene;
         public static FightType CurFightType = FightType.common;
-        public static int CurLevel = 1;
+        /// <summary>The level chosen on the level select, the one being played; 1 until one is chosen.</summary>
+        public static int CurLevel
+        {
+            get
+            {
+                SelectLevelUIContext selectLevel = ContextMgr.Instance.SelectLevel;
+                return selectLevel != null && selectLevel.CurLevel != null ? selectLevel.CurLevel.Id : 1;
+            }
+        }
         public static bool IsWinBack = false;
         public static bool isFirstIntoUI = true;
         /// <summary>The first page shown, empty until one is.</summary>

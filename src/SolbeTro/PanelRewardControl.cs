@@ -132,6 +132,7 @@ namespace SolbeTro
                 buttonReceive.interactable = true;
                 Singleton<PanelRewardModel>.Instance.Init();
                 Singleton<PanelRewardModel>.Instance.LoadConfig(GlobalVarMgr.CurLevel);
+                SetCanBuyAll();
                 InitRewards();
                 if (PanelResultWinControl.Instance.lastSeleteLevelType == 0)
                 {

@@ -41,10 +41,11 @@ namespace Game.Tests
             return folder;
         }
 
-        /// <summary>From the main page into level 1, until the role runs.</summary>
-        public static void StartRun()
+        /// <summary>From the main page into the first level not passed (level 1 runs its tutorial), until the role runs.</summary>
+        public static void StartRun(int levelsPassed = 0)
         {
             Start();
+            for (int level = 1; level <= levelsPassed; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
             Program.Run("command Main.IntoGame");
             Program.Run("command SelectLevel.ToGo");
             for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);

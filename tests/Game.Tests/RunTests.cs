@@ -72,11 +72,44 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TakingTheGoalWinsTheLevelAndShowsTheResult()
+        public void TakingTheGoalWinsTheLevelAndTheRouletteLeadsBackToTheLevels()
         {
             Play.StartRun();
             int gold = ContextMgr.Instance.UI.Gold;
             Program.Touch(Play.Spawned("SmallCoinProp"));
+            WinAndStopTheRoulette();
+            Assert.True(ContextMgr.Instance.UI.Gold > gold);
+            Assert.NotEqual("0", DBMgr.Instance.GetPublicInfo("AllLevelData")[0]);
+            Program.Run("click GameUICanvas/GameUI/RewardPanel/Panel/ButtonSure");
+            Engine.Wait(5);
+            Assert.Equal("SelectLevelUI", ContextMgr.Instance.UI.Page);
+        }
+
+        [Fact]
+        public void BuyingAllTheRouletteRewardsOnTheThirdLevelIsRefusedByTheDevice()
+        {
+            Play.StartRun(levelsPassed: 2);
+            WinAndStopTheRoulette();
+            Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/RewardPanel/Panel/ButtonReceive"));
+            Program.Run("click GameUICanvas/GameUI/RewardPanel/Panel/ButtonReceive");
+            Assert.Equal("购买失败", ((TipContext)Scenes.Find("GameUICanvas/Win0").GetComponent<ContextHolder>().Context).Text);
+            Assert.Equal("0", DBMgr.Instance.GetPublicInfo("GiftBuyLevel")[2]);
+        }
+
+        [Fact]
+        public void TheGiftBagOnTheSecondLevelOffersTheFreeLeishenPack()
+        {
+            Play.StartRun(levelsPassed: 1);
+            for (int i = 0; i < 500 && Play.Spawned("GiftBagProp") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("GiftBagProp"));
+            Assert.True(GameInfo.Instance.IsPause);
+            Assert.Equal("True", DBMgr.Instance.GetPublicInfoDict("LeiShenFreeGetted")[2]);
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+        }
+
+        /// <summary>Through the track's end to the goal, the result and the roulette, which the player stops.</summary>
+        static void WinAndStopTheRoulette()
+        {
             Play.PassSection();
             Play.PassSection();
             RoleController.Instance.transform.position = new Vector3(Play.Spawned("Section:3").transform.position.x + 30, 0, 0);
@@ -84,9 +117,11 @@ namespace Game.Tests
             Program.Touch(Play.Spawned("WinProp"));
             Engine.Wait(2);
             Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultWinPanel"));
+            for (int i = 0; i < 30 && Program.Show("GameUICanvas/GameUI/RewardPanel") != "shown"; i++) Engine.Wait(1);
+            Engine.Wait(3);
+            Program.Run("click GameUICanvas/GameUI/RewardPanel/Panel/ButtonStop");
+            for (int i = 0; i < 60 && Program.Show("GameUICanvas/GameUI/RewardPanel/Panel/ButtonStop") == "shown"; i++) Engine.Wait(1);
             Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
-            Assert.True(ContextMgr.Instance.UI.Gold > gold);
-            Assert.True(DBMgr.Instance.GetPublicInfo("AllLevelData")[0] != "0", ContextMgr.Instance.SelectLevel.CurLevel.Id + " " + ContextMgr.Instance.SelectLevel.CurLevel.type + " " + string.Join(",", DBMgr.Instance.GetPublicInfo("AllLevelData")));
         }
 
         [Fact]
@@ -113,8 +148,7 @@ namespace Game.Tests
         [Fact]
         public void APaidReviveIsRefusedByTheDevice()
         {
-            Play.StartRun();
-            GlobalVarMgr.CurLevel = 5;
+            Play.StartRun(levelsPassed: 4);
             DBMgr.Instance.SaveGameInfo("FreeRebornCount", "1");
             DBMgr.Instance.SaveGameInfo("IsFirstFreeReborn", "False");
             GameInfo.Instance.RoleInfo.CurHp = 0;
@@ -165,6 +199,42 @@ namespace Game.Tests
             Assert.True(GameUIControl.Instance.IsGuide);
             RunGuideController.Instance.JumpGuide();
             Assert.True(GameInfo.Instance.IsPause);
+        }
+
+        [Fact]
+        public void TheSkillShieldAndMagnetButtonsWork()
+        {
+            Play.StartRun(levelsPassed: 1);
+            ContextMgr.Instance.UI.Gem = 100;
+            Program.Run("key X");
+            Assert.True(KillHelperCheck.Instance.KillHelperState);
+            Program.Run("click " + Hud + "LeftPanel/ButtonShield");
+            Assert.True(RoleController.Instance.isOneceShield);
+            Program.Run("click " + Hud + "LeftPanel/ButtonMagnet");
+            Assert.True(RoleController.Instance.isMagnet);
+            Assert.True(ContextMgr.Instance.UI.Gem < 100);
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+        }
+
+        [Fact]
+        public void AnEndlessRunEndsInItsResultWithRecordAndGlory()
+        {
+            Play.Start();
+            Program.Run("command Main.IntoGame");
+            Program.Run("command UI.SetPage MainUI");
+            Program.Run("command Main.IntoWujin");
+            Program.Run("command GloryShop.ToGo");
+            ContextMgr.Instance.OpenProp.InToGame();
+            for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("SmallCoinProp"));
+            Engine.Wait(2);
+            GameInfo.Instance.RoleInfo.CurHp = 0;
+            Engine.Wait(4.5f);
+            Program.Run("click GameUICanvas/GameUI/DeathPanel/BGPanel/ButtonClose");
+            Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultEndlessPanel"));
+            Assert.True(ContextMgr.Instance.UI.Glory >= 10);
+            Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("HighestWuJinDistance"));
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
         }
     }
 }

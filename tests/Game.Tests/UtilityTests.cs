@@ -12,5 +12,22 @@ namespace Game.Tests
             Assert.True(MD5Hash.Verify("abc", hash));
             Assert.False(MD5Hash.Verify("abd", hash));
         }
+
+        [Fact]
+        public void APoCatalogueBecomesAPackThatTranslatesText()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "i18n-" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            string po = System.IO.Path.Combine(dir, "en.po");
+            System.IO.File.WriteAllText(po, "msgid \"开始\"\nmsgstr \"Start\"\nmsgid \"退出\"\nmsgstr \"\"\n");
+            var i18n = new I18n();
+            string pack = System.IO.Path.Combine(dir, "en.bytes");
+            i18n.DictionaryToByte(i18n.PoToDictionary(po), pack);
+            i18n.Load(ELang.EN, System.IO.File.ReadAllBytes(pack));
+            i18n.lang = ELang.EN;
+            Assert.Equal("Start", i18n.GetText("开始"));
+            Assert.Equal("退出", i18n.GetText("退出"));
+            Assert.Equal("其他", i18n.GetText("其他"));
+        }
     }
 }
