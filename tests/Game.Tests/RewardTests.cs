@@ -146,5 +146,57 @@ namespace Game.Tests
             Program.Run("command UI.SetPage MainUI");
             Assert.Equal(12, ContextMgr.Instance.UI.Power);
         }
+
+        [Fact]
+        public void LevelUpRewardsComeGoldenThenPower()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Level = 2;
+            int gold = ContextMgr.Instance.UI.Gold, power = ContextMgr.Instance.UI.Power;
+            PopWinManager.Instance.Show(PopWinManager.Instance.AccountLevelUpGoldenAward, AccountLevelUpGoldenAwardModel.Instance.GetContext());
+            ContextMgr.Instance.AccountLevelUpGoldenAward.ClickGetBtn();
+            Assert.Equal(gold + 200, ContextMgr.Instance.UI.Gold);
+            Assert.True(PopWinManager.Instance.AccountLevelUpPowerAward.isVisible);
+            ContextMgr.Instance.AccountLevelUpPowerAward.ClickGetBtn();
+            Assert.Equal(power + 5, ContextMgr.Instance.UI.Power);
+            NoErrors();
+        }
+
+        [Fact]
+        public void ANewDayRefreshesTheDailyTasks()
+        {
+            string folder = Play.Start();
+            var chosen = DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState").Where(kv => kv.Value == "1").Select(kv => kv.Key).ToList();
+            Assert.Equal(4, chosen.Count);
+            DBMgr.Instance.SavePublicInfo("EveryDayTaskCurState", chosen[0], "2");
+            DBMgr.Instance.SaveGameInfo("LastRefreshTime", System.DateTime.Now.AddDays(-1).Ticks.ToString());
+            Play.Start(folder);
+            Assert.Equal(4, DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState").Count(kv => kv.Value == "1"));
+            Assert.True(System.DateTime.Now.Ticks - long.Parse(DBMgr.Instance.GetGameInfo("LastRefreshTime")) < System.TimeSpan.TicksPerMinute);
+        }
+
+        [Fact]
+        public void TheGuideLeadsANewPlayerFromTheMainPageToTheFirstLevel()
+        {
+            Play.Start();
+            Assert.True(GuideControl.Instance.IsGuiding);
+            UnityEngine.EventSystems.EventSystem.Tap(Scenes.Find("Canvas/MainUI/Main/RightPanel/btngo"));
+            Assert.False(GuideControl.Instance.IsGuiding);
+            Program.Run("command Main.IntoGame");
+            Assert.NotNull(GuideControl.Instance.GetComponent<GuideFirstGame>());
+            Assert.True(GuideControl.Instance.IsGuiding);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheDaysGloryItemsAreRefreshedForGems()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Gem = 10;
+            Program.Run("command UI.SetPage GloryShopUI");
+            ContextMgr.Instance.GloryShop.ClickDayRefreshBtn();
+            Assert.Equal(7, ContextMgr.Instance.UI.Gem);
+            NoErrors();
+        }
     }
 }

@@ -49,6 +49,12 @@ namespace Game.Tests
             Assert.Null(Play.Spawned("SmallCoinProp001"));
             Program.Touch(Play.Spawned("MagnetProp"));
             Assert.True(RoleController.Instance.isMagnet);
+            GameInfo.Instance.RoleInfo.CurHp = 1;
+            Program.Touch(Play.Spawned("BloodProp"));
+            Assert.Equal(2, GameInfo.Instance.RoleInfo.CurHp);
+            for (int i = 0; i < 500 && Play.Spawned("ShieldProp") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("ShieldProp"));
+            Assert.True(RoleController.Instance.isOneceShield || RoleController.Instance.isShield);
         }
 
         [Fact]
@@ -234,6 +240,28 @@ namespace Game.Tests
             Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultEndlessPanel"));
             Assert.True(ContextMgr.Instance.UI.Glory >= 10);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("HighestWuJinDistance"));
+            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+        }
+
+        [Fact]
+        public void ATreasureHuntEndsInItsResultAndLeadsBackToTheMaps()
+        {
+            Play.Start();
+            Program.Run("command Main.IntoGame");
+            Program.Run("command UI.SetPage MainUI");
+            Program.Run("command Main.IntoFindGem");
+            ContextMgr.Instance.FindGem.Items[0].OnClickBtn();
+            ContextMgr.Instance.OpenProp.InToGame();
+            for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("SmallCoinProp"));
+            GameInfo.Instance.RoleInfo.CurHp = 0;
+            Engine.Wait(4.5f);
+            Program.Run("click GameUICanvas/GameUI/DeathPanel/BGPanel/ButtonClose");
+            Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultXunBaoPanel"));
+            Assert.Equal("1", Program.Show("GameUICanvas/GameUI/ResultXunBaoPanel/Panel/TextGold"));
+            Program.Run("click GameUICanvas/GameUI/ResultXunBaoPanel/Panel/Button");
+            Engine.Wait(5);
+            Assert.Equal("FindGemUI", ContextMgr.Instance.UI.Page);
             Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
         }
     }

@@ -29,5 +29,26 @@ namespace Game.Tests
             Assert.Equal("退出", i18n.GetText("退出"));
             Assert.Equal("其他", i18n.GetText("其他"));
         }
+
+        [Fact]
+        public void EventsReachTheirListenersUntilRemoved()
+        {
+            var events = new EventDispatcher();
+            object got = null;
+            EventDispatcherDelegate listener = e => got = e;
+            events.AddListener("ShowEffect", listener);
+            events.Dispatch("ShowEffect", 2);
+            Assert.Equal(2, got);
+            events.RemoveListener("ShowEffect", listener);
+            events.Dispatch("ShowEffect", 3);
+            Assert.Equal(2, got);
+        }
+
+        [Fact]
+        public void TextConvertsToColoursAndTrims()
+        {
+            Assert.Equal(new UnityEngine.Color(1, 0, 0, 1), "FF0000FF".ToColor());
+            Assert.Equal("b", "[b]".TrimBoth("[", "]"));
+        }
     }
 }
