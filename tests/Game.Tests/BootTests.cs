@@ -15,7 +15,7 @@ namespace Game.Tests
             Assert.Equal(1000, ContextMgr.Instance.UI.Gold);
             Assert.Equal(20, ContextMgr.Instance.UI.Power);
             Assert.Equal("UI", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-            Assert.Empty(Play.Errors);
+            Play.NoErrors();
         }
 
         [Fact]

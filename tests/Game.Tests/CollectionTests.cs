@@ -7,8 +7,6 @@ namespace Game.Tests
 {
     public class CollectionTests
     {
-        static void NoErrors() { Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors)); }
-
         [Fact]
         public void ADressIsUnlockedWornAndUpgradedWithPiecesAndGold()
         {
@@ -24,7 +22,7 @@ namespace Game.Tests
             dress.UpLevel();
             Assert.Equal("2", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
             Assert.True(ContextMgr.Instance.UI.Gold < 1000);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -36,7 +34,7 @@ namespace Game.Tests
             Assert.Equal("1", DBMgr.Instance.GetPublicInfo("PartnerLevel")[0]);
             ContextMgr.Instance.Partner.ParterItems[0].SelectPartner();
             Assert.Equal(21001, ContextMgr.Instance.UI.Partner);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -47,7 +45,7 @@ namespace Game.Tests
             ContextMgr.Instance.DiceDress.ItemList[0].ToBuy();
             Assert.Equal("False", DBMgr.Instance.GetUserDic("DiceData")[1]["IsFirst"]);
             Assert.Equal("1", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -59,7 +57,7 @@ namespace Game.Tests
             ContextMgr.Instance.Shop.shopItems[0].ClickBuyBtn();
             Engine.Frames(2);
             Assert.False(ShopModel.IsBought(ContextMgr.Instance.Shop.shopItems[0].giftPackId.ToString()));
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -72,7 +70,7 @@ namespace Game.Tests
             item.ClickBuyBtn();
             Assert.Equal(100 - item.cost, ContextMgr.Instance.UI.Glory);
             Assert.Equal("1", DBMgr.Instance.GetConfigDic("GloryShopDay")[item.id]["state"]);
-            NoErrors();
+            Play.NoErrors();
         }
     }
 }

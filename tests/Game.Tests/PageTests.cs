@@ -8,8 +8,6 @@ namespace Game.Tests
 {
     public class PageTests
     {
-        static void NoErrors() { Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors)); }
-
         static string TipText { get { return ((TipContext)Scenes.Find("Canvas/Win0").GetComponent<ContextHolder>().Context).Text; } }
 
         [Fact]
@@ -21,7 +19,7 @@ namespace Game.Tests
             Assert.Equal("hidden", Program.Show("Canvas/MainUI"));
             Program.Run("command UI.ReturnLastPage");
             Assert.Equal("MainUI", ContextMgr.Instance.UI.Page);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -50,7 +48,7 @@ namespace Game.Tests
             Program.Run("command Main.BuyBtn");
             Assert.Equal(400, ContextMgr.Instance.UI.Gem);
             Assert.Equal("1", DBMgr.Instance.GetPublicInfoDict("RoleLevel")[2]);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -62,7 +60,7 @@ namespace Game.Tests
             Program.Run("command Role.UpOne");
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("RoleLevel")[1]);
             Assert.True(ContextMgr.Instance.UI.Gem < 500);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -75,7 +73,7 @@ namespace Game.Tests
             item.ClickBuyBtn();
             Assert.Equal(20 + 5, ContextMgr.Instance.UI.Power);
             Assert.True(ContextMgr.Instance.UI.Gem < 100);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]

@@ -74,5 +74,8 @@ namespace Game.Tests
 
         /// <summary>The errors and exceptions the game logged since the launch.</summary>
         public static string[] Errors { get { return Log.Where(l => l.StartsWith("Error") || l.StartsWith("Exception")).ToArray(); } }
+
+        /// <summary>Fails with the logged errors, if any.</summary>
+        public static void NoErrors() { Xunit.Assert.True(Errors.Length == 0, string.Join("\n", Errors)); }
     }
 }

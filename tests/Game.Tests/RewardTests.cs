@@ -9,8 +9,6 @@ namespace Game.Tests
 {
     public class RewardTests
     {
-        static void NoErrors() { Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors)); }
-
         /// <summary>A list item's view, as the page's item template holds it: the script and the holder of the item's context.</summary>
         static T ItemView<T>(object context) where T : MonoBehaviour
         {
@@ -37,7 +35,7 @@ namespace Game.Tests
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState")[task]);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("EveryDayTaskActivity"));
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -52,7 +50,7 @@ namespace Game.Tests
             ItemView<AchievementItemMono>(item).ClickGetBtn();
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("AchievementCurState")[11]);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -65,7 +63,7 @@ namespace Game.Tests
             eggs.ClickGetBtnLeft();
             Assert.True(ContextMgr.Instance.UI.Gold > gold);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("ActivityEggLeftLastLingQuTime"));
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -78,7 +76,7 @@ namespace Game.Tests
             skill.ClickUpGradeBtn();
             Assert.True(ContextMgr.Instance.UI.Gold < gold);
             Assert.Equal("1", DBMgr.Instance.GetPublicInfoDict("AccountSkillLvl")[1]);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -98,7 +96,7 @@ namespace Game.Tests
             Engine.Wait(5);
             Assert.Equal("RunScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             Assert.Equal(FightType.overLess, GlobalVarMgr.CurFightType);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -114,7 +112,7 @@ namespace Game.Tests
             Engine.Wait(5);
             Assert.Equal(FightType.findGem, GlobalVarMgr.CurFightType);
             Assert.Equal("RunScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -133,7 +131,7 @@ namespace Game.Tests
             Assert.Equal(1, ContextMgr.Instance.SelectLevel.CurPart.Id);
             Program.Run("command SelectLevel.SelectPartDown");
             Assert.Equal(2, ContextMgr.Instance.SelectLevel.CurPart.Id);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -159,7 +157,7 @@ namespace Game.Tests
             Assert.True(PopWinManager.Instance.AccountLevelUpPowerAward.isVisible);
             ContextMgr.Instance.AccountLevelUpPowerAward.ClickGetBtn();
             Assert.Equal(power + 5, ContextMgr.Instance.UI.Power);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -185,7 +183,7 @@ namespace Game.Tests
             Program.Run("command Main.IntoGame");
             Assert.NotNull(GuideControl.Instance.GetComponent<GuideFirstGame>());
             Assert.True(GuideControl.Instance.IsGuiding);
-            NoErrors();
+            Play.NoErrors();
         }
 
         [Fact]
@@ -196,7 +194,7 @@ namespace Game.Tests
             Program.Run("command UI.SetPage GloryShopUI");
             ContextMgr.Instance.GloryShop.ClickDayRefreshBtn();
             Assert.Equal(7, ContextMgr.Instance.UI.Gem);
-            NoErrors();
+            Play.NoErrors();
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Game.Tests
             Assert.NotNull(Play.Spawned("Road_Flat"));
             Assert.NotNull(Play.Spawned("SmallCoinProp"));
             Assert.NotEqual("", Scenes.Find(Hud + "TopPanel/BGTarget/Panel1/Text").GetComponent<UnityEngine.UI.Text>().text);
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
         }
 
         [Fact]
@@ -72,7 +72,7 @@ namespace Game.Tests
             RoleController.Instance.character.isGrounded = true;
             Program.Run("key A");
             Engine.Frames(3);
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
             Assert.False(monster.GetComponent<MonsterObs>().isActive);
             Assert.True(GameInfo.Instance.AccountCheck.CurScore > score);
         }
@@ -110,7 +110,7 @@ namespace Game.Tests
             Program.Touch(Play.Spawned("GiftBagProp"));
             Assert.True(GameInfo.Instance.IsPause);
             Assert.Equal("True", DBMgr.Instance.GetPublicInfoDict("LeiShenFreeGetted")[2]);
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
         }
 
         /// <summary>Through the track's end to the goal, the result and the roulette, which the player stops.</summary>
@@ -127,7 +127,7 @@ namespace Game.Tests
             Engine.Wait(3);
             Program.Run("click GameUICanvas/GameUI/RewardPanel/Panel/ButtonStop");
             for (int i = 0; i < 60 && Program.Show("GameUICanvas/GameUI/RewardPanel/Panel/ButtonStop") == "shown"; i++) Engine.Wait(1);
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
         }
 
         [Fact]
@@ -172,14 +172,14 @@ namespace Game.Tests
             Program.Touch(Play.Spawned("MonsterSpaceProp"));
             Engine.Wait(2);
             Assert.True(GameInfo.Instance.isBossSpace);
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
             var boss = Object.FindObjectOfType<MonsterBossObs>();
             Assert.NotNull(boss);
             for (int i = 0; i < 200 && boss.gameObject.activeSelf; i++) boss.BeAttack();
             Assert.Equal(1, GameInfo.Instance.MissionCheck.KillBossCounts);
             for (int i = 0; i < 150 && GameInfo.Instance.isBossSpace; i++) Engine.Wait(1);
             Assert.False(GameInfo.Instance.isBossSpace);
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
         }
 
         [Fact]
@@ -195,7 +195,7 @@ namespace Game.Tests
             Engine.CallMessage(EnlargeSpaceCheck.Instance, "OnTriggerEnter", ice.GetComponentInChildren<Collider>(), true);
             EnlargeSpaceCheck.Instance.AttackSSItem();
             Assert.True(GameInfo.Instance.AccountCheck.CurCoin > coins);
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
         }
 
         [Fact]
@@ -219,7 +219,7 @@ namespace Game.Tests
             Program.Run("click " + Hud + "LeftPanel/ButtonMagnet");
             Assert.True(RoleController.Instance.isMagnet);
             Assert.True(ContextMgr.Instance.UI.Gem < 100);
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
         }
 
         [Fact]
@@ -240,7 +240,7 @@ namespace Game.Tests
             Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultEndlessPanel"));
             Assert.True(ContextMgr.Instance.UI.Glory >= 10);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("HighestWuJinDistance"));
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
         }
 
         [Fact]
@@ -262,7 +262,7 @@ namespace Game.Tests
             Program.Run("click GameUICanvas/GameUI/ResultXunBaoPanel/Panel/Button");
             Engine.Wait(5);
             Assert.Equal("FindGemUI", ContextMgr.Instance.UI.Page);
-            Assert.True(Play.Errors.Length == 0, string.Join("\n", Play.Errors));
+            Play.NoErrors();
         }
     }
 }
