@@ -38,7 +38,6 @@ namespace SolbeTro
         {                      
             RegisterListener("RoleId", (data) => Singleton<DBMgr>.Instance.SaveGameInfo("CurRoleId", data.ToString()));
             RegisterListener("Level", (data) => Singleton<DBMgr>.Instance.SaveGameInfo("GameLevel", data.ToString()));
-            RegisterListener("Percent", (data) => Singleton<DBMgr>.Instance.SaveGameInfo("GameExp", data.ToString()));
             RegisterListener("Power", (data) => Singleton<DBMgr>.Instance.SaveGameInfo("Power", data.ToString()));
             RegisterListener("Gold", (data) => Singleton<DBMgr>.Instance.SaveGameInfo("Gold", data.ToString()));
             RegisterListener("Gem", (data) => Singleton<DBMgr>.Instance.SaveGameInfo("Gem", data.ToString()));

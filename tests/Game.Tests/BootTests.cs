@@ -23,8 +23,11 @@ namespace Game.Tests
         {
             string folder = Play.Start();
             ContextMgr.Instance.UI.Gold = 4321;
+            DBMgr.Instance.SaveGameInfo("GameExp", "150");
             Play.Start(folder);
             Assert.Equal(4321, ContextMgr.Instance.UI.Gold);
+            Assert.Equal("150", DBMgr.Instance.GetGameInfo("GameExp"));
+            Play.NoErrors();
         }
 
         [Fact]
