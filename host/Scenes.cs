@@ -234,6 +234,11 @@ public static class Scenes
         pops.AccountLevelUpPowerAward = Window("Canvas/AccountLevelUpPowerAward", null);
         pops.AccountLevelUpItemAward = Window("Canvas/AccountLevelUpItemAward", null);
         GiftPacks("Canvas", pops);
+        Widgets("Canvas/GameSetting", "Win/BtnNode/BtnAbout=Button", "Win/BtnNode/BtnMore=Button");
+        Holder("Canvas/GameSetting", typeof(GameSettingContext));
+        Obj("Canvas/GameSetting", typeof(GameSettingControl));
+        Widgets("Canvas/GameAbout", "Win/Panel", "Win/PanelTongQu");
+        Obj("Canvas/GameAbout", typeof(GameAboutControl));
         Holder("Canvas/ExchangeCode", typeof(ExchangeCodeContext));
         var exchange = Obj("Canvas/ExchangeCode", typeof(ExchangeCodeMono)).GetComponent<ExchangeCodeMono>();
         exchange.contextHolder = Obj("Canvas/ExchangeCode").GetComponent<ContextHolder>();

@@ -23,14 +23,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VolumesAreSavedAndMoreGamesGoesToTheDevice()
+        public void VolumesAreSavedMoreGamesGoesToTheDeviceAndAboutShowsItsPanel()
         {
             Play.Start();
             ContextMgr.Instance.UI.Gameyinyue = 0.5f;
             Assert.Equal("0.5", DBMgr.Instance.GetGameInfo("Gameyinyue"));
-            new GameSettingContext().MoreGame();
+            ((GameSettingContext)Scenes.Find("Canvas/GameSetting").GetComponent<ContextHolder>().Context).MoreGame();
             Engine.Frames(1);
             Assert.Contains("more", AndroidJavaObject.calls);
+            Assert.Equal("hidden", Program.Show("Canvas/GameSetting/Win/BtnNode/BtnAbout"));
+            Assert.Equal("shown", Program.Show("Canvas/GameAbout/Win/PanelTongQu"));
+            Assert.Equal("hidden", Program.Show("Canvas/GameAbout/Win/Panel"));
         }
 
         [Fact]

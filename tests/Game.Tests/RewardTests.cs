@@ -80,7 +80,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnOpenPropIsBoughtThenTheEndlessRunStartsWithIt()
+        public void OpenPropsAreBoughtToggledAndUsedByTheEndlessRun()
         {
             Play.Start();
             Program.Run("command Main.IntoGame");
@@ -88,14 +88,21 @@ namespace Game.Tests
             Program.Run("command Main.IntoWujin");
             Program.Run("command GloryShop.ToGo");
             Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
-            var prop = ContextMgr.Instance.OpenProp.Items[0];
-            prop.ClickBuyBtn();
+            ContextMgr.Instance.UI.Gem = 100;
+            ContextMgr.Instance.OpenProp.Items[0].ClickBuyBtn();
+            Assert.Equal(80, ContextMgr.Instance.UI.Gem);
+            Assert.NotEqual("-1", DBMgr.Instance.GetGameInfo("MysteryToneUpUseId"));
+            var shield = ContextMgr.Instance.OpenProp.Items[1];
+            shield.ClickBuyBtn();
             Assert.Equal(500, 1000 - ContextMgr.Instance.UI.Gold);
-            Assert.Equal("1", DBMgr.Instance.GetPublicInfo("OpenPropCount")[0]);
+            shield.ClickCheckIsUsingBtn();
+            Assert.Equal("True", DBMgr.Instance.GetPublicInfoDict("OpenPropUISelectedState")[2]);
             ContextMgr.Instance.OpenProp.InToGame();
             Engine.Wait(5);
             Assert.Equal("RunScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             Assert.Equal(FightType.overLess, GlobalVarMgr.CurFightType);
+            Assert.Equal("true", DBMgr.Instance.GetPublicInfoDict("OpenPropGameUsingState")[2]);
+            Assert.Equal("0", DBMgr.Instance.GetPublicInfoDict("OpenPropCount")[2]);
             Play.NoErrors();
         }
 
