@@ -21,7 +21,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFinishedDailyTaskIsClaimedForItsRewardsAndActivity()
+        public void AFinishedDailyTaskAndThenItsActivityChestAreClaimedAndTheListIsRerolledForAGem()
         {
             Play.Start();
             int task = DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState").First(kv => kv.Value == "1").Key;
@@ -35,6 +35,14 @@ namespace Game.Tests
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState")[task]);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("EveryDayTaskActivity"));
+            ContextMgr.Instance.EveryDayTask.OnShow();
+            gold = ContextMgr.Instance.UI.Gold;
+            ContextMgr.Instance.EveryDayTask.ClickGetActivityBtn1();
+            Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
+            Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskActivityAwardStates")[1]);
+            ContextMgr.Instance.UI.Gem = 5;
+            ContextMgr.Instance.EveryDayTask.Refresh();
+            Assert.Equal(4, ContextMgr.Instance.UI.Gem);
             Play.NoErrors();
         }
 
