@@ -49,7 +49,7 @@ public static class Program
         {
             case "frames": Engine.Frames(int.Parse(arg)); break;
             case "wait": Engine.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
-            case "click": Click(Existing(arg)); Engine.Frames(2); break;
+            case "click": EventSystem.Tap(Existing(arg)); Engine.Frames(2); break;
             case "command": Command(arg); Engine.Frames(2); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frames(2); break;
             case "touch": Touch(Existing(arg)); Engine.Frames(2); break;
@@ -64,13 +64,6 @@ public static class Program
         GameObject go = Scenes.Find(path);
         if (go == null) throw new ArgumentException("no object at " + path);
         return go;
-    }
-
-    static void Click(GameObject go)
-    {
-        EventSystem.Tap(go);
-        var button = go.GetComponent<Button>();
-        if (button != null && button.interactable) button.onClick.Invoke();
     }
 
     /// <summary>A Data Bind command: the method at PATH on the contexts of ContextMgr, with an optional argument.</summary>
