@@ -91,8 +91,6 @@ namespace Game.Tests
         public void OpenPropsAreBoughtToggledAndUsedByTheEndlessRun()
         {
             Play.Start();
-            Program.Run("command Main.IntoGame");
-            Program.Run("command UI.SetPage MainUI");
             Program.Run("command Main.IntoWujin");
             Program.Run("command GloryShop.ToGo");
             Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
@@ -118,8 +116,6 @@ namespace Game.Tests
         public void ATreasureMapIsChosenAndItsRunStarts()
         {
             Play.Start();
-            Program.Run("command Main.IntoGame");
-            Program.Run("command UI.SetPage MainUI");
             Program.Run("command Main.IntoFindGem");
             ContextMgr.Instance.FindGem.Items[0].OnClickBtn();
             Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);

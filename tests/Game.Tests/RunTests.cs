@@ -226,8 +226,6 @@ namespace Game.Tests
         public void AnEndlessRunEndsInItsResultWithRecordAndGlory()
         {
             Play.Start();
-            Program.Run("command Main.IntoGame");
-            Program.Run("command UI.SetPage MainUI");
             Program.Run("command Main.IntoWujin");
             Program.Run("command GloryShop.ToGo");
             ContextMgr.Instance.OpenProp.InToGame();
@@ -247,8 +245,6 @@ namespace Game.Tests
         public void ATreasureHuntEndsInItsResultAndLeadsBackToTheMaps()
         {
             Play.Start();
-            Program.Run("command Main.IntoGame");
-            Program.Run("command UI.SetPage MainUI");
             Program.Run("command Main.IntoFindGem");
             ContextMgr.Instance.FindGem.Items[0].OnClickBtn();
             ContextMgr.Instance.OpenProp.InToGame();
