@@ -24,7 +24,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void JumpLeavesTheGroundAndLosingFocusPausesTheRunUntilContinue()
+        public void JumpLeavesTheGroundAndThePauseMenuContinuesOrGoesBackToTheLevels()
         {
             Play.StartRun();
             Program.Run("key Space");
@@ -35,6 +35,10 @@ namespace Game.Tests
             Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/MenuPanel"));
             Program.Run("click GameUICanvas/GameUI/MenuPanel/Panel/ButtonContinue");
             Assert.False(GameInfo.Instance.IsPause);
+            Engine.SendToAll("OnApplicationFocus", false, true);
+            Program.Run("click GameUICanvas/GameUI/MenuPanel/Panel/ButtonBack");
+            Engine.Wait(5);
+            Assert.Equal("SelectLevelUI", ContextMgr.Instance.UI.Page);
         }
 
         [Fact]
