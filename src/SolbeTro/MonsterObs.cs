@@ -77,6 +77,8 @@ namespace SolbeTro
         public override void Init()
         {
             base.Init();
+            isTreadMons = false;
+            isHelperKilled = false;
             gameObject.SetActive(true);
             transform.localScale = Vector3.one;
             isActive = true;

@@ -264,5 +264,21 @@ namespace Game.Tests
             Assert.Equal("FindGemUI", ContextMgr.Instance.UI.Page);
             Play.NoErrors();
         }
+
+        [Fact]
+        public void AMonsterTakenAgainFromThePoolIsNoLongerTrodden()
+        {
+            Play.StartRun(levelsPassed: 1);
+            Play.PassSection();
+            for (int i = 0; i < 2000 && Play.Spawned("Monster_slm") == null; i++) Engine.Frames(1);
+            var monster = Play.Spawned("Monster_slm").GetComponent<SpringMonsObs>();
+            monster.targetPosition = monster.transform;
+            monster.BeTread();
+            Assert.False(monster.gameObject.activeSelf);
+            var again = PathologicalGames.PoolManager.Pools["ItemsPool"].Spawn("Monster_slm").GetComponent<MonsterObs>();
+            again.Init();
+            Assert.Same(monster, again);
+            Assert.False(again.isTreadMons);
+        }
     }
 }
