@@ -4,20 +4,17 @@
  * monsters the role has trodden on; perfect kills in a row raise prefectTime, which the perfect
  * score grows with. ResetNormalKillColCheck resizes the range (zero sizes restore it).
  */
-using System.Collections.Generic;
 using UnityEngine;
-using CustomET;
 
 namespace SolbeTro
 {
-    public class MonsterCheck : MonoSingletonBase<MonsterCheck>
+    public class MonsterCheck : ItemsInRange<MonsterCheck, MonsterObs>
     {
         /// <summary>
         /// 连续完美击杀次数
         /// </summary>
         [HideInInspector]
         public int prefectTime = 0;
-        private List<MonsterObs> monsterList = new List<MonsterObs>();
         private BoxCollider checkCol;
         private Vector3 orgCenter;
         private Vector3 orgSize;
@@ -32,27 +29,9 @@ namespace SolbeTro
             }
         }
 
-        void OnTriggerEnter(Collider col)
-        {
-            MonsterObs mons;
-            if (col.CompareTag("Item") && (mons = col.transform.FindComponentInParents<MonsterObs>()) != null && !monsterList.Contains(mons))
-            {
-                monsterList.Add(mons);
-            }
-        }
-
-        void OnTriggerExit(Collider col)
-        {
-            MonsterObs mons;
-            if (col.CompareTag("Item") && (mons = col.transform.FindComponentInParents<MonsterObs>()) != null)
-            {
-                monsterList.Remove(mons);
-            }
-        }
-
         public void RemoveMonsterFromList(MonsterObs mons)
         {
-            monsterList.Remove(mons);
+            inRange.Remove(mons);
         }
 
         /// <summary>
@@ -60,9 +39,9 @@ namespace SolbeTro
         /// </summary>
         public void AttackMonster()
         {
-            foreach (MonsterObs mons in monsterList.ToArray())
+            foreach (MonsterObs mons in inRange.ToArray())
             {
-                monsterList.Remove(mons);
+                inRange.Remove(mons);
                 if (mons == null || !mons.isActive)
                 {
                     continue;
@@ -77,11 +56,11 @@ namespace SolbeTro
         /// </summary>
         public void TreadMonster()
         {
-            foreach (MonsterObs mons in monsterList.ToArray())
+            foreach (MonsterObs mons in inRange.ToArray())
             {
                 if (mons != null && mons.isTreadMons && mons.isActive)
                 {
-                    monsterList.Remove(mons);
+                    inRange.Remove(mons);
                     AddKill(mons.killType, mons);
                 }
             }

@@ -3,31 +3,19 @@
  * skill waits for ObstacleList to hold one.
  */
 using System.Collections.Generic;
-using UnityEngine;
-using CustomET;
 
 namespace SolbeTro
 {
-    public class ObsCheck : MonoSingletonBase<ObsCheck>
+    public class ObsCheck : ItemsInRange<ObsCheck, ObstacleBase>
     {
-        public List<ObstacleBase> ObstacleList = new List<ObstacleBase>();
-
-        void OnTriggerEnter(Collider col)
+        public List<ObstacleBase> ObstacleList
         {
-            ObstacleBase obs;
-            if (col.CompareTag("Item") && (obs = col.transform.FindComponentInParents<ObstacleBase>()) != null && obs.isActive && !ObstacleList.Contains(obs))
-            {
-                ObstacleList.Add(obs);
-            }
+            get { return inRange; }
         }
 
-        void OnTriggerExit(Collider col)
+        protected override bool Keeps(ObstacleBase obs)
         {
-            ObstacleBase obs;
-            if (col.CompareTag("Item") && (obs = col.transform.FindComponentInParents<ObstacleBase>()) != null)
-            {
-                ObstacleList.Remove(obs);
-            }
+            return obs.isActive;
         }
     }
 }
