@@ -104,12 +104,11 @@ public static class Scenes
     }
 
     /// <summary>A pool and its prefabs: each prefab an object carrying the given scripts.</summary>
-    static GameObject Pool(string name, params GameObject[] prefabs)
+    static void Pool(string name, params GameObject[] prefabs)
     {
-        var pool = Obj(name).GetComponent<PathologicalGames.SpawnPool>() ?? Obj(name).AddComponent<PathologicalGames.SpawnPool>();
+        var pool = Obj(name, typeof(PathologicalGames.SpawnPool)).GetComponent<PathologicalGames.SpawnPool>();
         pool.poolName = name;
         foreach (GameObject prefab in prefabs) pool.CreatePrefabPool(prefab.transform);
-        return pool.gameObject;
     }
 
     static GameObject[] Prefabs(Type script, params string[] names)
@@ -293,16 +292,15 @@ public static class Scenes
         Obj("CameraMgr", typeof(CameraMgr));
         Pool("CharactersPool", Enumerable.Range(1, 5).Select(Role).Concat(new[] { Skateboard(), Prefab("LuckyFairy", typeof(Animator), typeof(FairyAnimator)) })
             .Concat(Prefabs(null, "Partner1", "Partner2", "Partner3", "Partner4")).ToArray());
+        GameObject giftBag = Item("GiftBagProp", typeof(GiftBagProp));
+        giftBag.GetComponent<GiftBagProp>().Type = GiftBagProp.GiftType.Leishen;
         Pool("ItemsPool",
             Item("SmallCoinProp", typeof(CoinProp), 1), Item("MiddleCoinProp", typeof(CoinProp), 2), Item("ChangeToCoinProp", typeof(CoinProp), 2),
             Item("ScoreProp", typeof(ScoreProp), 3), Item("MiddleLoveScoreProp", typeof(ScoreProp), 4), Item("BloodProp", typeof(BloodProp)),
             Item("MagnetProp", typeof(MagnetProp)), Item("ShieldProp", typeof(ShieldProp)), Item("WinProp", typeof(WinProp)),
             Item("MonsterSpaceProp", typeof(MonsterSpaceProp)), Item("MonsterSpaceExitProp", typeof(MonsterSpaceExitProp)),
             Item("Monster_slm", typeof(SpringMonsObs), 1), Item("Monster_xrz", typeof(StayMonsterObs), 2), Item("KillHelperSnowman", typeof(KillHelperObs), 3),
-            Item("FlyCutter", typeof(FlyCutterObs), 4), Item("Monster_big_boss", typeof(MonsterBossObs)), Item("IceItem", typeof(SpecialSpaceItem), 0, "RoadCollider"));
-        GameObject giftBag = Item("GiftBagProp", typeof(GiftBagProp));
-        giftBag.GetComponent<GiftBagProp>().Type = GiftBagProp.GiftType.Leishen;
-        Pool("ItemsPool", giftBag);
+            Item("FlyCutter", typeof(FlyCutterObs), 4), Item("Monster_big_boss", typeof(MonsterBossObs)), Item("IceItem", typeof(SpecialSpaceItem), 0, "RoadCollider"), giftBag);
         Pool("RoadPool", Road("Road_Flat"));
         string[] roleEffects = Enumerable.Range(1, 5).SelectMany(i => new[] { "Attack" + i + "_1", "Attack" + i + "_2", "Attack" + i + "_3", "Skill" + i, "Start" + i }).ToArray();
         Pool("ParticlePool", Prefabs(typeof(ParticleSystem), roleEffects.Concat(new[] { "ATM3_HuDun(xg)", "BianShen_C", "C_JB", "C_JF", "HuiChen_FX",
@@ -400,7 +398,7 @@ public static class Scenes
         for (int i = 0; i < 10; i++) Widgets(ui + "/ResultWinPanel/Panel/ScrollViewPlayer/Viewport/Content/Player" + i, player);
         Widgets(ui + "/ResultWinPanel/Panel/ScrollViewPlayer/Viewport/Temp/Item", player);
         for (int i = 0; i < 3; i++) Widgets(ui + "/ResultWinPanel/Panel/PlayerTemp/Player" + i, player);
-        Widgets(ui + "/RewardPanel", "Panel/ScrollView/Viewport/Content", "Panel/ImageSelete=Image", "Panel/ImageSelete2=Image", "Panel/ButtonStop=Button",
+        Widgets(ui + "/RewardPanel", "Panel/ScrollView/Viewport/Content", "Panel/ImageSelete2=Image", "Panel/ButtonStop=Button",
             "Panel/ButtonReceive=Button", "Panel/ButtonReceive/Text=Text", "Panel/ButtonReceive/TextTips=Text", "Panel/ButtonSure=Button", "Panel/ButtonClose=Button",
             "EffectLeft", "EffectMid", "EffectRight", "TextBack=Text", "Mask=Button", "Panel/ImageSelete=Button");
         Obj(ui + "/RewardPanel/Panel/ImageSelete").transform.localPosition = new Vector3(400, 0, 0);
@@ -429,13 +427,20 @@ public static class Scenes
     /// <summary>What the pages' bindings did in the scene: the page object named by UI.Page is the one shown.</summary>
     public class PageView : MonoBehaviour
     {
+        GameObject[] pages;
+
+        void Start()
+        {
+            pages = Pages.Select(p => Find("Canvas/" + p[0])).ToArray();
+        }
+
         void LateUpdate()
         {
             string page = ContextMgr.Instance.UI == null ? null : ContextMgr.Instance.UI.Page;
-            foreach (string[] p in Pages)
+            for (int i = 0; i < pages.Length; i++)
             {
-                GameObject go = Obj("Canvas/" + p[0]);
-                if (go.activeSelf != (p[0] == page)) go.SetActive(p[0] == page);
+                bool shown = Pages[i][0] == page;
+                if (pages[i].activeSelf != shown) pages[i].SetActive(shown);
             }
         }
     }

@@ -10,13 +10,13 @@ namespace SolbeTro
     {
         public static string ReadFile(string fileName)
         {
-            return File.ReadAllText(Path.Combine(Application.persistentDataPath, fileName));
+            return Sword.UtilFile.ReadFile(Path.Combine(Application.persistentDataPath, fileName));
         }
 
         public static void createORwriteFile(string fileName, string content)
         {
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(Path.Combine(Application.persistentDataPath, fileName), content);
+            Sword.UtilFile.WriteFile(content, Path.Combine(Application.persistentDataPath, fileName));
         }
     }
 }
