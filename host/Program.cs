@@ -52,10 +52,11 @@ public static class Program
             case "click": EventSystem.Tap(Existing(arg)); Engine.Frames(2); break;
             case "command": Command(arg); Engine.Frames(2); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frames(2); break;
-            case "touch": Touch(Existing(arg)); Engine.Frames(2); break;
+            case "type": Type(arg); Engine.Frames(2); break;
+            case "touch": Touch(arg); Engine.Frames(2); break;
             case "show": Console.WriteLine(Show(arg)); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("commands: frames N, wait S, click PATH, command PATH [ARG], key KEY, touch PATH, show PATH, quit"); break;
+            default: Console.WriteLine("commands: frames N, wait S, click PATH, command PATH [ARG], type PATH TEXT, key KEY, touch PATH [PATH], show PATH, quit"); break;
         }
     }
 
@@ -66,13 +67,23 @@ public static class Program
         return go;
     }
 
-    /// <summary>A Data Bind command: the method at PATH on the contexts of ContextMgr, with an optional argument.</summary>
+    /// <summary>A context path from ContextMgr's fields, or from the context held by a shown object of that first name.</summary>
+    static object Resolve(string path)
+    {
+        object value = Context.Resolve(ContextMgr.Instance, path);
+        if (value != null) return value;
+        string[] parts = path.Split(new[] { '.' }, 2);
+        var holder = UnityEngine.Object.FindObjectsOfType<Slash.Unity.DataBind.Core.Presentation.ContextHolder>().FirstOrDefault(h => h.name == parts[0] && h.Context != null);
+        return holder == null ? null : parts.Length == 1 ? holder.Context : Context.Resolve(holder.Context, parts[1]);
+    }
+
+    /// <summary>A Data Bind command: the method at PATH on a context (see Resolve), with an optional argument.</summary>
     static void Command(string arg)
     {
         string[] parts = arg.Split(new[] { ' ' }, 2);
         string path = parts[0];
         int dot = path.LastIndexOf('.');
-        object target = Context.Resolve(ContextMgr.Instance, path.Substring(0, dot));
+        object target = Resolve(path.Substring(0, dot));
         MethodInfo method = target.GetType().GetMethods().First(m => m.Name == path.Substring(dot + 1));
         object[] values = method.GetParameters().Select((p, i) =>
             parts.Length > 1 && i == 0 ? Argument(parts[1], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
@@ -80,25 +91,50 @@ public static class Program
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
 
-    /// <summary>A command's argument as the bound value would come: text, or the number the method takes.</summary>
+    /// <summary>A command's argument as the bound value would come: text, the number the method takes, or the context at a path.</summary>
     static object Argument(string text, Type type)
     {
         if (type == typeof(object)) return text;
-        return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+        if (type.IsPrimitive || type == typeof(string)) return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+        return Resolve(text);
     }
 
-    /// <summary>The role's colliders meet the object: each trigger script on the role and below it hears of it.</summary>
-    public static void Touch(GameObject go)
+    /// <summary>Text typed into the input field at PATH: the field's text, then the end of the edit.</summary>
+    static void Type(string arg)
     {
-        Collider col = go.GetComponentInChildren<Collider>() ?? go.AddComponent<BoxCollider>();
-        foreach (var script in RoleController.Instance.GetComponentsInChildren<MonoBehaviour>().Reverse())
-            Engine.CallMessage(script, "OnTriggerEnter", col, true);
+        string[] parts = arg.Split(new[] { ' ' }, 2);
+        var field = Existing(parts[0]).GetComponent<InputField>();
+        field.text = parts.Length > 1 ? parts[1] : "";
+        field.onEndEdit.Invoke(field.text);
+    }
+
+    /// <summary>"PATH": the role meets the object; "PATH PATH": the two objects meet.</summary>
+    static void Touch(string arg)
+    {
+        GameObject one = Scenes.Find(arg);
+        if (one != null) { Touch(one); return; }
+        string[] paths = arg.Split(new[] { ' ' }, 2);
+        Touch(Existing(paths[0]), Existing(paths.Length > 1 ? paths[1] : ""));
+    }
+
+    /// <summary>The role's colliders meet the object.</summary>
+    public static void Touch(GameObject go) { Touch(RoleController.Instance.gameObject, go); }
+
+    /// <summary>Two objects meet, as physics would tell it: each trigger script on one side (the object and below it) hears of the other's collider.</summary>
+    public static void Touch(GameObject a, GameObject b)
+    {
+        Collider colA = a.GetComponentInChildren<Collider>() ?? a.AddComponent<BoxCollider>();
+        Collider colB = b.GetComponentInChildren<Collider>() ?? b.AddComponent<BoxCollider>();
+        foreach (var script in a.GetComponentsInChildren<MonoBehaviour>().Reverse())
+            Engine.CallMessage(script, "OnTriggerEnter", colB, true);
+        foreach (var script in b.GetComponentsInChildren<MonoBehaviour>().Reverse())
+            Engine.CallMessage(script, "OnTriggerEnter", colA, true);
     }
 
     /// <summary>What a binding at PATH shows (a context value), or the text of the widget at PATH.</summary>
     public static string Show(string path)
     {
-        object value = Context.Resolve(ContextMgr.Instance, path);
+        object value = Resolve(path);
         if (value == null)
         {
             var go = Scenes.Find(path);

@@ -59,13 +59,18 @@ public static class Scenes
         return go;
     }
 
-    /// <summary>The object at a path from a scene root (inactive ones too), or null.</summary>
+    /// <summary>The object at a path from a scene root (inactive ones too), or null; "name#N" is the N-th child of that name.</summary>
     public static GameObject Find(string path)
     {
         string[] names = path.Split('/');
         GameObject root = GameObject.Find(names[0]);
         Transform t = root == null ? null : root.transform;
-        foreach (string name in names.Skip(1)) t = t == null ? null : t.Find(name);
+        foreach (string name in names.Skip(1))
+        {
+            string[] nth = name.Split('#');
+            t = t == null ? null : Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.name == nth[0] && c.gameObject)
+                .Skip(nth.Length > 1 ? int.Parse(nth[1]) - 1 : 0).FirstOrDefault();
+        }
         return t == null ? null : t.gameObject;
     }
 
@@ -241,6 +246,8 @@ public static class Scenes
         Holder("Canvas/ExchangeCode", typeof(ExchangeCodeContext));
         var exchange = Obj("Canvas/ExchangeCode", typeof(ExchangeCodeMono)).GetComponent<ExchangeCodeMono>();
         exchange.contextHolder = Obj("Canvas/ExchangeCode").GetComponent<ContextHolder>();
+        Get<InputField>("Canvas/ExchangeCode/InputField").onEndEdit.AddListener(text => ((ExchangeCodeContext)exchange.contextHolder.Context).enterText = text);
+        Get<Button>("Canvas/ExchangeCode/SureButton").onClick.AddListener(exchange.ClickSureBtn);
         Wire(exchange.gameObject);
         Wire(Obj("Canvas/UIManager"));
         foreach (Type t in new[] { typeof(MainUIContext), typeof(RoleUIContext), typeof(ShopContext), typeof(SelectLevelUIContext),
@@ -315,6 +322,7 @@ public static class Scenes
         NewChild(collect, "Text").AddComponent<Text>();
         Pool("GameUIPool", Prefabs(null, "CountDown", "XinShouZhiYing", "JieSuanUI_ceshi(huang)", "JieSuanUI_ceshi(lan)").Concat(new[] { collect }).ToArray());
         var role = Obj("Role", typeof(CharacterController), typeof(RoleController));
+        role.tag = "Player";
         Obj("Role/L Hand"); Obj("Role/R Hand");
         role.GetComponent<CharacterController>().groundHeight = 0;
         var roleController = role.GetComponent<RoleController>();

@@ -83,13 +83,24 @@ namespace Game.Tests
         public void TheExchangeCodeRefusesACodeThatWasNotIssued()
         {
             Play.Start();
-            var panel = Object.FindObjectOfType<ExchangeCodeMono>();
-            ((ExchangeCodeContext)panel.contextHolder.Context).enterText = "ABCD-1234-EFGH-5678";
             int gold = ContextMgr.Instance.UI.Gold;
-            panel.ClickSureBtn();
-            Assert.True(panel.errorTf.gameObject.activeSelf);
+            Program.Run("type Canvas/ExchangeCode/InputField ABCD-1234-EFGH-5678");
+            Program.Run("click Canvas/ExchangeCode/SureButton");
+            Assert.Equal("shown", Program.Show("Canvas/ExchangeCode/errorTf"));
             Assert.Equal(gold, ContextMgr.Instance.UI.Gold);
             Assert.Equal("", DBMgr.Instance.GetGameInfo("ExchangeCodes"));
+        }
+
+        [Fact]
+        public void ALevelPickedOnTheLevelSelectIsTheOnePlayed()
+        {
+            Play.Start();
+            for (int level = 1; level <= 3; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
+            Program.Run("command Main.IntoGame");
+            Program.Run("command SelectLevel.SelectLevel SelectLevel.Level2");
+            Program.Run("command SelectLevel.ToGo");
+            Assert.Equal(2, GlobalVarMgr.CurLevel);
+            Play.NoErrors();
         }
 
         [Fact]

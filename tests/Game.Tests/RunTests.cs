@@ -179,6 +179,13 @@ namespace Game.Tests
             Play.NoErrors();
             var boss = Object.FindObjectOfType<MonsterBossObs>();
             Assert.NotNull(boss);
+            var field = typeof(MonsterBossObs).GetField("curHp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            float hp = (float)field.GetValue(boss);
+            for (int i = 0; i < 500 && Play.Spawned("Monster_slm") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("Monster_slm"));
+            Program.Run("key A");
+            Program.Touch(Object.FindObjectsOfType<MonsterObs>().First(m => !m.isActive).gameObject, boss.gameObject);
+            Assert.True((float)field.GetValue(boss) < hp);
             for (int i = 0; i < 200 && boss.gameObject.activeSelf; i++) boss.BeAttack();
             Assert.Equal(1, GameInfo.Instance.MissionCheck.KillBossCounts);
             for (int i = 0; i < 150 && GameInfo.Instance.isBossSpace; i++) Engine.Wait(1);
@@ -249,11 +256,15 @@ namespace Game.Tests
         public void ATreasureHuntEndsInItsResultAndLeadsBackToTheMaps()
         {
             Play.Start();
+            Random.InitState(1);
             Program.Run("command Main.IntoFindGem");
             ContextMgr.Instance.FindGem.Items[0].OnClickBtn();
             ContextMgr.Instance.OpenProp.InToGame();
             for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
-            Program.Touch(Play.Spawned("SmallCoinProp"));
+            Play.PassSection();
+            string coin = "SectionMgr/MainSection/Section:1#2/ItemGruopGO:1/SmallCoinProp001";
+            for (int i = 0; i < 2000 && Scenes.Find(coin) == null; i++) Engine.Frames(1);
+            Program.Run("touch " + coin);
             GameInfo.Instance.RoleInfo.CurHp = 0;
             Engine.Wait(4.5f);
             Program.Run("click GameUICanvas/GameUI/DeathPanel/BGPanel/ButtonClose");
