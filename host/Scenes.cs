@@ -36,6 +36,12 @@ public static class Scenes
             new { path = "Prefabs/HourseRaceLampItem", script = typeof(Text) }, new { path = "Prefabs/ActivityEggAwradItem", script = typeof(ActivityEggAwardItemMono) } })
         {
             GameObject prefab = Prefab(Path.GetFileName(item.path), typeof(RectTransform), item.script);
+            if (item.script == typeof(PowerShopItem))
+            {
+                var buy = NewChild(prefab, "BuyButton").AddComponent<ButtonCommand>();
+                buy.target = prefab.GetComponent<PowerShopItem>();
+                buy.method = "ClickBuyBtn";
+            }
             Wire(prefab);
             Resources.Register(item.path, prefab);
         }
@@ -137,6 +143,9 @@ public static class Scenes
     {
         wins.Winss = new[] { typeof(TipContext), typeof(ItemTipContext), typeof(ItemTipContext), typeof(ItemCostContext), typeof(ItemToPieceContext) }
             .Select((t, i) => Window(canvas + "/Win" + i, t)).ToList();
+        Get<TextSetter>(canvas + "/Win0/Text").Data = new DataBinding { Type = DataBindingType.Context, Path = "Text" };
+        Bind(canvas + "/Win3/SureButton", "ToGo");
+        Bind(canvas + "/Win3/CloseButton", "Hide", wins.Winss[3]);
     }
 
     /// <summary>The gift pack windows that PopWinManager shows the packs in, by the packs' PrefabId.</summary>
@@ -147,9 +156,12 @@ public static class Scenes
             string path = canvas + "/GiftPack" + i;
             var window = Window(path, null);
             var gift = Obj(path + "/Panel", typeof(GiftPackMono)).GetComponent<GiftPackMono>();
-            gift.buyButtons = new[] { Obj(path + "/Panel/BuyButton", typeof(Button)).GetComponent<Button>() };
+            gift.buyButtons = new[] { Bind(path + "/Panel/BuyButton", "ClickGetBtn") };
+            gift.closeBtn = (RectTransform)Bind(path + "/Panel/CloseIcon", "ClickClose").transform;
+            gift.closeBtnImg = gift.closeBtn.GetComponent<Image>();
             Wire(gift.gameObject);
-            Wire(Obj(path + "/Panel/CountDown", typeof(CountDownAndShow)));
+            Obj(path + "/Panel/CountDown", typeof(CountDownAndShow)).GetComponent<CountDownAndShow>().goShow = Bind(path + "/Panel/CloseButton", "ClickClose").gameObject;
+            Wire(Obj(path + "/Panel/CountDown"));
             return window;
         }).ToList();
     }
@@ -165,6 +177,31 @@ public static class Scenes
     }
 
     static T Get<T>(string path) where T : Component { return Obj(path).GetComponent<T>() ?? Obj(path).AddComponent<T>(); }
+
+    /// <summary>A button at PATH whose tap calls METHOD on the script given, or else (a Data Bind command) on the context of
+    /// the nearest holder above it, with the value at the context path ARGUMENT when one is given.</summary>
+    static Button Bind(string path, string method, Component target = null, string argument = null)
+    {
+        var command = Get<ButtonCommand>(path);
+        command.target = target;
+        command.method = method;
+        command.argument = argument;
+        if (command.GetComponent<Image>() == null) command.gameObject.AddComponent<Image>();
+        var button = Get<Button>(path);
+        Get<ButtonTweenAndSound>(path);
+        return button;
+    }
+
+    /// <summary>A list at PATH showing the collection at a path of the holder's context above it, each item in a copy of
+    /// the template (a hidden sibling named PATH's last part + "Template") that carries the given scripts.</summary>
+    static GameObject List(string path, string items, params Type[] scripts)
+    {
+        var list = Get<ItemsView>(path);
+        list.items = items;
+        list.template = Obj(path + "Template", new[] { typeof(RectTransform), typeof(ContextHolder) }.Concat(scripts).ToArray());
+        list.template.SetActive(false);
+        return list.template;
+    }
 
     static ContextHolder Holder(string path, Type context)
     {
@@ -189,6 +226,9 @@ public static class Scenes
         Get<RawImage>("Loading/LoadingPanel/ImageBg");
         Get<Image>("Loading/LoadingPanel/Image");
         Obj("Loading", typeof(LoadingUIControl), typeof(LoadingImgControl));
+        Get<Image>("Loading/Cover/ImageCover/Logo");
+        Get<CoverShowLogo>("Loading/Cover").tf = Obj("Loading/Cover/ImageCover/Logo").transform;
+        Get<CoverControl>("Loading/Cover");
     }
 
     /// <summary>The UI scene: the managers, the pages and the pop-up windows.</summary>
@@ -204,15 +244,18 @@ public static class Scenes
             go.AddComponent<ContextInit>().ContextMgrName = page[1];
             go.SetActive(false);
         }
-        Obj("Canvas/MainUI/Main/RightPanel/btngo");
-        Obj("Canvas/SelectLevelUI/SelectLevel/RightPanel/Bottom/ToGo");
+        Bind("Canvas/MainUI/Main/RightPanel/btngo", "IntoGame");
         Obj("Canvas/PartnerUI/Partner/TopPanel/CloseBtn");
         foreach (string guide in new[] { "RoleUI/Button", "RoleUI/NodeGuide/Mask", "RoleUI/NodeGuide/Image", "RoleUI/NodeGuide/Effect", "PartnerUI/Button", "NewRoleUI/Button" })
             Obj("Canvas/Guide/" + guide, guide.EndsWith("Button") ? new[] { typeof(Button) } : new Type[0]);
         Obj("Canvas/Guide/RoleUI", typeof(GuideRoleLevelUpUI));
         Obj("Canvas/Guide/PartnerUI", typeof(GuidePartnerUI));
         Obj("Canvas/Guide/NewRoleUI", typeof(GuideNewRoleUI));
-        Wire(Obj("Canvas/GuideControl", typeof(HighlightMask), typeof(GuideControl)));
+        List("Canvas/PartnerUI/Partner/Content", "ParterItems");
+        Bind("Canvas/PartnerUI/Partner/ContentTemplate", "SelectPartner");
+        Bind("Canvas/PartnerUI/Partner/ContentTemplate/UpButton", "UpLevel");
+        Get<GuideControl>("Canvas/GuideControl").partnerContent = Obj("Canvas/PartnerUI/Partner/Content");
+        Wire(Obj("Canvas/GuideControl", typeof(HighlightMask)));
         Holder("Canvas/UIManager", typeof(UIContext));
         var manager = Get<UIManager>("Canvas/UIManager");
         manager.ContextHolder = Get<ContextHolder>("Canvas/UIManager");
@@ -221,12 +264,36 @@ public static class Scenes
         var controller = Obj("Canvas/UIManager").GetComponent<UIControllerMono>();
         var selectLevel = controller.SelectLevelUIMono = Obj("Canvas/SelectLevelUI/SelectLevel").AddComponent<SelectLevelUIMono>();
         selectLevel.contextHolder = Obj("Canvas/SelectLevelUI").GetComponent<ContextHolder>();
-        selectLevel.LevelItems = Enumerable.Range(1, 20).Select(i => (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent/Level" + i).transform).ToList();
-        selectLevel.LevelItemsContent = (RectTransform)Obj("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent").transform;
+        string sl = "Canvas/SelectLevelUI/SelectLevel/";
+        selectLevel.LevelItems = Enumerable.Range(1, 20).Select(i =>
+        {
+            var item = Get<LevelItemMono>(sl + "LevelItemsContent/Level" + i);
+            item.typeRect = (RectTransform)Obj(sl + "LevelItemsContent/Level" + i + "/Type").transform;
+            Bind(sl + "LevelItemsContent/Level" + i, "SelectLevel", null, "Level" + i);
+            Wire(item.gameObject);
+            return (RectTransform)item.transform;
+        }).ToList();
+        selectLevel.LevelItemsContent = (RectTransform)Obj(sl + "LevelItemsContent").transform;
+        selectLevel.ToGoBtn = (RectTransform)Bind(sl + "RightPanel/Bottom/ToGo", "ToGo").transform;
+        selectLevel.HuangGuanParticle = Get<ParticleSystem>(sl + "HuangGuanParticle");
+        Widgets(sl + "HuangGuanParticle", "Particle System=ParticleSystem", "Particle System=Renderer");
+        selectLevel.PartTargets = Obj(sl + "PartTargets").transform;
+        Bind(sl + "PartTargets/GetAwardButton", "GetPartAwards", selectLevel);
+        Bind(sl + "SectionButton", "SectionOperation", selectLevel);
+        selectLevel.AccountSkill = (RectTransform)Obj(sl + "AccountSkill").transform;
+        Bind(sl + "AccountSkillButton", "AccountSkillOperation", selectLevel);
+        var arrows = Get<SectionUpDownMono>(sl + "PartArrows");
+        arrows.tfPre = Bind(sl + "PartArrows/Up", "SelectPartUp").gameObject;
+        arrows.tfNext = Bind(sl + "PartArrows/Down", "SelectPartDown").gameObject;
         Wire(selectLevel.gameObject);
         controller.ActivityEggMono = Obj("Canvas/UIManager/ActivityEggMono", typeof(ActivityEggMono)).GetComponent<ActivityEggMono>();
         controller.GloryShopMono = Obj("Canvas/GloryShopUI/GloryShop", typeof(GloryShopMono)).GetComponent<GloryShopMono>();
         ((GloryShopMono)controller.GloryShopMono).contextHolder = Obj("Canvas/GloryShopUI").GetComponent<ContextHolder>();
+        var eggs = (ActivityEggMono)controller.ActivityEggMono;
+        eggs.GetButtonLeft = Bind("Canvas/UIManager/ActivityEggMono/GetButtonLeft", "ClickGetBtnLeft", eggs);
+        eggs.GetButtonRight = Bind("Canvas/UIManager/ActivityEggMono/GetButtonRight", "ClickGetBtnRight", eggs);
+        eggs.closeBtn = Bind("Canvas/UIManager/ActivityEggMono/closeBtn", "Hide", eggs).transform;
+        Bind("Canvas/MainUI/Main/LeftPanel/EggButton", "ShowEgg", eggs);
         Wire(controller.ActivityEggMono.gameObject);
         Wire(controller.GloryShopMono.gameObject);
         Wire(Obj("Canvas/MainUI/Power", typeof(PowerMono)));
@@ -237,24 +304,73 @@ public static class Scenes
         pops.AccountLevelUpGoldenAward = Window("Canvas/AccountLevelUpGoldenAward", null);
         pops.AccountLevelUpPowerAward = Window("Canvas/AccountLevelUpPowerAward", null);
         pops.AccountLevelUpItemAward = Window("Canvas/AccountLevelUpItemAward", null);
+        foreach (string award in new[] { "Golden", "Power", "Item" }) Bind("Canvas/AccountLevelUp" + award + "Award/GetButton", "ClickGetBtn");
+        Bind("Canvas/AccountLevelUpItemAward/BuyButton", "ClickBuyBtn");
+        Bind("Canvas/AccountLevelUpItemAward/CloseButton", "ClickCloseBtn");
         GiftPacks("Canvas", pops);
         Widgets("Canvas/GameSetting", "Win/BtnNode/BtnAbout=Button", "Win/BtnNode/BtnMore=Button");
         Holder("Canvas/GameSetting", typeof(GameSettingContext));
         Obj("Canvas/GameSetting", typeof(GameSettingControl));
+        Get<Slider>("Canvas/GameSetting/Win/MusicSlider").onValueChanged.AddListener(v => ContextMgr.Instance.UI.Gameyinyue = v);
+        Get<Slider>("Canvas/GameSetting/Win/SoundSlider").onValueChanged.AddListener(v => ContextMgr.Instance.UI.Gameyinxiao = v);
+        Bind("Canvas/GameSetting/Win/BtnNode/BtnExit", "Exit");
         Widgets("Canvas/GameAbout", "Win/Panel", "Win/PanelTongQu");
         Obj("Canvas/GameAbout", typeof(GameAboutControl));
-        Holder("Canvas/ExchangeCode", typeof(ExchangeCodeContext));
+        var exchangeWindow = Window("Canvas/ExchangeCode", typeof(ExchangeCodeContext));
         var exchange = Obj("Canvas/ExchangeCode", typeof(ExchangeCodeMono)).GetComponent<ExchangeCodeMono>();
         exchange.contextHolder = Obj("Canvas/ExchangeCode").GetComponent<ContextHolder>();
         Get<InputField>("Canvas/ExchangeCode/InputField").onEndEdit.AddListener(text => ((ExchangeCodeContext)exchange.contextHolder.Context).enterText = text);
-        Get<Button>("Canvas/ExchangeCode/SureButton").onClick.AddListener(exchange.ClickSureBtn);
+        Bind("Canvas/ExchangeCode/SureButton", "ClickSureBtn", exchange);
+        Bind("Canvas/ExchangeCode/CloseButton", "Hide", exchangeWindow);
+        Bind("Canvas/MainUI/Main/LeftPanel/ExchangeCodeButton", "Show", exchangeWindow);
         Wire(exchange.gameObject);
         Wire(Obj("Canvas/UIManager"));
-        foreach (Type t in new[] { typeof(MainUIContext), typeof(RoleUIContext), typeof(ShopContext), typeof(SelectLevelUIContext),
+        Bind("Canvas/MainUI/Power/AddButton", "Show", controller.PowerShopMono);
+        foreach (UIBoxMono box in new UIBoxMono[] { controller.PowerShopMono, eggs, controller.AwardsMono }) box.gameObject.SetActive(false);
+        var contexts = Obj("ContextMgr").GetComponent<ContextMgr>();
+        Bind("Canvas/MainUI/Main/LeftPanel/GiftButton1", "UI.ShowGiftPack", contexts, "1");
+        Bind("Canvas/MainUI/Main/LeftPanel/GiftButton2", "UI.ShowGiftPack", contexts, "2");
+        Bind("Canvas/MainUI/Main/LeftPanel/GiftButton3", "UI.ShowGiftPackThreeYuan", contexts);
+        for (int i = 1; i <= 3; i++) Get<GiftPackGuideHandMono>("Canvas/MainUI/Main/LeftPanel/GiftButton" + i + "/Hand");
+        Get<HourseRaceLampMono>("Canvas/MainUI/Main/News");
+        Get<Image>("Canvas/MainUI/Main/RoleIcon").gameObject.AddComponent<SetRoleSprite>();
+        Get<BigSmallMono>("Canvas/MainUI/Main/RightPanel/btngo/Light").max = 1.2f;
+        Get<BigSmallMono>("Canvas/MainUI/Main/RightPanel/btngo/Light").min = Get<BigSmallMono>("Canvas/MainUI/Main/RightPanel/btngo/Light").speed = 1;
+        Get<MainBgControl>("Canvas/MainUI");
+        Get<Image>("Canvas/MainUI/BG");
+        Get<Camera>("UICamera").gameObject.AddComponent<CameraTexture>();
+        Get<RawImage>("Canvas/MainUI/Main/RoleView").gameObject.AddComponent<RawImageCameraTexture>().cameraTexture = Get<CameraTexture>("UICamera");
+        Get<RawImage>("Canvas/RoleUI/Role/RoleView").gameObject.AddComponent<CameraTargetTexture>().RenCamera = Get<Camera>("UICamera");
+        var bind = Get<ShowBind>("Canvas/RoleUI/Role/RoleModel");
+        bind.BindTran = Obj("UICamera/Model").transform;
+        bind.BindObj = Prefab("RoleModel");
+        Get<MeshRenderer>("UICamera/Model/Effect").gameObject.AddComponent<Sword.UvAnimator>();
+        foreach (var window in new[] { new { name = "EveryDayTask", context = typeof(EveryDayTaskContext) }, new { name = "Achievement", context = typeof(AchievementContext) },
+            new { name = "Shop", context = typeof(ShopContext) } })
+        {
+            var shown = Window("Canvas/" + window.name, window.context);
+            Bind("Canvas/" + window.name + "/CloseButton", "Hide", shown);
+            Bind("Canvas/MainUI/Main/LeftPanel/" + window.name + "Button", "Show", shown);
+        }
+        var task = List("Canvas/EveryDayTask/Panel/List", "Items", typeof(EveryDayTaskItemMono)).GetComponent<EveryDayTaskItemMono>();
+        task.contextHolder = task.GetComponent<ContextHolder>();
+        task.GetBtton = Bind("Canvas/EveryDayTask/Panel/ListTemplate/GetButton", "ClickGetBtn", task).transform;
+        Bind("Canvas/EveryDayTask/Panel/ListTemplate/GoToButton", "ClickGoToBtn");
+        Wire(task.gameObject);
+        Bind("Canvas/EveryDayTask/Panel/RefreshButton", "Refresh");
+        for (int i = 1; i <= 4; i++) Bind("Canvas/EveryDayTask/Panel/ActivityButton" + i, "ClickGetActivityBtn" + i);
+        var achievement = List("Canvas/Achievement/Panel/List", "Items", typeof(AchievementItemMono)).GetComponent<AchievementItemMono>();
+        achievement.contextHolder = achievement.GetComponent<ContextHolder>();
+        Bind("Canvas/Achievement/Panel/ListTemplate/GetButton", "ClickGetBtn", achievement);
+        Bind("Canvas/Achievement/Panel/ListTemplate/GoToButton", "ClickGoToBtn");
+        Wire(achievement.gameObject);
+        List("Canvas/Shop/Panel/List", "shopItems");
+        Bind("Canvas/Shop/Panel/ListTemplate/BuyButton", "ClickBuyBtn");
+        for (int i = 0; i < 3; i++) Bind("Canvas/Shop/Panel/Tab" + i, "ClickTab", null, i.ToString());
+        foreach (Type t in new[] { typeof(MainUIContext), typeof(RoleUIContext), typeof(SelectLevelUIContext),
             typeof(DressUIContext), typeof(PartnerUIContext), typeof(DicePartnerUIContext), typeof(DiceDressUIContext),
             typeof(AccountLevelUpGoldenAwardContext), typeof(AccountLevelUpPowerAwardContext), typeof(AccountLevelUpItemAwardContext),
-            typeof(EveryDayTaskContext), typeof(AchievementContext), typeof(GloryShopContext), typeof(BuyPlayAccountSkillContext),
-            typeof(OpenPropContext), typeof(FindGemContext) })
+            typeof(GloryShopContext), typeof(BuyPlayAccountSkillContext), typeof(OpenPropContext), typeof(FindGemContext) })
             Holder("Contexts/" + t.Name, t).enabled = false;
         Obj("Canvas/UIManager", typeof(ModelMgr), typeof(PageView));
     }
@@ -427,9 +543,65 @@ public static class Scenes
         Obj(ui + "/TipMono", typeof(TipMono));
         Obj("GameUICanvas/GiftPack", typeof(GameUIGiftControl));
         foreach (var panel in Obj("GameUICanvas").GetComponentsInChildren<MonoBehaviour>(true)) Wire(panel.gameObject, 1);
-        Obj("GameUICanvas", typeof(GameUIControl), typeof(WinManager), typeof(PopWinManager));
+        Obj("GameUICanvas", typeof(GameUIControl), typeof(WinManager), typeof(PopWinManager), typeof(UIControllerMono));
+        var awards = Obj("GameUICanvas").GetComponent<UIControllerMono>().AwardsMono = Obj("GameUICanvas/AwardsMono", typeof(Image), typeof(AwardsMono)).GetComponent<AwardsMono>();
+        Wire(awards.gameObject);
+        awards.gameObject.SetActive(false);
         Windows("GameUICanvas", Obj("GameUICanvas").GetComponent<WinManager>());
         GiftPacks("GameUICanvas", Obj("GameUICanvas").GetComponent<PopWinManager>());
+    }
+
+    /// <summary>What a button's persistent listener or Data Bind command binding did in the scene (kept when the button is copied).</summary>
+    public class ButtonCommand : MonoBehaviour
+    {
+        [HideInInspector] public Component target;
+        public string method, argument;
+
+        void Awake() { (GetComponent<Button>() ?? gameObject.AddComponent<Button>()).onClick.AddListener(Run); }
+
+        void Run()
+        {
+            var holder = GetComponentInParent<ContextHolder>();
+            object context = holder == null ? null : holder.Context;
+            int dot = method.LastIndexOf('.');
+            object on = target != null ? target : context;
+            if (dot > 0) on = Slash.Unity.DataBind.Core.Data.Context.Resolve(on, method.Substring(0, dot));
+            MethodInfo m = on.GetType().GetMethods().First(x => x.Name == method.Substring(dot + 1));
+            object[] args = m.GetParameters().Select(p => argument != null ? Slash.Unity.DataBind.Core.Data.Context.Resolve(context, argument) ?? Convert.ChangeType(argument, p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+            try { m.Invoke(on, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        }
+    }
+
+    /// <summary>What Data Bind's text setter did in the scene: the Text shows the value at a path of the context above.</summary>
+    public class TextSetter : Slash.Unity.DataBind.Foundation.Setters.ComponentSingleSetter<Text, string>
+    {
+        protected override void Awake() { if (GetComponent<Text>() == null) gameObject.AddComponent<Text>(); base.Awake(); }
+        protected override void OnValueChanged(string newValue) { Target.text = newValue; }
+    }
+
+    /// <summary>What Data Bind's items setter did in the scene: one copy of the template for each item of the collection,
+    /// holding the item as its context.</summary>
+    public class ItemsView : MonoBehaviour
+    {
+        public string items;
+        public GameObject template;
+
+        void LateUpdate()
+        {
+            var holder = transform.parent.GetComponentInParent<ContextHolder>();
+            var list = holder == null || holder.Context == null ? null : Slash.Unity.DataBind.Core.Data.Context.Resolve(holder.Context, items) as Slash.Unity.DataBind.Core.Data.Collection;
+            int count = list == null ? 0 : list.Count;
+            for (int i = 0; i < Math.Max(count, transform.childCount); i++)
+            {
+                if (i >= count) { transform.GetChild(i).gameObject.SetActive(false); continue; }
+                if (i >= transform.childCount) Instantiate(template, transform).name = "Item" + i;
+                var view = transform.GetChild(i);
+                var itemHolder = view.GetComponent<ContextHolder>();
+                if (!view.gameObject.activeSelf) view.gameObject.SetActive(true);
+                if (itemHolder.Context != list.GetItem(i)) itemHolder.Context = list.GetItem(i);
+            }
+        }
     }
 
     /// <summary>What the pages' bindings did in the scene: the page object named by UI.Page is the one shown.</summary>

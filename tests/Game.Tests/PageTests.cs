@@ -8,8 +8,6 @@ namespace Game.Tests
 {
     public class PageTests
     {
-        static string TipText { get { return ((TipContext)Scenes.Find("Canvas/Win0").GetComponent<ContextHolder>().Context).Text; } }
-
         [Fact]
         public void PagesChangeAndTheLastOneComesBack()
         {
@@ -71,24 +69,30 @@ namespace Game.Tests
         {
             Play.Start();
             ContextMgr.Instance.UI.Gem = 100;
-            Program.Run("command UI.ShowPowerShop");
-            var item = Object.FindObjectsOfType<PowerShopItem>().First();
-            item.ClickBuyBtn();
+            Program.Run("click Canvas/MainUI/Power/AddButton");
+            Program.Run("click Canvas/UIManager/PowerShopMono/itemContent/PowerShopItem(Clone)/BuyButton");
             Assert.Equal(20 + 5, ContextMgr.Instance.UI.Power);
             Assert.True(ContextMgr.Instance.UI.Gem < 100);
             Play.NoErrors();
         }
 
         [Fact]
-        public void TheExchangeCodeRefusesACodeThatWasNotIssued()
+        public void TheExchangeCodeRefusesAnEmptyCodeAndOneThatWasNotIssued()
         {
             Play.Start();
             int gold = ContextMgr.Instance.UI.Gold;
-            Program.Run("type Canvas/ExchangeCode/InputField ABCD-1234-EFGH-5678");
-            Program.Run("click Canvas/ExchangeCode/SureButton");
-            Assert.Equal("shown", Program.Show("Canvas/ExchangeCode/errorTf"));
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/ExchangeCodeButton");
+            foreach (string code in new[] { "", "ABCD-1234-EFGH-5678" })
+            {
+                Program.Run("type Canvas/ExchangeCode/InputField " + code);
+                Program.Run("click Canvas/ExchangeCode/SureButton");
+                Assert.Equal("shown", Program.Show("Canvas/ExchangeCode/errorTf"));
+                Engine.Wait(1.5f);
+                Assert.Equal("hidden", Program.Show("Canvas/ExchangeCode/errorTf"));
+            }
             Assert.Equal(gold, ContextMgr.Instance.UI.Gold);
             Assert.Equal("", DBMgr.Instance.GetGameInfo("ExchangeCodes"));
+            Play.NoErrors();
         }
 
         [Fact]
@@ -96,9 +100,9 @@ namespace Game.Tests
         {
             Play.Start();
             for (int level = 1; level <= 3; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
-            Program.Run("command Main.IntoGame");
-            Program.Run("command SelectLevel.SelectLevel SelectLevel.Level2");
-            Program.Run("command SelectLevel.ToGo");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/LevelItemsContent/Level2");
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/RightPanel/Bottom/ToGo");
             Assert.Equal(2, GlobalVarMgr.CurLevel);
             Play.NoErrors();
         }
@@ -107,11 +111,26 @@ namespace Game.Tests
         public void BuyingAGiftPackIsRefusedByTheDevice()
         {
             Play.Start();
-            var pack = PopWinManager.Instance.ShowGiftPack(5);
-            pack.ClickGetBtn();
-            Engine.Frames(2);
-            Assert.Equal("购买失败", TipText);
-            Assert.False(ShopModel.IsBought("5"));
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/GiftButton2");
+            Program.Run("click Canvas/GiftPack2/Panel/BuyButton");
+            Assert.Equal("购买失败", Program.Show("Canvas/Win0/Text"));
+            Assert.False(ShopModel.IsBought("2"));
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void ClosingTheNewPlayersPackLetsTheGuideShowTheRoleStep()
+        {
+            Play.Start();
+            DBMgr.Instance.SavePublicInfo("AllLevelData", 1, "3");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
+            Assert.Equal("SelectLevelUI", ContextMgr.Instance.UI.Page);
+            Engine.Wait(4);
+            Program.Run("click Canvas/GiftPack1/Panel/CloseButton");
+            Engine.Wait(1);
+            Assert.Equal("hidden", Program.Show("Canvas/GiftPack1"));
+            Assert.Equal("shown", Program.Show("Canvas/Guide/RoleUI"));
+            Play.NoErrors();
         }
 
     }

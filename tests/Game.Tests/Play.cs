@@ -28,6 +28,7 @@ namespace Game.Tests
         {
             var db = (DBMgr)typeof(Singleton<DBMgr>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             if (db != null) db.Close();
+            DG.Tweening.DOTween.KillAll();
             Engine.Reset();
             foreach (var kv in launchState) kv.Key.SetValue(null, kv.Value);
             foreach (Type t in game.GetTypes().Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>)))
@@ -42,9 +43,9 @@ namespace Game.Tests
         }
 
         /// <summary>From the main page into the first level not passed (level 1 runs its tutorial), until the role runs.</summary>
-        public static void StartRun(int levelsPassed = 0)
+        public static void StartRun(int levelsPassed = 0, bool start = true)
         {
-            Start();
+            if (start) Start();
             for (int level = 1; level <= levelsPassed; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
             Program.Run("command Main.IntoGame");
             Program.Run("command SelectLevel.ToGo");

@@ -9,15 +9,11 @@ namespace Game.Tests
 {
     public class RewardTests
     {
-        /// <summary>A list item's view, as the page's item template holds it: the script and the holder of the item's context.</summary>
-        static T ItemView<T>(object context) where T : MonoBehaviour
+        /// <summary>Closes the window and opens it again by its button on the main page.</summary>
+        static void Reopen(string window)
         {
-            var go = new GameObject(typeof(T).Name);
-            go.AddComponent<RectTransform>();
-            go.AddComponent<ContextHolder>().Context = context;
-            Scenes.Wire(go.AddComponent<T>().gameObject);
-            typeof(T).GetField("contextHolder").SetValue(go.GetComponent<T>(), go.GetComponent<ContextHolder>());
-            return go.GetComponent<T>();
+            Program.Run("click Canvas/" + window + "/CloseButton");
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/" + window + "Button");
         }
 
         [Fact]
@@ -27,21 +23,21 @@ namespace Game.Tests
             int task = DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState").First(kv => kv.Value == "1").Key;
             var type = (EveryDayTaskType)DBMgr.Instance.GetConfigDic("EveryDayTask")[task]["type"].ToInt();
             AchievementCheckManager.Instance.Check(type, 100);
-            ContextMgr.Instance.EveryDayTask.OnShow();
-            var item = ContextMgr.Instance.EveryDayTask.Items.First(i => i.id == task);
-            Assert.Equal(EveryDayTaskState.FinishNotGeted, item.eveyDayTaskState);
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/EveryDayTaskButton");
+            int index = ContextMgr.Instance.EveryDayTask.Items.ToList().FindIndex(i => i.id == task);
+            Assert.Equal(EveryDayTaskState.FinishNotGeted, ContextMgr.Instance.EveryDayTask.Items[index].eveyDayTaskState);
             int gold = ContextMgr.Instance.UI.Gold;
-            ItemView<EveryDayTaskItemMono>(item).ClickGetBtn();
+            Program.Run("click Canvas/EveryDayTask/Panel/List/Item" + index + "/GetButton");
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState")[task]);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("EveryDayTaskActivity"));
-            ContextMgr.Instance.EveryDayTask.OnShow();
+            Reopen("EveryDayTask");
             gold = ContextMgr.Instance.UI.Gold;
-            ContextMgr.Instance.EveryDayTask.ClickGetActivityBtn1();
+            Program.Run("click Canvas/EveryDayTask/Panel/ActivityButton1");
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskActivityAwardStates")[1]);
             ContextMgr.Instance.UI.Gem = 5;
-            ContextMgr.Instance.EveryDayTask.Refresh();
+            Program.Run("click Canvas/EveryDayTask/Panel/RefreshButton");
             Assert.Equal(4, ContextMgr.Instance.UI.Gem);
             Play.NoErrors();
         }
@@ -51,11 +47,11 @@ namespace Game.Tests
         {
             Play.Start();
             AchievementCheckManager.Instance.Check(AchievementType.ShouJiJinBi, 10);
-            ContextMgr.Instance.Achievement.OnShow();
-            var item = ContextMgr.Instance.Achievement.Items.First(i => i.id == 11);
-            Assert.Equal(AchievementState.FinishNotGeted, item.achievementState);
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/AchievementButton");
+            int index = ContextMgr.Instance.Achievement.Items.ToList().FindIndex(i => i.id == 11);
+            Assert.Equal(AchievementState.FinishNotGeted, ContextMgr.Instance.Achievement.Items[index].achievementState);
             int gold = ContextMgr.Instance.UI.Gold;
-            ItemView<AchievementItemMono>(item).ClickGetBtn();
+            Program.Run("click Canvas/Achievement/Panel/List/Item" + index + "/GetButton");
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("AchievementCurState")[11]);
             Play.NoErrors();
@@ -66,9 +62,8 @@ namespace Game.Tests
         {
             Play.Start();
             int gold = ContextMgr.Instance.UI.Gold;
-            var eggs = (ActivityEggMono)UIControllerMono.Instance.ActivityEggMono;
-            eggs.Show();
-            eggs.ClickGetBtnLeft();
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/EggButton");
+            Program.Run("click Canvas/UIManager/ActivityEggMono/GetButtonLeft");
             Assert.True(ContextMgr.Instance.UI.Gold > gold);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("ActivityEggLeftLastLingQuTime"));
             Play.NoErrors();

@@ -82,9 +82,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TakingTheGoalWinsTheLevelAndTheRouletteLeadsBackToTheLevels()
+        public void TakingTheGoalWinsTheLevelAndTheRouletteLeadsBackToTheLevelsWhereTheAccountLevelsUp()
         {
-            Play.StartRun();
+            Play.Start();
+            DBMgr.Instance.SaveGameInfo("GameExp", "90");
+            Play.StartRun(start: false);
             int gold = ContextMgr.Instance.UI.Gold;
             Program.Touch(Play.Spawned("SmallCoinProp"));
             WinAndStopTheRoulette();
@@ -93,6 +95,11 @@ namespace Game.Tests
             Program.Run("click GameUICanvas/GameUI/RewardPanel/Panel/ButtonSure");
             Engine.Wait(5);
             Assert.Equal("SelectLevelUI", ContextMgr.Instance.UI.Page);
+            Engine.Wait(5);
+            Assert.Equal("shown", Program.Show("Canvas/AccountLevelUpGoldenAward"));
+            Program.Run("click Canvas/AccountLevelUpGoldenAward/GetButton");
+            Assert.Equal("shown", Program.Show("Canvas/AccountLevelUpPowerAward"));
+            Play.NoErrors();
         }
 
         [Fact]
@@ -114,6 +121,11 @@ namespace Game.Tests
             Program.Touch(Play.Spawned("GiftBagProp"));
             Assert.True(GameInfo.Instance.IsPause);
             Assert.Equal("True", DBMgr.Instance.GetPublicInfoDict("LeiShenFreeGetted")[2]);
+            for (int i = 0; i < 10 && Program.Show("GameUICanvas/GiftPack9") != "shown"; i++) Engine.Wait(1);
+            Program.Run("click GameUICanvas/GiftPack9/Panel/BuyButton");
+            Engine.Wait(4);
+            Assert.Equal("hidden", Program.Show("GameUICanvas/GiftPack9"));
+            Assert.False(GameInfo.Instance.IsPause);
             Play.NoErrors();
         }
 
