@@ -403,6 +403,39 @@ public static class Scenes
             item.GetComponent<MonsterBossObs>().monsBossAnimator = NewChild(item, "Model").AddComponent<Animator>().gameObject.AddComponent<MonsBossAnim>();
         if (typeof(MonsterObs).IsAssignableFrom(script))
             item.GetComponent<MonsterObs>().monsterAnimator = NewChild(item, "Model").AddComponent<Animator>().gameObject.AddComponent<MonsterAnimator>();
+        if (typeof(ObstacleBase).IsAssignableFrom(script))
+            foreach (string tag in typeof(MonsterObs).IsAssignableFrom(script) ? new[] { "ItemOutside", "ItemPrefect", "ItemGreat" } : new[] { "ItemOutside", "ItemPrefect" })
+                Trigger(item, tag, tag);
+        Wire(item);
+        return item;
+    }
+
+    /// <summary>A collider under a prefab at a path, with its tag and scripts.</summary>
+    static GameObject Trigger(GameObject parent, string path, string tag, params Type[] scripts)
+    {
+        GameObject go = parent;
+        foreach (string name in path.Split('/')) go = go.transform.Find(name) != null ? go.transform.Find(name).gameObject : NewChild(go, name);
+        go.AddComponent<BoxCollider>();
+        go.tag = tag;
+        foreach (Type t in scripts) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>The prefab with an inspector value set on its script.</summary>
+    static GameObject With<T>(GameObject prefab, Action<T> set) where T : Component
+    {
+        set(prefab.GetComponent<T>());
+        return prefab;
+    }
+
+    /// <summary>A path prop: its start trigger (holding the path's points), its end trigger and its model.</summary>
+    static GameObject PathItem(string name, Type script)
+    {
+        GameObject item = Prefab(name, script);
+        NewChild(item, "BoxCollider").AddComponent<BoxCollider>().gameObject.tag = "Item";
+        Trigger(item, "StartPathTriggerPoint", "RoadTriggerPoint", typeof(GoPathTriggerPoint));
+        Trigger(item, "PathEndTriggerPoint", "RoadTriggerPoint", typeof(GoPathEndTriggerPoint));
+        NewChild(item, "Model");
         Wire(item);
         return item;
     }
@@ -414,16 +447,34 @@ public static class Scenes
         Obj("CameraMgr/MainCamera", typeof(Camera), typeof(CameraFollow));
         Obj("CameraMgr", typeof(CameraMgr));
         Pool("CharactersPool", Enumerable.Range(1, 5).Select(Role).Concat(new[] { Skateboard(), Prefab("LuckyFairy", typeof(Animator), typeof(FairyAnimator)) })
-            .Concat(Prefabs(null, "Partner1", "Partner2", "Partner3", "Partner4")).ToArray());
+            .Concat(Enumerable.Range(1, 4).Select(i => { var p = Prefab("Partner" + i, typeof(PartnerAnimManager), typeof(PartnerSkill)); NewChild(p, "Model").AddComponent<Animator>(); return p; })).ToArray());
         GameObject giftBag = Item("GiftBagProp", typeof(GiftBagProp));
         giftBag.GetComponent<GiftBagProp>().Type = GiftBagProp.GiftType.Leishen;
         Pool("ItemsPool",
             Item("SmallCoinProp", typeof(CoinProp), 1), Item("MiddleCoinProp", typeof(CoinProp), 2), Item("ChangeToCoinProp", typeof(CoinProp), 2),
             Item("ScoreProp", typeof(ScoreProp), 3), Item("MiddleLoveScoreProp", typeof(ScoreProp), 4), Item("BloodProp", typeof(BloodProp)),
             Item("MagnetProp", typeof(MagnetProp)), Item("ShieldProp", typeof(ShieldProp)), Item("WinProp", typeof(WinProp)),
-            Item("MonsterSpaceProp", typeof(MonsterSpaceProp)), Item("MonsterSpaceExitProp", typeof(MonsterSpaceExitProp)),
-            Item("Monster_slm", typeof(SpringMonsObs), 1), Item("Monster_xrz", typeof(StayMonsterObs), 2), Item("KillHelperSnowman", typeof(KillHelperObs), 3),
-            Item("FlyCutter", typeof(FlyCutterObs), 4), Item("Monster_big_boss", typeof(MonsterBossObs)), Item("IceItem", typeof(SpecialSpaceItem), 0, "RoadCollider"), giftBag);
+            Item("MonsterSpaceProp", typeof(MonsterSpaceProp)), With<MonsterSpaceExitProp>(Item("MonsterSpaceExitProp", typeof(MonsterSpaceExitProp)), p => p.holeTran.gameObject.AddComponent<ParticleSystem>()),
+            With<SpringMonsObs>(Item("Monster_slm", typeof(SpringMonsObs), 1), m => m.isCanTread = true),
+            With<StayMonsterObs>(Item("Monster_xrz", typeof(StayMonsterObs), 2), m => m.monsterType = MonsterModel.MonsterType.SmallCactus), Item("KillHelperSnowman", typeof(KillHelperObs), 3),
+            Item("FlyCutter", typeof(FlyCutterObs), 4), Item("Monster_big_boss", typeof(MonsterBossObs)), Item("IceItem", typeof(SpecialSpaceItem), 0, "RoadCollider"), giftBag,
+            Item("BiggerProp", typeof(BiggerProp)), Item("SilkProp", typeof(SilkProp)), Item("BigShipProp", typeof(BigShipProp)), Item("DoubleAtkProp", typeof(DoubleAtkProp)),
+            Item("HongHuangProp", typeof(HongHuangProp)), Item("LeidianProp", typeof(LeidianProp)), Item("TianShenProp", typeof(TianShenProp)), Item("WinStopRunProp", typeof(WinStopRunProp)),
+            With<NewPlayerGuideProp>(Item("GuideAttackProp", typeof(NewPlayerGuideProp)), p => p.Type = NewPlayerGuideProp.GuideType.Attack),
+            With<NewPlayerGuideProp>(Item("GuideJumpProp", typeof(NewPlayerGuideProp)), p => p.Type = NewPlayerGuideProp.GuideType.Jump),
+            With<NewPlayerGuideProp>(Item("GuideEndProp", typeof(NewPlayerGuideProp)), p => p.Type = NewPlayerGuideProp.GuideType.GuideEnd),
+            With<SpringProp>(Item("SpringProp", typeof(SpringProp), 0, "Model"), p => { p.transform.Find("Model").gameObject.AddComponent<Animation>(); p.targetPosition.localPosition = new Vector3(8, 3, 0); }),
+            With<ChangeProp>(Item("ChangeProp", typeof(ChangeProp)), p => p.changeType = ChangeToCheck.ChangeType.ToCoin),
+            With<ChangeRoleProp>(Item("ChangeRoleProp", typeof(ChangeRoleProp)), p => p.roleName = RoleSkill.ChangeRoleName.Quanji),
+            With<CollectionProp>(Item("CollectionProp", typeof(CollectionProp)), p => p.Type = CollectionProp.PropType.Basketball),
+            With<GameSpaceEnterProp>(Item("GameSpaceEnterProp", typeof(GameSpaceEnterProp), 0, "Effect"), p => p.transform.Find("Effect").gameObject.AddComponent<ParticleSystem>()),
+            PathItem("PathProp", typeof(PathProp)), PathItem("HangPathProp", typeof(HangPathProp)),
+            With<FlyPathProp>(PathItem("FlyPathProp", typeof(FlyPathProp)), p => p.Type = ChangeToCheck.ChangeType.ToCoin),
+            With<AirShipObs>(Item("AirShipObs", typeof(AirShipObs), 1), p => p.gameObject.AddComponent<Animator>()),
+            Item("CutterObs", typeof(CutterObs), 1), Item("DiciObs", typeof(DiciObs), 1), Item("FireObs", typeof(FireObs), 1), Item("TunnelDoorObs", typeof(TunnelDoorObs), 1),
+            Tieci("TieciObs", typeof(TieciObs)), Tieci("TieciHangObs", typeof(TieciHangObs)),
+            Item("AiLeiMonster", typeof(AiLeiMonsterObs), 4), Item("FlyMonster", typeof(FlyMonsterObs), 1), Item("MoveMonster", typeof(MoveMonsObs), 1),
+            With<BounceMonsObs>(Item("BounceMonster", typeof(BounceMonsObs), 1), m => m.isCanTread = true), With<StandMonsObs>(Item("StandMonster", typeof(StandMonsObs), 1), m => m.isCanTread = true));
         Pool("RoadPool", Road("Road_Flat"));
         string[] roleEffects = Enumerable.Range(1, 5).SelectMany(i => new[] { "Attack" + i + "_1", "Attack" + i + "_2", "Attack" + i + "_3", "Skill" + i, "Start" + i }).ToArray();
         Pool("ParticlePool", Prefabs(typeof(ParticleSystem), roleEffects.Concat(new[] { "ATM3_HuDun(xg)", "BianShen_C", "C_JB", "C_JF", "HuiChen_FX",
@@ -436,7 +487,7 @@ public static class Scenes
         GameObject collect = Prefab("ItemCollect", typeof(RectTransform), typeof(Image));
         NewChild(collect, "Image").AddComponent<Image>();
         NewChild(collect, "Text").AddComponent<Text>();
-        Pool("GameUIPool", Prefabs(null, "CountDown", "XinShouZhiYing", "JieSuanUI_ceshi(huang)", "JieSuanUI_ceshi(lan)").Concat(new[] { collect }).ToArray());
+        Pool("GameUIPool", Prefabs(typeof(Text), "CountDown").Concat(Prefabs(null, "XinShouZhiYing", "JieSuanUI_ceshi(huang)", "JieSuanUI_ceshi(lan)")).Concat(new[] { collect }).ToArray());
         var role = Obj("Role", typeof(CharacterController), typeof(RoleController));
         role.tag = "Player";
         Obj("Role/L Hand"); Obj("Role/R Hand");
@@ -448,10 +499,15 @@ public static class Scenes
         roleController.jumpUpGraityChangeSpeed = 1;
         roleController.hangDownGraityChangeSpeed = 1;
         Wire(role);
+        Obj("Role/HangPathBalloon").SetActive(false);
         foreach (Type check in new[] { typeof(MonsterCheck), typeof(KillHelperCheck), typeof(MagnetCheck), typeof(ObsCheck), typeof(EnlargeSpaceCheck), typeof(SectionCheck) })
             Obj("Role/" + check.Name, typeof(BoxCollider), check);
         Obj("ChangeToCheck", typeof(BoxCollider), typeof(ChangeToCheck));
         Wire(Obj("Partner", typeof(PartnerController)));
+        foreach (string[] weapon in new[] { new[] { "Spear", "" }, new[] { "FireBird", "" }, new[] { "Shield", "ShieldProp" }, new[] { "Magnet", "MagnetProp" },
+            new[] { "Xieping", "BloodProp" }, new[] { "Leidian", "LeidianProp" } })
+            Get<PartnerSkillProp>("Partner/" + weapon[0]).PropPrefabName = weapon[1];
+        Obj("Partner/PartnerSkillCheck", typeof(BoxCollider), typeof(PartnerSkillCheck));
         foreach (Type t in new[] { typeof(SectionMgr), typeof(DropItemMgr), typeof(PickupItemMgr), typeof(ItemEffect), typeof(EnvironmentControllor),
             typeof(BackgroundControllor), typeof(BossSpace), typeof(EnlargeSpace) })
             Wire(Obj(t.Name, t));
@@ -465,6 +521,14 @@ public static class Scenes
         Obj("PickupItemMgr/ItemsListContainer");
         RunUI();
         Wire(Obj("GameController", typeof(GameController)));
+    }
+
+    /// <summary>A spiked ball: its animation trigger point sits two levels below it.</summary>
+    static GameObject Tieci(string name, Type script)
+    {
+        GameObject item = Item(name, script, 1);
+        item.GetComponent<TieciObs>().animTrrigerPoint = Trigger(item, "Trigger/AnimTrrigerPoint", "ItemTrrigerPoint", typeof(TieciAnimTrrigerPoint)).transform;
+        return item;
     }
 
     static GameObject Skateboard()

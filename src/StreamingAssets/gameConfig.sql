@@ -8,6 +8,7 @@ INSERT INTO Item VALUES ('110000', '角色碎片', 'Item/dresspiece', '0', '1', 
 INSERT INTO Item VALUES ('120000', '召唤碎片', 'Item/partnerpiece', '0', '1', '', '120000');
 INSERT INTO Item VALUES ('4000', '银币', 'Item/silver', '0', '3', '', '4000');
 INSERT INTO Item VALUES ('4040', '金星', 'Item/goldstar', '0', '3', '', '4040');
+INSERT INTO Item VALUES ('1010', '篮球', 'Item/basketball', '0', '3', '', '1010');
 INSERT INTO Item VALUES ('1130000', '彩蛋', 'Item/egg', '2', '5', '', '1130000');
 INSERT INTO Item VALUES ('2000', '护盾', 'Item/shield', '1', '5', '', '2000');
 INSERT INTO Item VALUES ('2001', '磁铁', 'Item/magnet', '1', '5', '', '2001');

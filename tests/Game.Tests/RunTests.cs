@@ -198,7 +198,7 @@ namespace Game.Tests
             Program.Run("key A");
             Program.Touch(Object.FindObjectsOfType<MonsterObs>().First(m => !m.isActive).gameObject, boss.gameObject);
             Assert.True((float)field.GetValue(boss) < hp);
-            for (int i = 0; i < 200 && boss.gameObject.activeSelf; i++) boss.BeAttack();
+            Assert.False(boss.gameObject.activeSelf);
             Assert.Equal(1, GameInfo.Instance.MissionCheck.KillBossCounts);
             for (int i = 0; i < 150 && GameInfo.Instance.isBossSpace; i++) Engine.Wait(1);
             Assert.False(GameInfo.Instance.isBossSpace);
@@ -206,10 +206,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FullEnergyEntersTheEnlargeSpaceWhereIceBreaksIntoCoins()
+        public void EnergyFromTheTrackEntersTheEnlargeSpaceWhereIceBreaksIntoCoins()
         {
-            Play.StartRun();
-            GameInfo.Instance.RoleInfo.CurMp = GameInfo.Instance.RoleInfo.maxMp;
+            Play.StartRun(levelsPassed: 4);
+            Play.PassSection();
+            for (int i = 0; i < 3; i++)
+            {
+                for (int f = 0; f < 2000 && Play.Spawned("BiggerProp") == null; f++) Engine.Frames(1);
+                Program.Touch(Play.Spawned("BiggerProp"));
+            }
             Engine.Wait(2);
             Assert.True(GameInfo.Instance.isEnlargeSpace);
             for (int i = 0; i < 500 && Play.Spawned("IceItem") == null; i++) Engine.Frames(1);
@@ -226,8 +231,21 @@ namespace Game.Tests
         {
             Play.StartRun();
             Assert.True(GameUIControl.Instance.IsGuide);
-            RunGuideController.Instance.JumpGuide();
+            for (int i = 0; i < 2000 && Play.Spawned("GuideJumpProp") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("GuideJumpProp"));
             Assert.True(GameInfo.Instance.IsPause);
+            Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/Game/GuideMask"));
+        }
+
+        [Fact]
+        public void ARunWithAPartnerStartsWithThePartnerBesideTheRole()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Partner = 21001;
+            Play.StartRun(start: false);
+            Assert.True(RoleController.Instance.isStartRun);
+            Assert.True(RoleController.Instance.WithPartner);
+            Assert.NotNull(PartnerController.Instance.GetComponentInChildren<PartnerSkill>());
         }
 
         [Fact]
