@@ -417,7 +417,7 @@ public static class Scenes
         foreach (string name in path.Split('/')) go = go.transform.Find(name) != null ? go.transform.Find(name).gameObject : NewChild(go, name);
         go.AddComponent<BoxCollider>();
         go.tag = tag;
-        foreach (Type t in scripts) go.AddComponent(t);
+        foreach (Type t in scripts) if (go.GetComponent(t) == null) go.AddComponent(t);
         return go;
     }
 
@@ -475,7 +475,7 @@ public static class Scenes
             Tieci("TieciObs", typeof(TieciObs)), Tieci("TieciHangObs", typeof(TieciHangObs)),
             Item("AiLeiMonster", typeof(AiLeiMonsterObs), 4), Item("FlyMonster", typeof(FlyMonsterObs), 1), Item("MoveMonster", typeof(MoveMonsObs), 1),
             With<BounceMonsObs>(Item("BounceMonster", typeof(BounceMonsObs), 1), m => m.isCanTread = true), With<StandMonsObs>(Item("StandMonster", typeof(StandMonsObs), 1), m => m.isCanTread = true));
-        Pool("RoadPool", Road("Road_Flat"));
+        Pool("RoadPool", Road("Road_Flat"), PlatformRoad(), SlideRoad(), PathRoad(), PitRoad());
         string[] roleEffects = Enumerable.Range(1, 5).SelectMany(i => new[] { "Attack" + i + "_1", "Attack" + i + "_2", "Attack" + i + "_3", "Skill" + i, "Start" + i }).ToArray();
         Pool("ParticlePool", Prefabs(typeof(ParticleSystem), roleEffects.Concat(new[] { "ATM3_HuDun(xg)", "BianShen_C", "C_JB", "C_JF", "HuiChen_FX",
             "JN_bisha_fenxing", "JN_chonchi_FX", "JN_fire_huoban", "JN_leidi_baoza", "JN_leidi_feixing", "JN_leidi_guiji", "JN_leidi_xuqi", "JN_leidi_zhuantai",
@@ -539,10 +539,10 @@ public static class Scenes
         return board;
     }
 
-    static GameObject Road(string name)
+    static GameObject Road(string name, Type type = null)
     {
-        GameObject road = Prefab(name, typeof(StaticRoad));
-        var script = road.GetComponent<StaticRoad>();
+        GameObject road = Prefab(name, type ?? typeof(StaticRoad));
+        var script = road.GetComponent<RoadBase>();
         script.startPointTransform = NewChild(NewChild(road, "Start"), "StartPoint").transform;
         script.endPointTransform = NewChild(NewChild(road, "End"), "EndPoint").transform;
         script.endPointTransform.localPosition = new Vector3(30, 0, 0);
@@ -550,6 +550,75 @@ public static class Scenes
         NewChild(script.endPointTransform.parent.gameObject, "LeaveCollider").AddComponent<BoxCollider>();
         NewChild(road, "RoadSafeRebornPoint").transform.localPosition = new Vector3(15, 0, 0);
         Wire(road);
+        return road;
+    }
+
+    /// <summary>A trigger point of a road at a distance along it, with its script.</summary>
+    static T Point<T>(GameObject road, string path, float x, string tag = "RoadTriggerPoint") where T : Component
+    {
+        GameObject point = Trigger(road, path, tag, typeof(T));
+        point.transform.localPosition = new Vector3(x, point.transform.localPosition.y, 0);
+        return point.GetComponent<T>();
+    }
+
+    /// <summary>Platforms that fall, rise, move and slide left and right.</summary>
+    static GameObject PlatformRoad()
+    {
+        GameObject road = Road("Road_Platform", typeof(AnimationRoad));
+        Point<PlatformTriggerPoint>(road, "PlatformTriggerPoint", 3);
+        Point<PlatformRiseTriggerPoint>(road, "PlatformRiseTriggerPoint", 8).rotateRoads = new[] { NewChild(road, "RiseRoad").transform };
+        var platform = NewChild(road, "DynamicRoad").AddComponent<DynamicRoadPlatform>();
+        platform.Platform = NewChild(platform.gameObject, "Platform").transform;
+        platform.targetPos = new Vector3(0, -3, 0);
+        platform.moveTime = platform.rotTime = 1;
+        Point<DynamicRoadPoint>(road, "DynamicRoad/DynamicRoadPoint", 14);
+        Point<LeftRightMoveTriggerPoint>(road, "LeftRightMoveTriggerPoint", 20).moveObj = NewChild(road, "MovePlatform").transform;
+        return road;
+    }
+
+    /// <summary>A slide, a sling, a hang bar, a rope, a stop and a fast lane.</summary>
+    static GameObject SlideRoad()
+    {
+        GameObject road = Road("Road_Slide");
+        Point<SlideStartTriggerPoint>(road, "SlideStartTriggerPoint", 2);
+        Point<SlideEndTriggerPoint>(road, "SlideEndTriggerPoint", 4);
+        Point<SlingStartTriggerPoint>(road, "Sling/SlingStartTriggerPoint", 6);
+        Point<SlingTriggerPoint>(road, "Sling/SlingTriggerPoint", 7).jumpDelta = new Vector3(4, 3, 0);
+        var down = Point<SlingVerticalDownPoint>(road, "SlingVerticalDownPoint", 9);
+        down.startPosition = NewChild(road, "DownStart").transform;
+        down.targetPosition = NewChild(road, "DownTarget").transform;
+        down.targetPosition.localPosition = new Vector3(12, 0, 0);
+        Point<HangTriggerPoint>(road, "HangTriggerPoint", 13).hangJumpDelta = new Vector3(2, 2, 0);
+        Point<StropTriggerPoint>(road, "StropTriggerPoint", 16);
+        Point<StropHelperPoint>(road, "StropHelperPoint", 17).roadBoxCollider = Trigger(road, "RoadBoxCollider", "Untagged");
+        Point<StayTriggerPoint>(road, "StayTriggerPoint", 20);
+        Point<FastRunTriggerPoint>(road, "FastRunTriggerPoint", 24);
+        return road;
+    }
+
+    /// <summary>A path to follow, a spring, the door to a battle space and the camera's triggers.</summary>
+    static GameObject PathRoad()
+    {
+        GameObject road = Road("Road_Path");
+        var path = Point<GoPathTriggerPoint>(road, "StartPathTriggerPoint", 2);
+        for (int i = 0; i < 3; i++) NewChild(path.gameObject, "point_" + i).transform.localPosition = new Vector3(2 + 2 * i, i == 1 ? 2 : 0, 0);
+        Point<GoPathEndTriggerPoint>(road, "PathEndTriggerPoint", 9);
+        Point<GoToTargetTriggerPoint>(road, "GoToTargetTriggerPoint", 12).targetPoint = NewChild(road, "TargetPoint").transform;
+        road.transform.Find("TargetPoint").localPosition = new Vector3(18, 2, 0);
+        Point<ToBattleSpaceTriggerPoint>(road, "ToBattleSpaceTriggerPoint", 20).gameObject.AddComponent<Animation>();
+        NewChild(Point<CameraAdjustTrrigerPoint>(road, "CameraAdjustTrrigerPoint", 22).gameObject, "Adjust").AddComponent<CameraAdjustPoint>().Delta = new Vector3(0, 2, -2);
+        Point<RealtimeYAxisCameraTrriger>(road, "RealtimeYAxisCameraTrriger", 24);
+        Point<NomalYAxisCameraTrriger>(road, "NomalYAxisCameraTrriger", 27);
+        return road;
+    }
+
+    /// <summary>A pit: its sign over the gap, the dead line below, and an item trigger before it.</summary>
+    static GameObject PitRoad()
+    {
+        GameObject road = Road("Road_Pit");
+        Point<ItemTrrigerPoint>(road, "ItemTrrigerPoint", 5, "ItemTrrigerPoint");
+        Point<Transform>(road, "RoadPitSign", 10, "RoadPitSign");
+        Point<Transform>(road, "RoadDeadLine", 12, "RoadDeadLine").localPosition = new Vector3(12, -5, 0);
         return road;
     }
 

@@ -248,6 +248,47 @@ namespace Game.Tests
             Assert.NotNull(PartnerController.Instance.GetComponentInChildren<PartnerSkill>());
         }
 
+        /// <summary>The role meets the first trigger point of that name on the track, once its road is out.</summary>
+        static void Meet(string point)
+        {
+            for (int i = 0; i < 3000 && Play.Spawned(point) == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned(point));
+        }
+
+        [Fact]
+        public void TheEighthLevelsRoadsHangSlingRopeSpeedUpLeadAlongAPathMoveTheCameraAndDropIntoAPit()
+        {
+            Play.StartRun(levelsPassed: 7);
+            Play.PassSection();
+            var role = RoleController.Instance;
+            Meet("SlingTriggerPoint");
+            Assert.True(role.isSling);
+            Meet("HangTriggerPoint");
+            Assert.True(role.isHanging);
+            Meet("StropTriggerPoint");
+            Assert.True(role.isStrop);
+            float speed = GameInfo.Instance.curRunSpeed;
+            Meet("FastRunTriggerPoint");
+            Assert.Equal(speed * 1.5f, GameInfo.Instance.curRunSpeed);
+            Play.PassSection();
+            Meet("StartPathTriggerPoint");
+            Assert.True(role.isGoingPath);
+            Meet("PathEndTriggerPoint");
+            Assert.False(role.isGoingPath);
+            Meet("RealtimeYAxisCameraTrriger");
+            Assert.True(CameraFollow.instace.isOnRoadRealtimeFollowMode);
+            Meet("RoadPitSign");
+            Assert.True(role.RoleIsOverPit);
+            float hp = GameInfo.Instance.RoleInfo.CurHp;
+            Meet("RoadDeadLine");
+            Engine.Frames(10);
+            Assert.Equal(hp - 1, GameInfo.Instance.RoleInfo.CurHp);
+            Engine.Wait(2);
+            Assert.False(role.isDead);
+            Assert.True(role.transform.position.y > -0.5f);
+            Play.NoErrors();
+        }
+
         [Fact]
         public void TheSkillShieldAndMagnetButtonsWork()
         {
