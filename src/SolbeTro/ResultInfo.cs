@@ -347,9 +347,6 @@ namespace SolbeTro
 
             ItemUtil.Add(1, gold);
 
-            var oldExp = Singleton<DBMgr>.Instance.GetGameInfo("GameExp").ToInt();
-            Singleton<DBMgr>.Instance.SaveGameInfo("GameExp", (exp + oldExp).ToString());
-
             ItemUtil.Add(4, honor);
 
             MonoSingletonBase<AchievementCheckManager>.Instance.Check(EveryDayTaskType.ShouJiJinBi, gold);
@@ -386,6 +383,7 @@ namespace SolbeTro
         public void LoadInfoForFindGem()
         {
             LoadInfo();
+            ItemUtil.Add(1, gold);
             MonoSingletonBase<AchievementCheckManager>.Instance.Check(EveryDayTaskType.ShouJiJinBi, gold);
             MonoSingletonBase<AchievementCheckManager>.Instance.Check(EveryDayTaskType.XiaoMeiShiLaiMu,
                 MonoSingletonBase<GameInfo>.Instance.MissionCheck.TreadSLMCounts);

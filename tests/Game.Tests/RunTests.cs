@@ -320,6 +320,10 @@ namespace Game.Tests
             Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultEndlessPanel"));
             Assert.True(ContextMgr.Instance.UI.Glory >= 10);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("HighestWuJinDistance"));
+            Engine.Wait(6);
+            string exp = Program.Show("GameUICanvas/GameUI/ResultEndlessPanel/Panel/LayoutItem/ItemExp/Text");
+            Assert.NotEqual("0", exp);
+            Assert.Equal(exp, DBMgr.Instance.GetGameInfo("GameExp"));
             Play.NoErrors();
         }
 
@@ -328,6 +332,7 @@ namespace Game.Tests
         {
             Play.Start();
             Random.InitState(1);
+            int gold = ContextMgr.Instance.UI.Gold;
             Program.Run("command Main.IntoFindGem");
             ContextMgr.Instance.FindGem.Items[0].OnClickBtn();
             ContextMgr.Instance.OpenProp.InToGame();
@@ -341,6 +346,7 @@ namespace Game.Tests
             Program.Run("click GameUICanvas/GameUI/DeathPanel/BGPanel/ButtonClose");
             Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultXunBaoPanel"));
             Assert.Equal("1", Program.Show("GameUICanvas/GameUI/ResultXunBaoPanel/Panel/TextGold"));
+            Assert.Equal(gold + 1, ContextMgr.Instance.UI.Gold);
             Program.Run("click GameUICanvas/GameUI/ResultXunBaoPanel/Panel/Button");
             Engine.Wait(5);
             Assert.Equal("FindGemUI", ContextMgr.Instance.UI.Page);
