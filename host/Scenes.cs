@@ -275,6 +275,7 @@ public static class Scenes
         }).ToList();
         selectLevel.LevelItemsContent = (RectTransform)Obj(sl + "LevelItemsContent").transform;
         selectLevel.ToGoBtn = (RectTransform)Bind(sl + "RightPanel/Bottom/ToGo", "ToGo").transform;
+        selectLevel.Suggest = Bind(sl + "RightPanel/Bottom/Suggest", "CurLevel.ClickSuggestBtn").gameObject;
         selectLevel.HuangGuanParticle = Get<ParticleSystem>(sl + "HuangGuanParticle");
         Widgets(sl + "HuangGuanParticle", "Particle System=ParticleSystem", "Particle System=Renderer");
         selectLevel.PartTargets = Obj(sl + "PartTargets").transform;
