@@ -163,6 +163,10 @@ namespace Game.Tests
             Assert.True(PopWinManager.Instance.AccountLevelUpPowerAward.isVisible);
             ContextMgr.Instance.AccountLevelUpPowerAward.ClickGetBtn();
             Assert.Equal(power + 5, ContextMgr.Instance.UI.Power);
+            Assert.Equal("shown", Program.Show("Canvas/AccountLevelUpItemAward"));
+            int gem = ContextMgr.Instance.UI.Gem;
+            Program.Run("click Canvas/AccountLevelUpItemAward/GetButton");
+            Assert.Equal(gem + 10, ContextMgr.Instance.UI.Gem);
             Play.NoErrors();
         }
 

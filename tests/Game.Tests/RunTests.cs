@@ -246,6 +246,7 @@ namespace Game.Tests
             Assert.True(RoleController.Instance.isStartRun);
             Assert.True(RoleController.Instance.WithPartner);
             Assert.NotNull(PartnerController.Instance.GetComponentInChildren<PartnerSkill>());
+            Play.NoErrors();
         }
 
         /// <summary>The role meets the first trigger point of that name on the track, once its road is out.</summary>
@@ -286,6 +287,24 @@ namespace Game.Tests
             Engine.Wait(2);
             Assert.False(role.isDead);
             Assert.True(role.transform.position.y > -0.5f);
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void ARunInAFullSuitShowsTheSuitsPropSkillButton()
+        {
+            Play.Start();
+            Program.Run("command UI.SetPage DressUI");
+            for (int part = 1; part <= 3; part++)
+            {
+                ItemUtil.Add(part * 1000 + 10001, 1);
+                Program.Run("command Dress.TapDress " + part);
+                ContextMgr.Instance.Dress.DressItems.First(d => d.Have).TapDressItem();
+            }
+            Assert.Equal(24, ContextMgr.Instance.Dress.SuitType);
+            Assert.Equal("套装技能：背靠", ContextMgr.Instance.Dress.SuitText);
+            Play.StartRun(start: false);
+            Assert.Equal("shown", Program.Show(Hud + "BottomPanel/imgbktj"));
             Play.NoErrors();
         }
 
