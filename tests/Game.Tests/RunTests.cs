@@ -82,16 +82,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TakingTheGoalWinsTheLevelAndTheRouletteLeadsBackToTheLevelsWhereTheAccountLevelsUp()
+        public void KillingAMonsterAndTakingTheGoalWinsThreeCrownsAndTheRouletteLeadsBackToTheLevelsWhereTheAccountLevelsUp()
         {
             Play.Start();
             DBMgr.Instance.SaveGameInfo("GameExp", "90");
             Play.StartRun(start: false);
             int gold = ContextMgr.Instance.UI.Gold;
             Program.Touch(Play.Spawned("SmallCoinProp"));
+            Play.PassSection();
+            for (int i = 0; i < 2000 && Play.Spawned("Monster_slm") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("Monster_slm"));
+            Program.Run("key A");
             WinAndStopTheRoulette();
             Assert.True(ContextMgr.Instance.UI.Gold > gold);
-            Assert.NotEqual("0", DBMgr.Instance.GetPublicInfo("AllLevelData")[0]);
+            Assert.Equal("3", DBMgr.Instance.GetPublicInfo("AllLevelData")[0]);
             Program.Run("click GameUICanvas/GameUI/RewardPanel/Panel/ButtonSure");
             Engine.Wait(5);
             Assert.Equal("SelectLevelUI", ContextMgr.Instance.UI.Page);
