@@ -5,7 +5,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -83,12 +82,7 @@ public static class Program
         string[] parts = arg.Split(new[] { ' ' }, 2);
         string path = parts[0];
         int dot = path.LastIndexOf('.');
-        object target = Resolve(path.Substring(0, dot));
-        MethodInfo method = target.GetType().GetMethods().First(m => m.Name == path.Substring(dot + 1));
-        object[] values = method.GetParameters().Select((p, i) =>
-            parts.Length > 1 && i == 0 ? Argument(parts[1], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
-        try { method.Invoke(target, values); }
-        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        Scenes.Call(Resolve(path.Substring(0, dot)), path.Substring(dot + 1), parts.Length > 1 ? (Func<Type, object>)(type => Argument(parts[1], type)) : null);
     }
 
     /// <summary>A command's argument as the bound value would come: text, the number the method takes, or the context at a path.</summary>

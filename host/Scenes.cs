@@ -335,8 +335,9 @@ public static class Scenes
         for (int i = 1; i <= 3; i++) Get<GiftPackGuideHandMono>("Canvas/MainUI/Main/LeftPanel/GiftButton" + i + "/Hand");
         Get<HourseRaceLampMono>("Canvas/MainUI/Main/News");
         Get<Image>("Canvas/MainUI/Main/RoleIcon").gameObject.AddComponent<SetRoleSprite>();
-        Get<BigSmallMono>("Canvas/MainUI/Main/RightPanel/btngo/Light").max = 1.2f;
-        Get<BigSmallMono>("Canvas/MainUI/Main/RightPanel/btngo/Light").min = Get<BigSmallMono>("Canvas/MainUI/Main/RightPanel/btngo/Light").speed = 1;
+        var light = Get<BigSmallMono>("Canvas/MainUI/Main/RightPanel/btngo/Light");
+        light.max = 1.2f;
+        light.min = light.speed = 1;
         Get<MainBgControl>("Canvas/MainUI");
         Get<Image>("Canvas/MainUI/BG");
         Get<Camera>("UICamera").gameObject.AddComponent<CameraTexture>();
@@ -396,9 +397,7 @@ public static class Scenes
         GameObject item = Prefab(name, script);
         var itemBase = item.GetComponent<ItemBase>();
         if (itemBase != null) itemBase.id = id;
-        GameObject col = NewChild(item, "BoxCollider");
-        col.AddComponent<BoxCollider>();
-        col.tag = "Item";
+        Trigger(item, "BoxCollider", "Item");
         foreach (string child in children) NewChild(item, child);
         if (script == typeof(MonsterBossObs))
             item.GetComponent<MonsterBossObs>().monsBossAnimator = NewChild(item, "Model").AddComponent<Animator>().gameObject.AddComponent<MonsBossAnim>();
@@ -433,7 +432,7 @@ public static class Scenes
     static GameObject PathItem(string name, Type script)
     {
         GameObject item = Prefab(name, script);
-        NewChild(item, "BoxCollider").AddComponent<BoxCollider>().gameObject.tag = "Item";
+        Trigger(item, "BoxCollider", "Item");
         Trigger(item, "StartPathTriggerPoint", "RoadTriggerPoint", typeof(GoPathTriggerPoint));
         Trigger(item, "PathEndTriggerPoint", "RoadTriggerPoint", typeof(GoPathEndTriggerPoint));
         NewChild(item, "Model");
@@ -700,11 +699,19 @@ public static class Scenes
             int dot = method.LastIndexOf('.');
             object on = target != null ? target : context;
             if (dot > 0) on = Slash.Unity.DataBind.Core.Data.Context.Resolve(on, method.Substring(0, dot));
-            MethodInfo m = on.GetType().GetMethods().First(x => x.Name == method.Substring(dot + 1));
-            object[] args = m.GetParameters().Select(p => argument != null ? Slash.Unity.DataBind.Core.Data.Context.Resolve(context, argument) ?? Convert.ChangeType(argument, p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
-            try { m.Invoke(on, args); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            Call(on, method.Substring(dot + 1), argument == null ? null : (Func<Type, object>)(type => Slash.Unity.DataBind.Core.Data.Context.Resolve(context, argument) ?? Convert.ChangeType(argument, type)));
         }
+    }
+
+    /// <summary>A command: the method of that name on the object, its first parameter from the argument (when given), the others
+    /// their defaults; an exception the method throws is logged, as the engine logs one thrown by a button's listener.</summary>
+    public static void Call(object on, string name, Func<Type, object> argument)
+    {
+        MethodInfo method = on.GetType().GetMethods().First(m => m.Name == name);
+        object[] values = method.GetParameters().Select((p, i) =>
+            argument != null && i == 0 ? argument(p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+        try { method.Invoke(on, values); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
 
     /// <summary>What Data Bind's text setter did in the scene: the Text shows the value at a path of the context above.</summary>
