@@ -134,7 +134,7 @@ public static class Scenes
         GameObject model = NewChild(role, "Model");
         string[] parts = { "head", "body", "hand", "foot" };
         foreach (string part in parts) NewChild(model, "role" + id + "_" + part);
-        for (int i = 0; i < parts.Length; i++) NewChild(model, "dress" + (i + 1) + "_" + parts[i]).SetActive(false);
+        for (int i = 0; i < 16; i++) NewChild(model, "dress" + (i + 1) + "_" + parts[i % 4]).SetActive(false);
         return role;
     }
 
@@ -254,6 +254,11 @@ public static class Scenes
         List("Canvas/PartnerUI/Partner/Content", "ParterItems");
         Bind("Canvas/PartnerUI/Partner/ContentTemplate", "SelectPartner");
         Bind("Canvas/PartnerUI/Partner/ContentTemplate/UpButton", "UpLevel");
+        List("Canvas/DressUI/Dress/Items", "DressItems");
+        Bind("Canvas/DressUI/Dress/ItemsTemplate", "TapDressItem");
+        Bind("Canvas/DressUI/Dress/ItemsTemplate/UpButton", "UpLevel");
+        Bind("Canvas/DressUI/Dress/ItemsTemplate/TakeOffButton", "TapUnDressItem");
+        for (int part = 1; part <= 4; part++) Bind("Canvas/DressUI/Dress/Part" + part, "TapDress", null, part.ToString());
         Get<GuideControl>("Canvas/GuideControl").partnerContent = Obj("Canvas/PartnerUI/Partner/Content");
         Wire(Obj("Canvas/GuideControl", typeof(HighlightMask)));
         Holder("Canvas/UIManager", typeof(UIContext));

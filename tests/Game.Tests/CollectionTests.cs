@@ -15,13 +15,13 @@ namespace Game.Tests
             Assert.Equal("1", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
             ItemUtil.Add(111001, 10);
             Program.Run("command UI.SetPage DressUI");
-            var dress = ContextMgr.Instance.Dress.DressItems.First(d => d.Id == 1);
-            dress.TapDressItem();
+            Program.Run("click Canvas/DressUI/Dress/Items/Item0");
             Assert.Equal("1|0|0|0", DBMgr.Instance.GetPublicInfo("RoleDress")[0]);
-            dress = ContextMgr.Instance.Dress.DressItems.First(d => d.Id == 1);
-            dress.UpLevel();
+            Program.Run("click Canvas/DressUI/Dress/Items/Item0/UpButton");
             Assert.Equal("2", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
             Assert.True(ContextMgr.Instance.UI.Gold < 1000);
+            Program.Run("click Canvas/DressUI/Dress/Items/Item0/TakeOffButton");
+            Assert.Equal("0|0|0|0", DBMgr.Instance.GetPublicInfo("RoleDress")[0]);
             Play.NoErrors();
         }
 

@@ -295,20 +295,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARunInAFullSuitShowsTheSuitsPropSkillButton()
+        public void ARunInAFullSuitShowsTheSuitsPropSkillButtonThatPlaysTheSkill()
         {
             Play.Start();
             Program.Run("command UI.SetPage DressUI");
             for (int part = 1; part <= 3; part++)
             {
-                ItemUtil.Add(part * 1000 + 10001, 1);
-                Program.Run("command Dress.TapDress " + part);
-                ContextMgr.Instance.Dress.DressItems.First(d => d.Have).TapDressItem();
+                ItemUtil.Add(part * 1000 + 10002, 1);
+                Program.Run("click Canvas/DressUI/Dress/Part" + part);
+                Program.Run("click Canvas/DressUI/Dress/Items/Item1");
             }
-            Assert.Equal(24, ContextMgr.Instance.Dress.SuitType);
-            Assert.Equal("套装技能：背靠", ContextMgr.Instance.Dress.SuitText);
+            Assert.Equal(25, ContextMgr.Instance.Dress.SuitType);
+            Assert.Equal("套装技能：雷电", ContextMgr.Instance.Dress.SuitText);
             Play.StartRun(start: false);
-            Assert.Equal("shown", Program.Show(Hud + "BottomPanel/imgbktj"));
+            Assert.Equal("shown", Program.Show(Hud + "BottomPanel/imgld"));
+            Program.Run("click " + Hud + "BottomPanel/imgld");
+            Assert.True(GameInfo.Instance.RoleInfo.IsLeidianFuti);
             Play.NoErrors();
         }
 
