@@ -245,6 +245,8 @@ public static class Scenes
             go.SetActive(false);
         }
         Bind("Canvas/MainUI/Main/RightPanel/btngo", "IntoGame");
+        Bind("Canvas/MainUI/Main/RightPanel/btnwujin", "IntoWujin");
+        Bind("Canvas/MainUI/Main/RightPanel/btnfindgem", "IntoFindGem");
         Obj("Canvas/PartnerUI/Partner/TopPanel/CloseBtn");
         foreach (string guide in new[] { "RoleUI/Button", "RoleUI/NodeGuide/Mask", "RoleUI/NodeGuide/Image", "RoleUI/NodeGuide/Effect", "PartnerUI/Button", "NewRoleUI/Button" })
             Obj("Canvas/Guide/" + guide, guide.EndsWith("Button") ? new[] { typeof(Button) } : new Type[0]);
@@ -259,6 +261,22 @@ public static class Scenes
         Bind("Canvas/DressUI/Dress/ItemsTemplate/UpButton", "UpLevel");
         Bind("Canvas/DressUI/Dress/ItemsTemplate/TakeOffButton", "TapUnDressItem");
         for (int part = 1; part <= 4; part++) Bind("Canvas/DressUI/Dress/Part" + part, "TapDress", null, part.ToString());
+        foreach (string dice in new[] { "DressDiceUI/DiceDress/ItemList", "DressDiceUI/DiceDress/LuckitemList", "PartnerDiceUI/DicePartner/ItemList" })
+        {
+            List("Canvas/" + dice, dice.Substring(dice.LastIndexOf('/') + 1));
+            Bind("Canvas/" + dice + "Template/BuyButton", "ToBuy");
+        }
+        Bind("Canvas/DressDiceUI/DiceDress/LuckButton", "ToCheck");
+        List("Canvas/GloryShopUI/GloryShop/DayItems", "DayItems");
+        Bind("Canvas/GloryShopUI/GloryShop/DayItemsTemplate/BuyButton", "ClickBuyBtn");
+        Bind("Canvas/GloryShopUI/GloryShop/RefreshButton", "ClickDayRefreshBtn");
+        Bind("Canvas/GloryShopUI/GloryShop/ToGo", "ToGo");
+        List("Canvas/BuyPlayUI/OpenProp/Items", "Items");
+        Bind("Canvas/BuyPlayUI/OpenProp/ItemsTemplate/BuyButton", "ClickBuyBtn");
+        Bind("Canvas/BuyPlayUI/OpenProp/ItemsTemplate/UseButton", "ClickCheckIsUsingBtn");
+        Bind("Canvas/BuyPlayUI/OpenProp/ToGame", "InToGame");
+        List("Canvas/FindGemUI/FindGem/Items", "Items");
+        Bind("Canvas/FindGemUI/FindGem/ItemsTemplate", "OnClickBtn");
         Get<GuideControl>("Canvas/GuideControl").partnerContent = Obj("Canvas/PartnerUI/Partner/Content");
         Wire(Obj("Canvas/GuideControl", typeof(HighlightMask)));
         Holder("Canvas/UIManager", typeof(UIContext));
@@ -288,6 +306,8 @@ public static class Scenes
         Bind(sl + "SectionButton", "SectionOperation", selectLevel);
         selectLevel.AccountSkill = (RectTransform)Obj(sl + "AccountSkill").transform;
         Bind(sl + "AccountSkillButton", "AccountSkillOperation", selectLevel);
+        for (int i = 1; i <= 3; i++) Bind(sl + "AccountSkill/Tab" + i, "accountSkillContext.ClickTab", null, i.ToString());
+        Bind(sl + "AccountSkill/UpGradeButton", "accountSkillContext.ClickUpGradeBtn");
         var arrows = Get<SectionUpDownMono>(sl + "PartArrows");
         arrows.tfPre = Bind(sl + "PartArrows/Up", "SelectPartUp").gameObject;
         arrows.tfNext = Bind(sl + "PartArrows/Down", "SelectPartDown").gameObject;

@@ -32,7 +32,7 @@ namespace Game.Tests
             Program.Run("command UI.SetPage PartnerUI");
             ItemUtil.Add(21001, 1);
             Assert.Equal("1", DBMgr.Instance.GetPublicInfo("PartnerLevel")[0]);
-            ContextMgr.Instance.Partner.ParterItems[0].SelectPartner();
+            Program.Run("click Canvas/PartnerUI/Partner/Content/Item0");
             Assert.Equal(21001, ContextMgr.Instance.UI.Partner);
             Play.NoErrors();
         }
@@ -42,7 +42,7 @@ namespace Game.Tests
         {
             Play.Start();
             Program.Run("command UI.SetPage DressDiceUI");
-            ContextMgr.Instance.DiceDress.ItemList[0].ToBuy();
+            Program.Run("click Canvas/DressDiceUI/DiceDress/ItemList/Item0/BuyButton");
             Assert.Equal("False", DBMgr.Instance.GetUserDic("DiceData")[1]["IsFirst"]);
             Assert.Equal("1", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
             Play.NoErrors();
@@ -52,10 +52,10 @@ namespace Game.Tests
         public void TheShopListsATabsPacksAndItsBuyButtonIsRefusedUnpaid()
         {
             Play.Start();
-            ContextMgr.Instance.Shop.ClickTab(1);
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/ShopButton");
+            Program.Run("click Canvas/Shop/Panel/Tab1");
             Assert.NotEmpty(ContextMgr.Instance.Shop.shopItems);
-            ContextMgr.Instance.Shop.shopItems[0].ClickBuyBtn();
-            Engine.Frames(2);
+            Program.Run("click Canvas/Shop/Panel/List/Item0/BuyButton");
             Assert.False(ShopModel.IsBought(ContextMgr.Instance.Shop.shopItems[0].giftPackId.ToString()));
             Play.NoErrors();
         }
@@ -67,7 +67,7 @@ namespace Game.Tests
             ContextMgr.Instance.UI.Glory = 100;
             Program.Run("command UI.SetPage GloryShopUI");
             var item = ContextMgr.Instance.GloryShop.DayItems[0];
-            item.ClickBuyBtn();
+            Program.Run("click Canvas/GloryShopUI/GloryShop/DayItems/Item0/BuyButton");
             Assert.Equal(100 - item.cost, ContextMgr.Instance.UI.Glory);
             Assert.Equal("1", DBMgr.Instance.GetConfigDic("GloryShopDay")[item.id]["state"]);
             Play.NoErrors();

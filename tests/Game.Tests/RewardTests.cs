@@ -73,10 +73,11 @@ namespace Game.Tests
         public void AnAccountSkillIsUpgradedWithGold()
         {
             Play.Start();
-            var skill = ContextMgr.Instance.BuyPlayAccountSkill.AccountSkillContext;
-            skill.ClickTab("1");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/AccountSkillButton");
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/AccountSkill/Tab1");
             int gold = ContextMgr.Instance.UI.Gold;
-            skill.ClickUpGradeBtn();
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/AccountSkill/UpGradeButton");
             Assert.True(ContextMgr.Instance.UI.Gold < gold);
             Assert.Equal("1", DBMgr.Instance.GetPublicInfoDict("AccountSkillLvl")[1]);
             Play.NoErrors();
@@ -86,19 +87,18 @@ namespace Game.Tests
         public void OpenPropsAreBoughtToggledAndUsedByTheEndlessRun()
         {
             Play.Start();
-            Program.Run("command Main.IntoWujin");
-            Program.Run("command GloryShop.ToGo");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btnwujin");
+            Program.Run("click Canvas/GloryShopUI/GloryShop/ToGo");
             Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
             ContextMgr.Instance.UI.Gem = 100;
-            ContextMgr.Instance.OpenProp.Items[0].ClickBuyBtn();
+            Program.Run("click Canvas/BuyPlayUI/OpenProp/Items/Item0/BuyButton");
             Assert.Equal(80, ContextMgr.Instance.UI.Gem);
             Assert.NotEqual("-1", DBMgr.Instance.GetGameInfo("MysteryToneUpUseId"));
-            var shield = ContextMgr.Instance.OpenProp.Items[1];
-            shield.ClickBuyBtn();
+            Program.Run("click Canvas/BuyPlayUI/OpenProp/Items/Item1/BuyButton");
             Assert.Equal(500, 1000 - ContextMgr.Instance.UI.Gold);
-            shield.ClickCheckIsUsingBtn();
+            Program.Run("click Canvas/BuyPlayUI/OpenProp/Items/Item1/UseButton");
             Assert.Equal("True", DBMgr.Instance.GetPublicInfoDict("OpenPropUISelectedState")[2]);
-            ContextMgr.Instance.OpenProp.InToGame();
+            Program.Run("click Canvas/BuyPlayUI/OpenProp/ToGame");
             Engine.Wait(5);
             Assert.Equal("RunScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             Assert.Equal(FightType.overLess, GlobalVarMgr.CurFightType);
@@ -111,10 +111,10 @@ namespace Game.Tests
         public void ATreasureMapIsChosenAndItsRunStarts()
         {
             Play.Start();
-            Program.Run("command Main.IntoFindGem");
-            ContextMgr.Instance.FindGem.Items[0].OnClickBtn();
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btnfindgem");
+            Program.Run("click Canvas/FindGemUI/FindGem/Items/Item0");
             Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
-            ContextMgr.Instance.OpenProp.InToGame();
+            Program.Run("click Canvas/BuyPlayUI/OpenProp/ToGame");
             Engine.Wait(5);
             Assert.Equal(FightType.findGem, GlobalVarMgr.CurFightType);
             Assert.Equal("RunScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -202,7 +202,7 @@ namespace Game.Tests
             Play.Start();
             ContextMgr.Instance.UI.Gem = 10;
             Program.Run("command UI.SetPage GloryShopUI");
-            ContextMgr.Instance.GloryShop.ClickDayRefreshBtn();
+            Program.Run("click Canvas/GloryShopUI/GloryShop/RefreshButton");
             Assert.Equal(7, ContextMgr.Instance.UI.Gem);
             Play.NoErrors();
         }

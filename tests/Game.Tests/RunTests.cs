@@ -333,9 +333,9 @@ namespace Game.Tests
         public void AnEndlessRunEndsInItsResultWithRecordAndGlory()
         {
             Play.Start();
-            Program.Run("command Main.IntoWujin");
-            Program.Run("command GloryShop.ToGo");
-            ContextMgr.Instance.OpenProp.InToGame();
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btnwujin");
+            Program.Run("click Canvas/GloryShopUI/GloryShop/ToGo");
+            Program.Run("click Canvas/BuyPlayUI/OpenProp/ToGame");
             for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
             Program.Touch(Play.Spawned("SmallCoinProp"));
             Engine.Wait(2);
@@ -358,9 +358,9 @@ namespace Game.Tests
             Play.Start();
             Random.InitState(1);
             int gold = ContextMgr.Instance.UI.Gold;
-            Program.Run("command Main.IntoFindGem");
-            ContextMgr.Instance.FindGem.Items[0].OnClickBtn();
-            ContextMgr.Instance.OpenProp.InToGame();
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btnfindgem");
+            Program.Run("click Canvas/FindGemUI/FindGem/Items/Item0");
+            Program.Run("click Canvas/BuyPlayUI/OpenProp/ToGame");
             for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
             Play.PassSection();
             string coin = "SectionMgr/MainSection/Section:1#2/ItemGruopGO:1/SmallCoinProp001";
