@@ -247,6 +247,14 @@ public static class Scenes
         Bind("Canvas/MainUI/Main/RightPanel/btngo", "IntoGame");
         Bind("Canvas/MainUI/Main/RightPanel/btnwujin", "IntoWujin");
         Bind("Canvas/MainUI/Main/RightPanel/btnfindgem", "IntoFindGem");
+        foreach (string page in new[] { "MainUI/Main/", "RoleUI/Role/" })
+        {
+            Bind("Canvas/" + page + "LeftButton", page.StartsWith("Main") ? "liftBtn" : "SelectLift");
+            Bind("Canvas/" + page + "RightButton", page.StartsWith("Main") ? "rightBtn" : "SelectRight");
+            Bind("Canvas/" + page + "BuyButton", "BuyBtn");
+        }
+        Bind("Canvas/RoleUI/Role/UpButton", "UpOne");
+        Bind("Canvas/RoleUI/Role/UpAllButton", "UpAll");
         Obj("Canvas/PartnerUI/Partner/TopPanel/CloseBtn");
         foreach (string guide in new[] { "RoleUI/Button", "RoleUI/NodeGuide/Mask", "RoleUI/NodeGuide/Image", "RoleUI/NodeGuide/Effect", "PartnerUI/Button", "NewRoleUI/Button" })
             Obj("Canvas/Guide/" + guide, guide.EndsWith("Button") ? new[] { typeof(Button) } : new Type[0]);

@@ -38,15 +38,15 @@ namespace Game.Tests
         public void TheCarouselTurnsAndARoleIsBoughtWithGems()
         {
             Play.Start();
-            Program.Run("command Main.rightBtn");
+            Program.Run("click Canvas/MainUI/Main/RightButton");
             Assert.Equal(2, RoleModel.Instance.CurRoleId);
-            Program.Run("command Main.liftBtn");
-            Program.Run("command Main.liftBtn");
+            Program.Run("click Canvas/MainUI/Main/LeftButton");
+            Program.Run("click Canvas/MainUI/Main/LeftButton");
             Assert.Equal(5, RoleModel.Instance.CurRoleId);
-            Program.Run("command Main.rightBtn");
-            Program.Run("command Main.rightBtn");
+            Program.Run("click Canvas/MainUI/Main/RightButton");
+            Program.Run("click Canvas/MainUI/Main/RightButton");
             ContextMgr.Instance.UI.Gem = 500;
-            Program.Run("command Main.BuyBtn");
+            Program.Run("click Canvas/MainUI/Main/BuyButton");
             Assert.Equal(400, ContextMgr.Instance.UI.Gem);
             Assert.Equal("1", DBMgr.Instance.GetPublicInfoDict("RoleLevel")[2]);
             Play.NoErrors();
@@ -58,7 +58,7 @@ namespace Game.Tests
             Play.Start();
             ContextMgr.Instance.UI.Gem = 500;
             Program.Run("command UI.SetPage RoleUI");
-            Program.Run("command Role.UpOne");
+            Program.Run("click Canvas/RoleUI/Role/UpButton");
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("RoleLevel")[1]);
             Assert.True(ContextMgr.Instance.UI.Gem < 500);
             Play.NoErrors();

@@ -47,8 +47,8 @@ namespace Game.Tests
         {
             if (start) Start();
             for (int level = 1; level <= levelsPassed; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
-            Program.Run("command Main.IntoGame");
-            Program.Run("command SelectLevel.ToGo");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/RightPanel/Bottom/ToGo");
             for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
         }
 

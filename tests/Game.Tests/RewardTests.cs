@@ -125,12 +125,12 @@ namespace Game.Tests
         public void TheLevelSelectTurnsOnlyToOpenedParts()
         {
             Play.Start();
-            Program.Run("command Main.IntoGame");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
             Program.Run("command SelectLevel.SelectPartDown");
             Assert.Equal(1, ContextMgr.Instance.SelectLevel.CurPart.Id);
             for (int level = 1; level <= 20; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
             Program.Run("command UI.SetPage MainUI");
-            Program.Run("command Main.IntoGame");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
             Assert.Equal(2, ContextMgr.Instance.SelectLevel.CurPart.Id);
             Assert.Equal(40, ContextMgr.Instance.SelectLevel.CurPart.AwardItems[0].itemCount);
             Program.Run("command SelectLevel.SelectPartUp");
@@ -190,7 +190,7 @@ namespace Game.Tests
             Assert.True(GuideControl.Instance.IsGuiding);
             UnityEngine.EventSystems.EventSystem.Tap(Scenes.Find("Canvas/MainUI/Main/RightPanel/btngo"));
             Assert.False(GuideControl.Instance.IsGuiding);
-            Program.Run("command Main.IntoGame");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
             Assert.NotNull(GuideControl.Instance.GetComponent<GuideFirstGame>());
             Assert.True(GuideControl.Instance.IsGuiding);
             Play.NoErrors();

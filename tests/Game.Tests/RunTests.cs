@@ -307,6 +307,7 @@ namespace Game.Tests
             }
             Assert.Equal(25, ContextMgr.Instance.Dress.SuitType);
             Assert.Equal("套装技能：雷电", ContextMgr.Instance.Dress.SuitText);
+            Program.Run("command UI.SetPage MainUI");
             Play.StartRun(start: false);
             Assert.Equal("shown", Program.Show(Hud + "BottomPanel/imgld"));
             Program.Run("click " + Hud + "BottomPanel/imgld");
