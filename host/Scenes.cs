@@ -247,12 +247,12 @@ public static class Scenes
         Bind("Canvas/MainUI/Main/RightPanel/btngo", "IntoGame");
         Bind("Canvas/MainUI/Main/RightPanel/btnwujin", "IntoWujin");
         Bind("Canvas/MainUI/Main/RightPanel/btnfindgem", "IntoFindGem");
-        foreach (string page in new[] { "MainUI/Main/", "RoleUI/Role/" })
-        {
-            Bind("Canvas/" + page + "LeftButton", page.StartsWith("Main") ? "liftBtn" : "SelectLift");
-            Bind("Canvas/" + page + "RightButton", page.StartsWith("Main") ? "rightBtn" : "SelectRight");
-            Bind("Canvas/" + page + "BuyButton", "BuyBtn");
-        }
+        Bind("Canvas/MainUI/Main/LeftButton", "liftBtn");
+        Bind("Canvas/MainUI/Main/RightButton", "rightBtn");
+        Bind("Canvas/MainUI/Main/BuyButton", "BuyBtn");
+        Bind("Canvas/RoleUI/Role/LeftButton", "SelectLift");
+        Bind("Canvas/RoleUI/Role/RightButton", "SelectRight");
+        Bind("Canvas/RoleUI/Role/BuyButton", "BuyBtn");
         Bind("Canvas/RoleUI/Role/UpButton", "UpOne");
         Bind("Canvas/RoleUI/Role/UpAllButton", "UpAll");
         Obj("Canvas/PartnerUI/Partner/TopPanel/CloseBtn");
