@@ -93,12 +93,15 @@ public static class Program
         return Resolve(text);
     }
 
-    /// <summary>Text typed into the input field at PATH: the field's text, then the end of the edit.</summary>
+    /// <summary>Text typed into the input field at PATH (the field's text, then the end of the edit), or a slider moved to a value.</summary>
     static void Type(string arg)
     {
         string[] parts = arg.Split(new[] { ' ' }, 2);
+        string text = parts.Length > 1 ? parts[1] : "";
+        var slider = Existing(parts[0]).GetComponent<Slider>();
+        if (slider != null) { slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture); return; }
         var field = Existing(parts[0]).GetComponent<InputField>();
-        field.text = parts.Length > 1 ? parts[1] : "";
+        field.text = text;
         field.onEndEdit.Invoke(field.text);
     }
 

@@ -144,8 +144,11 @@ public static class Scenes
         wins.Winss = new[] { typeof(TipContext), typeof(ItemTipContext), typeof(ItemTipContext), typeof(ItemCostContext), typeof(ItemToPieceContext) }
             .Select((t, i) => Window(canvas + "/Win" + i, t)).ToList();
         Get<TextSetter>(canvas + "/Win0/Text").Data = new DataBinding { Type = DataBindingType.Context, Path = "Text" };
-        Bind(canvas + "/Win3/SureButton", "ToGo");
-        Bind(canvas + "/Win3/CloseButton", "Hide", wins.Winss[3]);
+        for (int i = 1; i < wins.Winss.Count; i++)
+        {
+            Bind(canvas + "/Win" + i + "/SureButton", "ToGo");
+            Bind(canvas + "/Win" + i + "/CloseButton", "Hide", wins.Winss[i]);
+        }
     }
 
     /// <summary>The gift pack windows that PopWinManager shows the packs in, by the packs' PrefabId.</summary>
@@ -255,12 +258,23 @@ public static class Scenes
         Bind("Canvas/RoleUI/Role/BuyButton", "BuyBtn");
         Bind("Canvas/RoleUI/Role/UpButton", "UpOne");
         Bind("Canvas/RoleUI/Role/UpAllButton", "UpAll");
-        Obj("Canvas/PartnerUI/Partner/TopPanel/CloseBtn");
+        var contexts = Obj("ContextMgr").GetComponent<ContextMgr>();
+        foreach (string[] page in new[] { new[] { "Role", "RoleUI" }, new[] { "Dress", "DressUI" }, new[] { "Partner", "PartnerUI" }, new[] { "Dice", "DressDiceUI" } })
+            Bind("Canvas/MainUI/Main/BottomPanel/" + page[0] + "Button", "UI.SetPage", contexts, page[1]);
+        foreach (string[] page in Pages.Skip(1)) Bind("Canvas/" + page[0] + "/" + page[1] + "/BackButton", "UI.ReturnLastPage", contexts);
+        Bind("Canvas/PartnerUI/Partner/TopPanel/CloseBtn", "UI.ReturnLastPage", contexts);
+        Holder("Canvas/DressDiceUI/Tabs", typeof(DiceUIContext));
+        Bind("Canvas/DressDiceUI/Tabs/PartnerTab", "ToPartner");
+        Holder("Canvas/PartnerDiceUI/Tabs", typeof(DiceUIContext));
+        Bind("Canvas/PartnerDiceUI/Tabs/DressTab", "ToDress");
+        Get<StateSetter>("Canvas/MainUI/Main/BuyWin").condition = "BuyWin";
+        Bind("Canvas/MainUI/Main/BuyWin/BuyButton", "BuyBtn");
+        Bind("Canvas/MainUI/Main/BuyWin/CloseButton", "CloseBuyWin");
         foreach (string guide in new[] { "RoleUI/Button", "RoleUI/NodeGuide/Mask", "RoleUI/NodeGuide/Image", "RoleUI/NodeGuide/Effect", "PartnerUI/Button", "NewRoleUI/Button" })
             Obj("Canvas/Guide/" + guide, guide.EndsWith("Button") ? new[] { typeof(Button) } : new Type[0]);
-        Obj("Canvas/Guide/RoleUI", typeof(GuideRoleLevelUpUI));
-        Obj("Canvas/Guide/PartnerUI", typeof(GuidePartnerUI));
-        Obj("Canvas/Guide/NewRoleUI", typeof(GuideNewRoleUI));
+        Obj("Canvas/Guide/RoleUI", typeof(GuideRoleLevelUpUI)).SetActive(false);
+        Obj("Canvas/Guide/PartnerUI", typeof(GuidePartnerUI)).SetActive(false);
+        Obj("Canvas/Guide/NewRoleUI", typeof(GuideNewRoleUI)).SetActive(false);
         List("Canvas/PartnerUI/Partner/Content", "ParterItems");
         Bind("Canvas/PartnerUI/Partner/ContentTemplate", "SelectPartner");
         Bind("Canvas/PartnerUI/Partner/ContentTemplate/UpButton", "UpLevel");
@@ -343,13 +357,19 @@ public static class Scenes
         Bind("Canvas/AccountLevelUpItemAward/CloseButton", "ClickCloseBtn");
         GiftPacks("Canvas", pops);
         Widgets("Canvas/GameSetting", "Win/BtnNode/BtnAbout=Button", "Win/BtnNode/BtnMore=Button");
-        Holder("Canvas/GameSetting", typeof(GameSettingContext));
+        var setting = Window("Canvas/GameSetting", typeof(GameSettingContext));
         Obj("Canvas/GameSetting", typeof(GameSettingControl));
-        Get<Slider>("Canvas/GameSetting/Win/MusicSlider").onValueChanged.AddListener(v => ContextMgr.Instance.UI.Gameyinyue = v);
-        Get<Slider>("Canvas/GameSetting/Win/SoundSlider").onValueChanged.AddListener(v => ContextMgr.Instance.UI.Gameyinxiao = v);
+        Get<Slider>("Canvas/GameSetting/Win/MusicSlider").gameObject.AddComponent<SliderBinding>().path = "UI.Gameyinyue";
+        Get<Slider>("Canvas/GameSetting/Win/SoundSlider").gameObject.AddComponent<SliderBinding>().path = "UI.Gameyinxiao";
         Bind("Canvas/GameSetting/Win/BtnNode/BtnExit", "Exit");
+        Bind("Canvas/GameSetting/Win/BtnNode/BtnMore", "MoreGame");
+        Bind("Canvas/GameSetting/Win/CloseButton", "Hide", setting);
+        Bind("Canvas/MainUI/Main/BottomPanel/SettingButton", "Show", setting);
         Widgets("Canvas/GameAbout", "Win/Panel", "Win/PanelTongQu");
+        var about = Window("Canvas/GameAbout", null);
         Obj("Canvas/GameAbout", typeof(GameAboutControl));
+        Bind("Canvas/GameSetting/Win/BtnNode/BtnAbout", "Show", about);
+        Bind("Canvas/GameAbout/Win/CloseButton", "Hide", about);
         var exchangeWindow = Window("Canvas/ExchangeCode", typeof(ExchangeCodeContext));
         var exchange = Obj("Canvas/ExchangeCode", typeof(ExchangeCodeMono)).GetComponent<ExchangeCodeMono>();
         exchange.contextHolder = Obj("Canvas/ExchangeCode").GetComponent<ContextHolder>();
@@ -360,8 +380,8 @@ public static class Scenes
         Wire(exchange.gameObject);
         Wire(Obj("Canvas/UIManager"));
         Bind("Canvas/MainUI/Power/AddButton", "Show", controller.PowerShopMono);
+        Bind("Canvas/UIManager/PowerShopMono/CloseButton", "ClickCloseBtn", controller.PowerShopMono);
         foreach (UIBoxMono box in new UIBoxMono[] { controller.PowerShopMono, eggs, controller.AwardsMono }) box.gameObject.SetActive(false);
-        var contexts = Obj("ContextMgr").GetComponent<ContextMgr>();
         Bind("Canvas/MainUI/Main/LeftPanel/GiftButton1", "UI.ShowGiftPack", contexts, "1");
         Bind("Canvas/MainUI/Main/LeftPanel/GiftButton2", "UI.ShowGiftPack", contexts, "2");
         Bind("Canvas/MainUI/Main/LeftPanel/GiftButton3", "UI.ShowGiftPackThreeYuan", contexts);
@@ -778,6 +798,58 @@ public static class Scenes
         }
     }
 
+    /// <summary>What Data Bind's active and interactable setters did in the scene: the object is shown (or, with interactable,
+    /// its button enabled) while each condition holds on the context of the holder above: "Path" (true), "!Path" (false),
+    /// or "Path=Value", joined by '&'. PageView applies them every frame.</summary>
+    public class StateSetter : MonoBehaviour
+    {
+        public string condition;
+        public bool interactable;
+        ContextHolder holder;
+        static readonly System.Collections.Generic.List<StateSetter> all = new System.Collections.Generic.List<StateSetter>();
+
+        void Awake()
+        {
+            holder = GetComponentInParent<ContextHolder>();
+            all.Add(this);
+        }
+
+        public static void ApplyAll()
+        {
+            all.RemoveAll(s => s == null);
+            foreach (var setter in all.ToArray()) setter.Apply();
+        }
+
+        void Apply()
+        {
+            object context = holder == null ? null : holder.Context;
+            bool holds = context != null && condition.Split('&').All(c =>
+            {
+                string[] parts = c.TrimStart('!').Split('=');
+                object value = Slash.Unity.DataBind.Core.Data.Context.Resolve(context, parts[0]);
+                string wanted = parts.Length > 1 ? parts[1] : c.StartsWith("!") ? "False" : "True";
+                return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) == wanted;
+            });
+            if (interactable) GetComponent<Selectable>().interactable = holds;
+            else if (gameObject.activeSelf != holds) gameObject.SetActive(holds);
+        }
+    }
+
+    /// <summary>What a two-way Data Bind slider binding did in the scene: the slider shows the value at a path of ContextMgr's
+    /// contexts when it is shown, and a move of the slider sets that value.</summary>
+    public class SliderBinding : MonoBehaviour
+    {
+        public string path;
+
+        void Awake() { GetComponent<Slider>().onValueChanged.AddListener(v => Owner().GetType().GetProperty(Member()).SetValue(Owner(), v)); }
+
+        void OnEnable() { GetComponent<Slider>().value = Convert.ToSingle(Owner().GetType().GetProperty(Member()).GetValue(Owner())); }
+
+        object Owner() { return Slash.Unity.DataBind.Core.Data.Context.Resolve(ContextMgr.Instance, path.Substring(0, path.LastIndexOf('.'))); }
+
+        string Member() { return path.Substring(path.LastIndexOf('.') + 1); }
+    }
+
     /// <summary>What the pages' bindings did in the scene: the page object named by UI.Page is the one shown.</summary>
     public class PageView : MonoBehaviour
     {
@@ -796,6 +868,7 @@ public static class Scenes
                 bool shown = Pages[i][0] == page;
                 if (pages[i].activeSelf != shown) pages[i].SetActive(shown);
             }
+            StateSetter.ApplyAll();
         }
     }
 }

@@ -40,10 +40,14 @@ namespace Game.Tests
         public void TheFirstDressDrawIsFreeAndGivesItsFirstItem()
         {
             Play.Start();
+            DBMgr.Instance.SaveGameInfo("IsGuideOver", "1");
             Program.Run("command UI.SetPage DressDiceUI");
             Program.Run("click Canvas/DressDiceUI/DiceDress/ItemList/Item0/BuyButton");
             Assert.Equal("False", DBMgr.Instance.GetUserDic("DiceData")[1]["IsFirst"]);
             Assert.Equal("1", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
+            Assert.Equal("shown", Program.Show("Canvas/Win2"));
+            Program.Run("click Canvas/Win2/CloseButton");
+            Assert.Equal("hidden", Program.Show("Canvas/Win2"));
             Play.NoErrors();
         }
 

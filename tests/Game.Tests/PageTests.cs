@@ -9,29 +9,44 @@ namespace Game.Tests
     public class PageTests
     {
         [Fact]
-        public void PagesChangeAndTheLastOneComesBack()
+        public void PagesOpenFromTheMainPageAndTheirBackButtonsReturn()
         {
             Play.Start();
-            Program.Run("command UI.SetPage RoleUI");
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/RoleButton");
             Assert.Equal("shown", Program.Show("Canvas/RoleUI"));
             Assert.Equal("hidden", Program.Show("Canvas/MainUI"));
-            Program.Run("command UI.ReturnLastPage");
+            Program.Run("click Canvas/RoleUI/Role/BackButton");
             Assert.Equal("MainUI", ContextMgr.Instance.UI.Page);
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/DiceButton");
+            Program.Run("click Canvas/DressDiceUI/Tabs/PartnerTab");
+            Assert.Equal("PartnerDiceUI", ContextMgr.Instance.UI.Page);
+            Program.Run("click Canvas/PartnerDiceUI/DicePartner/BackButton");
+            Assert.Equal("DressDiceUI", ContextMgr.Instance.UI.Page);
             Play.NoErrors();
         }
 
         [Fact]
-        public void VolumesAreSavedMoreGamesGoesToTheDeviceAndAboutShowsItsPanel()
+        public void AVolumeSetByItsSliderIsSavedMoreGamesGoesToTheDeviceAndAboutShowsItsPanel()
         {
-            Play.Start();
-            ContextMgr.Instance.UI.Gameyinyue = 0.5f;
-            Assert.Equal("0.5", DBMgr.Instance.GetGameInfo("Gameyinyue"));
+            string folder = Play.Start();
+            Assert.Equal("hidden", Program.Show("Canvas/GameSetting"));
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/SettingButton");
+            Program.Run("type Canvas/GameSetting/Win/MusicSlider 0.3");
+            Assert.Equal("0.3", DBMgr.Instance.GetGameInfo("Gameyinyue"));
+            Play.Start(folder);
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/SettingButton");
+            Assert.Equal(0.3f, Scenes.Find("Canvas/GameSetting/Win/MusicSlider").GetComponent<UnityEngine.UI.Slider>().value);
             ((GameSettingContext)Scenes.Find("Canvas/GameSetting").GetComponent<ContextHolder>().Context).MoreGame();
             Engine.Frames(1);
             Assert.Contains("more", AndroidJavaObject.calls);
             Assert.Equal("hidden", Program.Show("Canvas/GameSetting/Win/BtnNode/BtnAbout"));
+            Scenes.Find("Canvas/GameAbout").GetComponent<Devdog.InventorySystem.UI.UIWindow>().Show();
+            Engine.Frames(1);
             Assert.Equal("shown", Program.Show("Canvas/GameAbout/Win/PanelTongQu"));
             Assert.Equal("hidden", Program.Show("Canvas/GameAbout/Win/Panel"));
+            Program.Run("click Canvas/GameSetting/Win/CloseButton");
+            Assert.Equal("hidden", Program.Show("Canvas/GameSetting"));
+            Play.NoErrors();
         }
 
         [Fact]
@@ -115,6 +130,27 @@ namespace Game.Tests
             Program.Run("click Canvas/GiftPack2/Panel/BuyButton");
             Assert.Equal("购买失败", Program.Show("Canvas/Win0/Text"));
             Assert.False(ShopModel.IsBought("2"));
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void ThePartnerGuideStepGivesAPartnerAndEndsAtThePartnerPagesCloseButton()
+        {
+            Play.Start();
+            for (int level = 1; level <= 2; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
+            Engine.Wait(4);
+            Program.Run("click Canvas/GiftPack1/Panel/CloseButton");
+            Engine.Wait(1);
+            Assert.Equal("shown", Program.Show("Canvas/Guide/PartnerUI"));
+            Program.Run("click Canvas/Guide/PartnerUI/Button");
+            Engine.Wait(1);
+            Assert.Equal("PartnerUI", ContextMgr.Instance.UI.Page);
+            Assert.Equal("1", DBMgr.Instance.GetPublicInfo("PartnerLevel")[0]);
+            Program.Run("click Canvas/PartnerUI/Partner/Content/Item0");
+            Assert.Equal(21001, ContextMgr.Instance.UI.Partner);
+            Program.Run("click Canvas/PartnerUI/Partner/TopPanel/CloseBtn");
+            Assert.Equal("SelectLevelUI", ContextMgr.Instance.UI.Page);
             Play.NoErrors();
         }
 
