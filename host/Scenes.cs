@@ -179,6 +179,15 @@ public static class Scenes
         return window;
     }
 
+    /// <summary>The object of the component shown (or, with interactable, its button enabled) only while the condition holds (see StateSetter).</summary>
+    static Component When(Component c, string condition, bool interactable = false)
+    {
+        var setter = c.gameObject.AddComponent<StateSetter>();
+        setter.condition = condition;
+        setter.interactable = interactable;
+        return c;
+    }
+
     static T Get<T>(string path) where T : Component { return Obj(path).GetComponent<T>() ?? Obj(path).AddComponent<T>(); }
 
     /// <summary>A button at PATH whose tap calls METHOD on the script given, or else (a Data Bind command) on the context of
@@ -248,15 +257,15 @@ public static class Scenes
             go.SetActive(false);
         }
         Bind("Canvas/MainUI/Main/RightPanel/btngo", "IntoGame");
-        Bind("Canvas/MainUI/Main/RightPanel/btnwujin", "IntoWujin");
-        Bind("Canvas/MainUI/Main/RightPanel/btnfindgem", "IntoFindGem");
+        When(Bind("Canvas/MainUI/Main/RightPanel/btnwujin", "IntoWujin"), "IsOpenWujin");
+        When(Bind("Canvas/MainUI/Main/RightPanel/btnfindgem", "IntoFindGem"), "IsOpenFindGem");
         Bind("Canvas/MainUI/Main/LeftButton", "liftBtn");
         Bind("Canvas/MainUI/Main/RightButton", "rightBtn");
         Bind("Canvas/MainUI/Main/BuyButton", "BuyBtn");
         Bind("Canvas/RoleUI/Role/LeftButton", "SelectLift");
         Bind("Canvas/RoleUI/Role/RightButton", "SelectRight");
         Bind("Canvas/RoleUI/Role/BuyButton", "BuyBtn");
-        Bind("Canvas/RoleUI/Role/UpButton", "UpOne");
+        When(Bind("Canvas/RoleUI/Role/UpButton", "UpOne"), "CanUp");
         Bind("Canvas/RoleUI/Role/UpAllButton", "UpAll");
         var contexts = Obj("ContextMgr").GetComponent<ContextMgr>();
         foreach (string[] page in new[] { new[] { "Role", "RoleUI" }, new[] { "Dress", "DressUI" }, new[] { "Partner", "PartnerUI" }, new[] { "Dice", "DressDiceUI" } })
@@ -267,7 +276,7 @@ public static class Scenes
         Bind("Canvas/DressDiceUI/Tabs/PartnerTab", "ToPartner");
         Holder("Canvas/PartnerDiceUI/Tabs", typeof(DiceUIContext));
         Bind("Canvas/PartnerDiceUI/Tabs/DressTab", "ToDress");
-        Get<StateSetter>("Canvas/MainUI/Main/BuyWin").condition = "BuyWin";
+        When(Obj("Canvas/MainUI/Main/BuyWin").transform, "BuyWin");
         Bind("Canvas/MainUI/Main/BuyWin/BuyButton", "BuyBtn");
         Bind("Canvas/MainUI/Main/BuyWin/CloseButton", "CloseBuyWin");
         foreach (string guide in new[] { "RoleUI/Button", "RoleUI/NodeGuide/Mask", "RoleUI/NodeGuide/Image", "RoleUI/NodeGuide/Effect", "PartnerUI/Button", "NewRoleUI/Button" })
@@ -276,21 +285,23 @@ public static class Scenes
         Obj("Canvas/Guide/PartnerUI", typeof(GuidePartnerUI)).SetActive(false);
         Obj("Canvas/Guide/NewRoleUI", typeof(GuideNewRoleUI)).SetActive(false);
         List("Canvas/PartnerUI/Partner/Content", "ParterItems");
-        Bind("Canvas/PartnerUI/Partner/ContentTemplate", "SelectPartner");
-        Bind("Canvas/PartnerUI/Partner/ContentTemplate/UpButton", "UpLevel");
+        When(Bind("Canvas/PartnerUI/Partner/ContentTemplate", "SelectPartner"), "IsOpen", true);
+        When(Bind("Canvas/PartnerUI/Partner/ContentTemplate/UpButton", "UpLevel"), "Level!=6");
         List("Canvas/DressUI/Dress/Items", "DressItems");
         Bind("Canvas/DressUI/Dress/ItemsTemplate", "TapDressItem");
-        Bind("Canvas/DressUI/Dress/ItemsTemplate/UpButton", "UpLevel");
+        When(Bind("Canvas/DressUI/Dress/ItemsTemplate/UpButton", "UpLevel"), "Level!=6");
         Bind("Canvas/DressUI/Dress/ItemsTemplate/TakeOffButton", "TapUnDressItem");
         for (int part = 1; part <= 4; part++) Bind("Canvas/DressUI/Dress/Part" + part, "TapDress", null, part.ToString());
         foreach (string dice in new[] { "DressDiceUI/DiceDress/ItemList", "DressDiceUI/DiceDress/LuckitemList", "PartnerDiceUI/DicePartner/ItemList" })
         {
             List("Canvas/" + dice, dice.Substring(dice.LastIndexOf('/') + 1));
+            if (dice.StartsWith("DressDiceUI")) When(Obj("Canvas/" + dice).transform, dice.Contains("Luck") ? "IsLuck" : "!IsLuck");
             Bind("Canvas/" + dice + "Template/BuyButton", "ToBuy");
         }
         Bind("Canvas/DressDiceUI/DiceDress/LuckButton", "ToCheck");
         List("Canvas/GloryShopUI/GloryShop/DayItems", "DayItems");
-        Bind("Canvas/GloryShopUI/GloryShop/DayItemsTemplate/BuyButton", "ClickBuyBtn");
+        When(Bind("Canvas/GloryShopUI/GloryShop/DayItemsTemplate/BuyButton", "ClickBuyBtn"), "isNotGray&!isBrought");
+        When(Bind("Canvas/GloryShopUI/GloryShop/WeekItem/BuyButton", "weekItem.ClickBuyBtn"), "weekItem.isNotGray&!weekItem.isBrought");
         Bind("Canvas/GloryShopUI/GloryShop/RefreshButton", "ClickDayRefreshBtn");
         Bind("Canvas/GloryShopUI/GloryShop/ToGo", "ToGo");
         List("Canvas/BuyPlayUI/OpenProp/Items", "Items");
@@ -314,7 +325,7 @@ public static class Scenes
         {
             var item = Get<LevelItemMono>(sl + "LevelItemsContent/Level" + i);
             item.typeRect = (RectTransform)Obj(sl + "LevelItemsContent/Level" + i + "/Type").transform;
-            Bind(sl + "LevelItemsContent/Level" + i, "SelectLevel", null, "Level" + i);
+            When(Bind(sl + "LevelItemsContent/Level" + i, "SelectLevel", null, "Level" + i), "Level" + i + ".IsOpen");
             Wire(item.gameObject);
             return (RectTransform)item.transform;
         }).ToList();
@@ -324,7 +335,7 @@ public static class Scenes
         selectLevel.HuangGuanParticle = Get<ParticleSystem>(sl + "HuangGuanParticle");
         Widgets(sl + "HuangGuanParticle", "Particle System=ParticleSystem", "Particle System=Renderer");
         selectLevel.PartTargets = Obj(sl + "PartTargets").transform;
-        Bind(sl + "PartTargets/GetAwardButton", "GetPartAwards", selectLevel);
+        When(Bind(sl + "PartTargets/GetAwardButton", "GetPartAwards", selectLevel), "CurPart.awardsState=1");
         Bind(sl + "SectionButton", "SectionOperation", selectLevel);
         selectLevel.AccountSkill = (RectTransform)Obj(sl + "AccountSkill").transform;
         Bind(sl + "AccountSkillButton", "AccountSkillOperation", selectLevel);
@@ -353,14 +364,15 @@ public static class Scenes
         pops.AccountLevelUpPowerAward = Window("Canvas/AccountLevelUpPowerAward", null);
         pops.AccountLevelUpItemAward = Window("Canvas/AccountLevelUpItemAward", null);
         foreach (string award in new[] { "Golden", "Power", "Item" }) Bind("Canvas/AccountLevelUp" + award + "Award/GetButton", "ClickGetBtn");
+        When(Obj("Canvas/AccountLevelUpItemAward/GetButton").transform, "isGetBtnVisible");
         Bind("Canvas/AccountLevelUpItemAward/BuyButton", "ClickBuyBtn");
         Bind("Canvas/AccountLevelUpItemAward/CloseButton", "ClickCloseBtn");
         GiftPacks("Canvas", pops);
         Widgets("Canvas/GameSetting", "Win/BtnNode/BtnAbout=Button", "Win/BtnNode/BtnMore=Button");
         var setting = Window("Canvas/GameSetting", typeof(GameSettingContext));
         Obj("Canvas/GameSetting", typeof(GameSettingControl));
-        Get<Slider>("Canvas/GameSetting/Win/MusicSlider").gameObject.AddComponent<SliderBinding>().path = "UI.Gameyinyue";
-        Get<Slider>("Canvas/GameSetting/Win/SoundSlider").gameObject.AddComponent<SliderBinding>().path = "UI.Gameyinxiao";
+        Get<Slider>("Canvas/GameSetting/Win/MusicSlider").gameObject.AddComponent<ValueBinding>().path = "UI.Gameyinyue";
+        Get<Slider>("Canvas/GameSetting/Win/SoundSlider").gameObject.AddComponent<ValueBinding>().path = "UI.Gameyinxiao";
         Bind("Canvas/GameSetting/Win/BtnNode/BtnExit", "Exit");
         Bind("Canvas/GameSetting/Win/BtnNode/BtnMore", "MoreGame");
         Bind("Canvas/GameSetting/Win/CloseButton", "Hide", setting);
@@ -373,11 +385,12 @@ public static class Scenes
         var exchangeWindow = Window("Canvas/ExchangeCode", typeof(ExchangeCodeContext));
         var exchange = Obj("Canvas/ExchangeCode", typeof(ExchangeCodeMono)).GetComponent<ExchangeCodeMono>();
         exchange.contextHolder = Obj("Canvas/ExchangeCode").GetComponent<ContextHolder>();
-        Get<InputField>("Canvas/ExchangeCode/InputField").onEndEdit.AddListener(text => ((ExchangeCodeContext)exchange.contextHolder.Context).enterText = text);
+        Get<InputField>("Canvas/ExchangeCode/InputField").gameObject.AddComponent<ValueBinding>().path = "enterText";
         Bind("Canvas/ExchangeCode/SureButton", "ClickSureBtn", exchange);
         Bind("Canvas/ExchangeCode/CloseButton", "Hide", exchangeWindow);
         Bind("Canvas/MainUI/Main/LeftPanel/ExchangeCodeButton", "Show", exchangeWindow);
         Wire(exchange.gameObject);
+        exchange.errorTf.gameObject.SetActive(false);
         Wire(Obj("Canvas/UIManager"));
         Bind("Canvas/MainUI/Power/AddButton", "Show", controller.PowerShopMono);
         Bind("Canvas/UIManager/PowerShopMono/CloseButton", "ClickCloseBtn", controller.PowerShopMono);
@@ -409,14 +422,14 @@ public static class Scenes
         }
         var task = List("Canvas/EveryDayTask/Panel/List", "Items", typeof(EveryDayTaskItemMono)).GetComponent<EveryDayTaskItemMono>();
         task.contextHolder = task.GetComponent<ContextHolder>();
-        task.GetBtton = Bind("Canvas/EveryDayTask/Panel/ListTemplate/GetButton", "ClickGetBtn", task).transform;
+        task.GetBtton = When(Bind("Canvas/EveryDayTask/Panel/ListTemplate/GetButton", "ClickGetBtn", task), "eveyDayTaskState=FinishNotGeted").transform;
         Bind("Canvas/EveryDayTask/Panel/ListTemplate/GoToButton", "ClickGoToBtn");
         Wire(task.gameObject);
         Bind("Canvas/EveryDayTask/Panel/RefreshButton", "Refresh");
         for (int i = 1; i <= 4; i++) Bind("Canvas/EveryDayTask/Panel/ActivityButton" + i, "ClickGetActivityBtn" + i);
         var achievement = List("Canvas/Achievement/Panel/List", "Items", typeof(AchievementItemMono)).GetComponent<AchievementItemMono>();
         achievement.contextHolder = achievement.GetComponent<ContextHolder>();
-        Bind("Canvas/Achievement/Panel/ListTemplate/GetButton", "ClickGetBtn", achievement);
+        When(Bind("Canvas/Achievement/Panel/ListTemplate/GetButton", "ClickGetBtn", achievement), "achievementState=FinishNotGeted");
         Bind("Canvas/Achievement/Panel/ListTemplate/GoToButton", "ClickGoToBtn");
         Wire(achievement.gameObject);
         List("Canvas/Shop/Panel/List", "shopItems");
@@ -800,7 +813,7 @@ public static class Scenes
 
     /// <summary>What Data Bind's active and interactable setters did in the scene: the object is shown (or, with interactable,
     /// its button enabled) while each condition holds on the context of the holder above: "Path" (true), "!Path" (false),
-    /// or "Path=Value", joined by '&'. PageView applies them every frame.</summary>
+    /// "Path=Value" or "Path!=Value", joined by '&'. PageView applies them every frame.</summary>
     public class StateSetter : MonoBehaviour
     {
         public string condition;
@@ -826,28 +839,50 @@ public static class Scenes
             bool holds = context != null && condition.Split('&').All(c =>
             {
                 string[] parts = c.TrimStart('!').Split('=');
-                object value = Slash.Unity.DataBind.Core.Data.Context.Resolve(context, parts[0]);
+                bool unequal = parts[0].EndsWith("!");
+                object value = Slash.Unity.DataBind.Core.Data.Context.Resolve(context, parts[0].TrimEnd('!'));
                 string wanted = parts.Length > 1 ? parts[1] : c.StartsWith("!") ? "False" : "True";
-                return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) == wanted;
+                return (Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) == wanted) != unequal;
             });
             if (interactable) GetComponent<Selectable>().interactable = holds;
             else if (gameObject.activeSelf != holds) gameObject.SetActive(holds);
         }
     }
 
-    /// <summary>What a two-way Data Bind slider binding did in the scene: the slider shows the value at a path of ContextMgr's
-    /// contexts when it is shown, and a move of the slider sets that value.</summary>
-    public class SliderBinding : MonoBehaviour
+    /// <summary>What a two-way Data Bind binding of a slider or an input field did in the scene: when shown, the widget shows
+    /// the value at a path (of ContextMgr's contexts, or a member of the holder's context above), and a change of it sets that value.</summary>
+    public class ValueBinding : MonoBehaviour
     {
         public string path;
 
-        void Awake() { GetComponent<Slider>().onValueChanged.AddListener(v => Owner().GetType().GetProperty(Member()).SetValue(Owner(), v)); }
+        void Awake()
+        {
+            var slider = GetComponent<Slider>();
+            if (slider != null) slider.onValueChanged.AddListener(v => Set(v));
+            else GetComponent<InputField>().onEndEdit.AddListener(Set);
+        }
 
-        void OnEnable() { GetComponent<Slider>().value = Convert.ToSingle(Owner().GetType().GetProperty(Member()).GetValue(Owner())); }
+        void OnEnable()
+        {
+            object owner;
+            object value = Property(out owner).GetValue(owner);
+            var slider = GetComponent<Slider>();
+            if (slider != null) slider.value = Convert.ToSingle(value);
+            else Set(GetComponent<InputField>().text = Convert.ToString(value));
+        }
 
-        object Owner() { return Slash.Unity.DataBind.Core.Data.Context.Resolve(ContextMgr.Instance, path.Substring(0, path.LastIndexOf('.'))); }
+        void Set(object value)
+        {
+            object owner;
+            Property(out owner).SetValue(owner, value);
+        }
 
-        string Member() { return path.Substring(path.LastIndexOf('.') + 1); }
+        PropertyInfo Property(out object owner)
+        {
+            int dot = path.LastIndexOf('.');
+            owner = dot < 0 ? GetComponentInParent<ContextHolder>().Context : Slash.Unity.DataBind.Core.Data.Context.Resolve(ContextMgr.Instance, path.Substring(0, dot));
+            return owner.GetType().GetProperty(path.Substring(dot + 1));
+        }
     }
 
     /// <summary>What the pages' bindings did in the scene: the page object named by UI.Page is the one shown.</summary>

@@ -29,10 +29,43 @@ namespace Game.Tests
         {
             Play.Start();
             Program.Run("command UI.SetPage PartnerUI");
+            Program.Run("click Canvas/PartnerUI/Partner/Content/Item0");
+            Assert.Equal(0, ContextMgr.Instance.UI.Partner);
             ItemUtil.Add(21001, 1);
             Assert.Equal("1", DBMgr.Instance.GetPublicInfo("PartnerLevel")[0]);
             Program.Run("click Canvas/PartnerUI/Partner/Content/Item0");
             Assert.Equal(21001, ContextMgr.Instance.UI.Partner);
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void ADressAndAPartnerAtTheirLastLevelShowNoUpgradeButton()
+        {
+            string folder = Play.Start();
+            DBMgr.Instance.SaveValue("DressList", "Level", 1, "6");
+            DBMgr.Instance.SavePublicInfo("PartnerLevel", 1, "6");
+            Play.Start(folder);
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/DressButton");
+            Assert.Equal("hidden", Program.Show("Canvas/DressUI/Dress/Items/Item0/UpButton"));
+            Assert.Equal("shown", Program.Show("Canvas/DressUI/Dress/Items/Item1/UpButton"));
+            Program.Run("command UI.SetPage PartnerUI");
+            Assert.Equal("hidden", Program.Show("Canvas/PartnerUI/Partner/Content/Item0/UpButton"));
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void TheLuckListShowsOnlyWithLuckEnough()
+        {
+            Play.Start();
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/DiceButton");
+            Program.Run("click Canvas/DressDiceUI/DiceDress/LuckButton");
+            Assert.Equal("hidden", Program.Show("Canvas/DressDiceUI/DiceDress/LuckitemList"));
+            ContextMgr.Instance.UI.Luck = 100;
+            Program.Run("click Canvas/DressDiceUI/DiceDress/LuckButton");
+            Assert.Equal("shown", Program.Show("Canvas/DressDiceUI/DiceDress/LuckitemList"));
+            Assert.Equal("hidden", Program.Show("Canvas/DressDiceUI/DiceDress/ItemList"));
+            Program.Run("click Canvas/DressDiceUI/DiceDress/LuckitemList/Item0/BuyButton");
+            Assert.Equal(0, ContextMgr.Instance.UI.Luck);
             Play.NoErrors();
         }
 
@@ -73,6 +106,11 @@ namespace Game.Tests
             Program.Run("click Canvas/GloryShopUI/GloryShop/DayItems/Item0/BuyButton");
             Assert.Equal(100 - item.cost, ContextMgr.Instance.UI.Glory);
             Assert.Equal("1", DBMgr.Instance.GetConfigDic("GloryShopDay")[item.id]["state"]);
+            Assert.Equal("hidden", Program.Show("Canvas/GloryShopUI/GloryShop/DayItems/Item0/BuyButton"));
+            int glory = ContextMgr.Instance.UI.Glory;
+            var week = ContextMgr.Instance.GloryShop.weekItem;
+            Program.Run("click Canvas/GloryShopUI/GloryShop/WeekItem/BuyButton");
+            Assert.Equal(week.cost <= glory ? glory - week.cost : glory, ContextMgr.Instance.UI.Glory);
             Play.NoErrors();
         }
     }

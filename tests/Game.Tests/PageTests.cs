@@ -80,6 +80,53 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARoleAtItsLastLevelShowsNoUpgradeButton()
+        {
+            string folder = Play.Start();
+            DBMgr.Instance.SavePublicInfo("RoleLevel", 1, "5");
+            Play.Start(folder);
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/RoleButton");
+            Assert.Equal("hidden", Program.Show("Canvas/RoleUI/Role/UpButton"));
+            Program.Run("click Canvas/RoleUI/Role/UpButton");
+            Assert.Equal("5", DBMgr.Instance.GetPublicInfoDict("RoleLevel")[1]);
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void TheModesOfEndlessAndTreasureHuntStayHiddenUntilTheirLevelsArePassed()
+        {
+            Play.Start();
+            Assert.Equal("hidden", Program.Show("Canvas/MainUI/Main/RightPanel/btnwujin"));
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btnfindgem");
+            Assert.Equal("MainUI", ContextMgr.Instance.UI.Page);
+            Play.Start(null, 10);
+            Assert.Equal("shown", Program.Show("Canvas/MainUI/Main/RightPanel/btnfindgem"));
+        }
+
+        [Fact]
+        public void TheLevelSelectRefusesLockedLevelsAndPaysAPartAwardOnceItsTargetsAreMet()
+        {
+            Play.Start();
+            int gem = ContextMgr.Instance.UI.Gem;
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
+            Assert.Equal("hidden", Program.Show("Canvas/SelectLevelUI/SelectLevel/LevelItemsContent/Level3"));
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/LevelItemsContent/Level3");
+            Assert.Equal(1, ContextMgr.Instance.SelectLevel.CurLevel.Level);
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/PartTargets/GetAwardButton");
+            Assert.Equal(gem, ContextMgr.Instance.UI.Gem);
+            ItemUtil.Add(4040, 10);
+            ItemUtil.Add(4000, 20);
+            ItemUtil.Add(1130000, 1);
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/BackButton");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/PartTargets/GetAwardButton");
+            Assert.Equal(gem += 20, ContextMgr.Instance.UI.Gem);
+            Program.Run("click Canvas/SelectLevelUI/SelectLevel/PartTargets/GetAwardButton");
+            Assert.Equal(gem, ContextMgr.Instance.UI.Gem);
+            Play.NoErrors();
+        }
+
+        [Fact]
         public void TheStaminaShopSellsStaminaForGems()
         {
             Play.Start();
@@ -92,14 +139,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheExchangeCodeRefusesAnEmptyCodeAndOneThatWasNotIssued()
+        public void TheExchangeCodeRefusesNothingTypedAndACodeThatWasNotIssued()
         {
             Play.Start();
             int gold = ContextMgr.Instance.UI.Gold;
             Program.Run("click Canvas/MainUI/Main/LeftPanel/ExchangeCodeButton");
-            foreach (string code in new[] { "", "ABCD-1234-EFGH-5678" })
+            Assert.Equal("hidden", Program.Show("Canvas/ExchangeCode/errorTf"));
+            foreach (string code in new[] { null, "ABCD-1234-EFGH-5678" })
             {
-                Program.Run("type Canvas/ExchangeCode/InputField " + code);
+                if (code != null) Program.Run("type Canvas/ExchangeCode/InputField " + code);
                 Program.Run("click Canvas/ExchangeCode/SureButton");
                 Assert.Equal("shown", Program.Show("Canvas/ExchangeCode/errorTf"));
                 Engine.Wait(1.5f);

@@ -23,8 +23,9 @@ namespace Game.Tests
                 .Where(f => !f.IsLiteral && !f.IsInitOnly);
         }
 
-        /// <summary>A launch (on a new persistent folder unless one is given): the frames run until the main page shows.</summary>
-        public static string Start(string folder = null)
+        /// <summary>A launch (on a new persistent folder unless one is given): the frames run until the main page shows; with
+        /// levels passed, those are saved as passed with three crowns and the game is launched again.</summary>
+        public static string Start(string folder = null, int levelsPassed = 0)
         {
             var db = (DBMgr)typeof(Singleton<DBMgr>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             if (db != null) db.Close();
@@ -39,7 +40,9 @@ namespace Game.Tests
             Scenes.Register(FindRoot(), folder);
             SceneManager.Load("Loading");
             Engine.Wait(5);
-            return folder;
+            if (levelsPassed == 0) return folder;
+            for (int level = 1; level <= levelsPassed; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
+            return Start(folder);
         }
 
         /// <summary>From the main page into the first level not passed (level 1 runs its tutorial), until the role runs.</summary>

@@ -30,6 +30,9 @@ namespace Game.Tests
             Program.Run("click Canvas/EveryDayTask/Panel/List/Item" + index + "/GetButton");
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState")[task]);
+            Engine.Wait(1);
+            foreach (int i in Enumerable.Range(0, ContextMgr.Instance.EveryDayTask.Items.Count))
+                Assert.Equal("hidden", Program.Show("Canvas/EveryDayTask/Panel/List/Item" + i + "/GetButton"));
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("EveryDayTaskActivity"));
             Reopen("EveryDayTask");
             gold = ContextMgr.Instance.UI.Gold;
@@ -53,6 +56,9 @@ namespace Game.Tests
             int gold = ContextMgr.Instance.UI.Gold;
             Program.Run("click Canvas/Achievement/Panel/List/Item" + index + "/GetButton");
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
+            Engine.Wait(1);
+            foreach (int i in Enumerable.Range(0, ContextMgr.Instance.Achievement.Items.Count))
+                Assert.Equal("hidden", Program.Show("Canvas/Achievement/Panel/List/Item" + i + "/GetButton"));
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("AchievementCurState")[11]);
             Play.NoErrors();
         }
@@ -86,7 +92,7 @@ namespace Game.Tests
         [Fact]
         public void OpenPropsAreBoughtToggledAndUsedByTheEndlessRun()
         {
-            Play.Start();
+            Play.Start(null, 10);
             Program.Run("click Canvas/MainUI/Main/RightPanel/btnwujin");
             Program.Run("click Canvas/GloryShopUI/GloryShop/ToGo");
             Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
@@ -110,7 +116,7 @@ namespace Game.Tests
         [Fact]
         public void ATreasureMapIsChosenAndItsRunStarts()
         {
-            Play.Start();
+            Play.Start(null, 10);
             Program.Run("click Canvas/MainUI/Main/RightPanel/btnfindgem");
             Program.Run("click Canvas/FindGemUI/FindGem/Items/Item0");
             Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
@@ -167,6 +173,24 @@ namespace Game.Tests
             int gem = ContextMgr.Instance.UI.Gem;
             Program.Run("click Canvas/AccountLevelUpItemAward/GetButton");
             Assert.Equal(gem + 10, ContextMgr.Instance.UI.Gem);
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void ThePaidLevelUpItemAwardIsNotHandedOutByItsGetButton()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Level = 3;
+            PopWinManager.Instance.Show(PopWinManager.Instance.AccountLevelUpGoldenAward, AccountLevelUpGoldenAwardModel.Instance.GetContext());
+            Program.Run("click Canvas/AccountLevelUpGoldenAward/GetButton");
+            Program.Run("click Canvas/AccountLevelUpPowerAward/GetButton");
+            Assert.Equal("shown", Program.Show("Canvas/AccountLevelUpItemAward"));
+            int gem = ContextMgr.Instance.UI.Gem;
+            Assert.Equal("hidden", Program.Show("Canvas/AccountLevelUpItemAward/GetButton"));
+            Program.Run("click Canvas/AccountLevelUpItemAward/GetButton");
+            Program.Run("click Canvas/AccountLevelUpItemAward/BuyButton");
+            Assert.Equal(gem, ContextMgr.Instance.UI.Gem);
+            Assert.Equal("购买失败", Program.Show("Canvas/Win0/Text"));
             Play.NoErrors();
         }
 

@@ -333,7 +333,7 @@ namespace Game.Tests
         [Fact]
         public void AnEndlessRunEndsInItsResultWithRecordAndGlory()
         {
-            Play.Start();
+            Play.Start(null, 10);
             Program.Run("click Canvas/MainUI/Main/RightPanel/btnwujin");
             Program.Run("click Canvas/GloryShopUI/GloryShop/ToGo");
             Program.Run("click Canvas/BuyPlayUI/OpenProp/ToGame");
@@ -356,7 +356,7 @@ namespace Game.Tests
         [Fact]
         public void ATreasureHuntEndsInItsResultAndLeadsBackToTheMaps()
         {
-            Play.Start();
+            Play.Start(null, 10);
             Random.InitState(1);
             int gold = ContextMgr.Instance.UI.Gold;
             Program.Run("click Canvas/MainUI/Main/RightPanel/btnfindgem");
