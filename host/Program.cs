@@ -52,10 +52,11 @@ public static class Program
             case "command": Command(arg); Engine.Frames(2); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frames(2); break;
             case "type": Type(arg); Engine.Frames(2); break;
-            case "touch": Touch(arg); Engine.Frames(2); break;
+            case "touch": Touch(arg, "OnTriggerEnter"); Engine.Frames(2); break;
+            case "leave": Touch(arg, "OnTriggerExit"); Engine.Frames(2); break;
             case "show": Console.WriteLine(Show(arg)); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("commands: frames N, wait S, click PATH, command PATH [ARG], type PATH TEXT, key KEY, touch PATH [PATH], show PATH, quit"); break;
+            default: Console.WriteLine("commands: frames N, wait S, click PATH, command PATH [ARG], type PATH TEXT, key KEY, touch PATH [PATH], leave PATH [PATH], show PATH, quit"); break;
         }
     }
 
@@ -105,27 +106,28 @@ public static class Program
         field.onEndEdit.Invoke(field.text);
     }
 
-    /// <summary>"PATH": the role meets the object; "PATH PATH": the two objects meet.</summary>
-    static void Touch(string arg)
+    /// <summary>"PATH": the role meets (or leaves) the object; "PATH PATH": the two objects meet (or part).</summary>
+    static void Touch(string arg, string message)
     {
         GameObject one = Scenes.Find(arg);
-        if (one != null) { Touch(one); return; }
+        if (one != null) { Touch(one, message); return; }
         string[] paths = arg.Split(new[] { ' ' }, 2);
-        Touch(Existing(paths[0]), Existing(paths.Length > 1 ? paths[1] : ""));
+        Touch(Existing(paths[0]), Existing(paths.Length > 1 ? paths[1] : ""), message);
     }
 
-    /// <summary>The role's colliders meet the object.</summary>
-    public static void Touch(GameObject go) { Touch(RoleController.Instance.gameObject, go); }
+    /// <summary>The role's colliders meet the object (or, with OnTriggerExit, leave it).</summary>
+    public static void Touch(GameObject go, string message = "OnTriggerEnter") { Touch(RoleController.Instance.gameObject, go, message); }
 
-    /// <summary>Two objects meet, as physics would tell it: each trigger script on one side (the object and below it) hears of the other's collider.</summary>
-    public static void Touch(GameObject a, GameObject b)
+    /// <summary>Two objects meet (or part), as physics would tell it: each trigger script on one side (the object and below it)
+    /// hears of the other's collider.</summary>
+    public static void Touch(GameObject a, GameObject b, string message = "OnTriggerEnter")
     {
         Collider colA = a.GetComponentInChildren<Collider>() ?? a.AddComponent<BoxCollider>();
         Collider colB = b.GetComponentInChildren<Collider>() ?? b.AddComponent<BoxCollider>();
         foreach (var script in a.GetComponentsInChildren<MonoBehaviour>().Reverse())
-            Engine.CallMessage(script, "OnTriggerEnter", colB, true);
+            Engine.CallMessage(script, message, colB, true);
         foreach (var script in b.GetComponentsInChildren<MonoBehaviour>().Reverse())
-            Engine.CallMessage(script, "OnTriggerEnter", colA, true);
+            Engine.CallMessage(script, message, colA, true);
     }
 
     /// <summary>What a binding at PATH shows (a context value), or the text of the widget at PATH.</summary>

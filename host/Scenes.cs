@@ -468,7 +468,12 @@ public static class Scenes
         if (script == typeof(MonsterBossObs))
             item.GetComponent<MonsterBossObs>().monsBossAnimator = NewChild(item, "Model").AddComponent<Animator>().gameObject.AddComponent<MonsBossAnim>();
         if (typeof(MonsterObs).IsAssignableFrom(script))
-            item.GetComponent<MonsterObs>().monsterAnimator = NewChild(item, "Model").AddComponent<Animator>().gameObject.AddComponent<MonsterAnimator>();
+        {
+            var animator = NewChild(item, "Model").AddComponent<Animator>();
+            animator.behaviours.Add(ScriptableObject.CreateInstance<MonsterAniCallBack>());
+            animator.transitions.AddRange(new[] { "ParryTrriger=Parry", "AttackTrriger=Attack", "DieTrriger=Die", "MoveTrriger=Move" });
+            item.GetComponent<MonsterObs>().monsterAnimator = animator.gameObject.AddComponent<MonsterAnimator>();
+        }
         if (typeof(ObstacleBase).IsAssignableFrom(script))
             foreach (string tag in typeof(MonsterObs).IsAssignableFrom(script) ? new[] { "ItemOutside", "ItemPrefect", "ItemGreat" } : new[] { "ItemOutside", "ItemPrefect" })
                 Trigger(item, tag, tag);
@@ -521,7 +526,7 @@ public static class Scenes
             Item("ScoreProp", typeof(ScoreProp), 3), Item("MiddleLoveScoreProp", typeof(ScoreProp), 4), Item("BloodProp", typeof(BloodProp)),
             Item("MagnetProp", typeof(MagnetProp)), Item("ShieldProp", typeof(ShieldProp)), Item("WinProp", typeof(WinProp)),
             Item("MonsterSpaceProp", typeof(MonsterSpaceProp)), With<MonsterSpaceExitProp>(Item("MonsterSpaceExitProp", typeof(MonsterSpaceExitProp)), p => p.holeTran.gameObject.AddComponent<ParticleSystem>()),
-            With<SpringMonsObs>(Item("Monster_slm", typeof(SpringMonsObs), 1), m => m.isCanTread = true),
+            With<SpringMonsObs>(Item("Monster_slm", typeof(SpringMonsObs), 1), Springs),
             With<StayMonsterObs>(Item("Monster_xrz", typeof(StayMonsterObs), 2), m => m.monsterType = MonsterModel.MonsterType.SmallCactus), Item("KillHelperSnowman", typeof(KillHelperObs), 3),
             Item("FlyCutter", typeof(FlyCutterObs), 4), Item("Monster_big_boss", typeof(MonsterBossObs)), Item("IceItem", typeof(SpecialSpaceItem), 0, "RoadCollider"), giftBag,
             Item("BiggerProp", typeof(BiggerProp)), Item("SilkProp", typeof(SilkProp)), Item("BigShipProp", typeof(BigShipProp)), Item("DoubleAtkProp", typeof(DoubleAtkProp)),
@@ -540,7 +545,7 @@ public static class Scenes
             Item("CutterObs", typeof(CutterObs), 1), Item("DiciObs", typeof(DiciObs), 1), Item("FireObs", typeof(FireObs), 1), Item("TunnelDoorObs", typeof(TunnelDoorObs), 1),
             Tieci("TieciObs", typeof(TieciObs)), Tieci("TieciHangObs", typeof(TieciHangObs)),
             Item("AiLeiMonster", typeof(AiLeiMonsterObs), 4), Item("FlyMonster", typeof(FlyMonsterObs), 1), Item("MoveMonster", typeof(MoveMonsObs), 1),
-            With<BounceMonsObs>(Item("BounceMonster", typeof(BounceMonsObs), 1), m => m.isCanTread = true), With<StandMonsObs>(Item("StandMonster", typeof(StandMonsObs), 1), m => m.isCanTread = true));
+            With<BounceMonsObs>(Item("BounceMonster", typeof(BounceMonsObs), 1), Springs), With<StandMonsObs>(Item("StandMonster", typeof(StandMonsObs), 1), Springs));
         Pool("RoadPool", Road("Road_Flat"), PlatformRoad(), SlideRoad(), PathRoad(), PitRoad());
         string[] roleEffects = Enumerable.Range(1, 5).SelectMany(i => new[] { "Attack" + i + "_1", "Attack" + i + "_2", "Attack" + i + "_3", "Skill" + i, "Start" + i }).ToArray();
         Pool("ParticlePool", Prefabs(typeof(ParticleSystem), roleEffects.Concat(new[] { "ATM3_HuDun(xg)", "BianShen_C", "C_JB", "C_JF", "HuiChen_FX",
@@ -587,6 +592,13 @@ public static class Scenes
         Obj("PickupItemMgr/ItemsListContainer");
         RunUI();
         Wire(Obj("GameController", typeof(GameController)));
+    }
+
+    /// <summary>A monster that can be trodden and springs the role to its target ahead on the track.</summary>
+    static void Springs(SpringMonsObs monster)
+    {
+        monster.isCanTread = true;
+        monster.targetPosition.localPosition = new Vector3(8, 0, 0);
     }
 
     /// <summary>A spiked ball: its animation trigger point sits two levels below it.</summary>

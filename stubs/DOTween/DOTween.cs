@@ -331,7 +331,7 @@ namespace DG.Tweening
                 if (t.updateType != type || !t.active) continue;
                 if (t.TargetGone) { t.Kill(false); continue; }
                 try { t.Update((t.independent ? unscaled : dt) * timeScale); }
-                catch (Exception e) { Debug.LogException(e); }
+                catch (Exception e) { Debug.LogWarning("DOTween safe mode: a tween's update or callback threw and the tween was killed: " + e.Message); t.Kill(false); }
             }
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for PoolManager (PathologicalGames): named pools of prefab instances. Spawn reuses a
-// despawned instance of the prefab or makes a new one under the pool; Despawn deactivates it.
+// despawned instance of the prefab or makes a new one under the pool; Despawn deactivates it and
+// puts it back under the pool where it stands.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -108,7 +109,7 @@ namespace PathologicalGames
             pp.spawned.Remove(instance);
             instance.gameObject.BroadcastMessage("OnDespawned", this);
             instance.gameObject.SetActive(false);
-            if (instance.parent != transform) instance.SetParent(transform, false);
+            if (instance.parent != transform) instance.SetParent(transform);
             pp.despawned.Add(instance);
         }
         public void Despawn(Transform instance, float seconds) { StartCoroutine(DespawnLater(instance, seconds)); }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): Instantiate, a copy of an object tree. As in the
 // engine, a script's public and [SerializeField] fields are copied and references inside the tree
-// point at the copy; other fields keep their initial values.
+// point at the copy; other fields keep their initial values. An animator's state machine behaviours are
+// copied with it, as each animator has its own.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -93,6 +94,7 @@ namespace UnityEngine
             Type t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string) return v;
             var o = v as Object;
+            if (o is StateMachineBehaviour) return Clone(o, null, false);
             if (o != null) { object m; return map != null && map.TryGetValue(o, out m) ? m : v; }
             if (v is Events.UnityEventBase) return Activator.CreateInstance(t);
             if (depth > 7) return v;

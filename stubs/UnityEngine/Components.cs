@@ -207,7 +207,20 @@ namespace UnityEngine
         public AnimatorUpdateMode updateMode;
         /// <summary>The last state set by Play/CrossFade.</summary>
         public string currentState { get { return state; } }
-        public void SetTrigger(string n) { triggers.Add(n); }
+        /// <summary>The controller's transitions by trigger, "Trigger=State" (set up by whoever builds the object).</summary>
+        public List<string> transitions = new List<string>();
+        /// <summary>Sets the trigger; a transition of the controller on it enters its state, and the behaviours hear the
+        /// exit of the old state and the entry of the new one.</summary>
+        public void SetTrigger(string n)
+        {
+            triggers.Add(n);
+            string to = transitions.Where(t => t.StartsWith(n + "=")).Select(t => t.Substring(n.Length + 1)).FirstOrDefault();
+            if (to == null) return;
+            AnimatorStateInfo old = GetCurrentAnimatorStateInfo(0);
+            state = to;
+            foreach (var b in behaviours.ToArray()) b.OnStateExit(this, old, 0);
+            foreach (var b in behaviours.ToArray()) b.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
+        }
         public void ResetTrigger(string n) { triggers.Remove(n); }
         public bool IsTriggerSet(string n) { return triggers.Contains(n); }
         public void SetBool(string n, bool v) { parameters[n] = v; }

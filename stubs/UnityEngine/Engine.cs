@@ -23,7 +23,6 @@ namespace UnityEngine
         static readonly List<Action> nextFrame = new List<Action>();
         static readonly List<Component> deferred = new List<Component>();
         static int deferDepth;
-        static bool inFrame;
         static float fixedAccumulator;
         internal static int fixedCount;
         static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
@@ -40,7 +39,7 @@ namespace UnityEngine
         {
             foreach (var go in GameObject.all.ToArray()) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             GameObject.all.Clear(); behaviours.Clear(); startPending.Clear(); coroutines.Clear(); invokes.Clear();
-            destroyQueue.Clear(); nextFrame.Clear(); deferred.Clear(); deferDepth = 0; inFrame = false;
+            destroyQueue.Clear(); nextFrame.Clear(); deferred.Clear(); deferDepth = 0;
             fixedAccumulator = 0; fixedCount = 0;
             Time.Reset(); Input.Reset(); SceneManager.Reset(); Resources.Reset(); Application.Reset();
         }
@@ -61,34 +60,29 @@ namespace UnityEngine
         /// <summary>One frame of the player loop.</summary>
         public static void Step(float dt)
         {
-            inFrame = true;
-            try
+            Time.BeginFrame(dt);
+            Input.BeginFrame();
+            Action[] posted;
+            lock (nextFrame) { posted = nextFrame.ToArray(); nextFrame.Clear(); }
+            foreach (var a in posted) Guard(a);
+            RunStarts();
+            fixedAccumulator += dt * Time.timeScale;
+            while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
-                Time.BeginFrame(dt);
-                Input.BeginFrame();
-                Action[] posted;
-                lock (nextFrame) { posted = nextFrame.ToArray(); nextFrame.Clear(); }
-                foreach (var a in posted) Guard(a);
-                RunStarts();
-                fixedAccumulator += dt * Time.timeScale;
-                while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
-                {
-                    fixedAccumulator -= Time.fixedDeltaTime;
-                    fixedCount++;
-                    Time.inFixed = true;
-                    ForEachActive("FixedUpdate");
-                    ResumeCoroutines(Coroutine.Kind.Fixed);
-                    Time.inFixed = false;
-                }
-                ForEachActive("Update");
-                ResumeCoroutines(Coroutine.Kind.Frame);
-                RunInvokes();
-                ForEachActive("LateUpdate");
-                SceneManager.ProcessPending();
-                ResumeCoroutines(Coroutine.Kind.EndOfFrame);
-                RunDestroys();
+                fixedAccumulator -= Time.fixedDeltaTime;
+                fixedCount++;
+                Time.inFixed = true;
+                ForEachActive("FixedUpdate");
+                ResumeCoroutines(Coroutine.Kind.Fixed);
+                Time.inFixed = false;
             }
-            finally { inFrame = false; }
+            ForEachActive("Update");
+            ResumeCoroutines(Coroutine.Kind.Frame);
+            RunInvokes();
+            ForEachActive("LateUpdate");
+            SceneManager.ProcessPending();
+            ResumeCoroutines(Coroutine.Kind.EndOfFrame);
+            RunDestroys();
         }
 
         static void Guard(Action a)
@@ -248,7 +242,6 @@ namespace UnityEngine
         internal static void ScheduleDestroy(Object obj, float t)
         {
             destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-            if (!inFrame && t <= 0f) RunDestroys();
         }
 
         /// <summary>Destroys the queued objects whose time has come.</summary>

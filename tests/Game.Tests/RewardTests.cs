@@ -72,6 +72,9 @@ namespace Game.Tests
             Program.Run("click Canvas/UIManager/ActivityEggMono/GetButtonLeft");
             Assert.True(ContextMgr.Instance.UI.Gold > gold);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("ActivityEggLeftLastLingQuTime"));
+            Program.Run("click Canvas/UIManager/ActivityEggMono/closeBtn");
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/EggButton");
+            Assert.Equal("shown", Program.Show("Canvas/UIManager/ActivityEggMono"));
             Play.NoErrors();
         }
 

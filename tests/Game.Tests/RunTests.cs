@@ -151,6 +151,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAttackOnAMonsterInItsAttackIsAPerfectKill()
+        {
+            Play.StartRun(levelsPassed: 5);
+            Play.PassSection();
+            for (int i = 0; i < 3000 && Play.Spawned("MoveMonster") == null; i++) Engine.Frames(1);
+            var monster = Play.Spawned("MoveMonster").GetComponent<MonsterObs>();
+            Program.Touch(monster.transform.Find("ItemPrefect").gameObject);
+            Assert.True(monster.isAttacking);
+            Engine.CallMessage(MonsterCheck.Instance, "OnTriggerEnter", monster.GetComponentInChildren<Collider>(), true);
+            RoleController.Instance.character.isGrounded = true;
+            Program.Run("key A");
+            Assert.Equal(1, GameInfo.Instance.MissionCheck.PerfectDefeatCounts);
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void LeavingARunByThePauseMenuRightAfterACoinLogsNoError()
+        {
+            Play.StartRun(levelsPassed: 1);
+            for (int i = 0; i < 2000 && Play.Spawned("SmallCoinProp") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("SmallCoinProp"));
+            Program.Run("click GameUICanvas/GameUI/Game/TopPanel/ButtonMenu");
+            Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/MenuPanel"));
+            Program.Run("click GameUICanvas/GameUI/MenuPanel/Panel/ButtonBack");
+            Engine.Wait(5);
+            Assert.Equal("SelectLevelUI", ContextMgr.Instance.UI.Page);
+            int warnings = Play.Log.Count(l => l.Contains("safe mode"));
+            Engine.Wait(2);
+            Assert.Equal(warnings, Play.Log.Count(l => l.Contains("safe mode")));
+            Play.NoErrors();
+        }
+
+        [Fact]
         public void TheFirstDeathsReviveIsFreeThenGivingUpLeadsToTheLosePanelAndBackToTheLevels()
         {
             Play.StartRun();
@@ -275,6 +308,8 @@ namespace Game.Tests
             float speed = GameInfo.Instance.curRunSpeed;
             Meet("FastRunTriggerPoint");
             Assert.Equal(speed * 1.5f, GameInfo.Instance.curRunSpeed);
+            Program.Touch(Play.Spawned("FastRunTriggerPoint"), "OnTriggerExit");
+            Assert.Equal(speed, GameInfo.Instance.curRunSpeed);
             Play.PassSection();
             Meet("StartPathTriggerPoint");
             Assert.True(role.isGoingPath);
@@ -376,6 +411,24 @@ namespace Game.Tests
             Program.Run("click GameUICanvas/GameUI/ResultXunBaoPanel/Panel/Button");
             Engine.Wait(5);
             Assert.Equal("FindGemUI", ContextMgr.Instance.UI.Page);
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void ATroddenSlimeSpringsTheRoleForward()
+        {
+            Play.StartRun(levelsPassed: 1);
+            Play.PassSection();
+            for (int i = 0; i < 2000 && Play.Spawned("Monster_slm") == null; i++) Engine.Frames(1);
+            var role = RoleController.Instance;
+            Program.Run("key Space");
+            for (int i = 0; i < 200 && role.moveDelta.y >= 0; i++) Engine.Frames(1);
+            GameObject monster = Play.Spawned("Monster_slm");
+            monster.transform.position = role.transform.position + new Vector3(0, -4, 0);
+            float x = monster.transform.position.x;
+            Program.Touch(monster);
+            Engine.Wait(0.5f);
+            Assert.True(role.transform.position.x >= x + 7, role.transform.position.x + " < " + x);
             Play.NoErrors();
         }
 
