@@ -518,7 +518,7 @@ public static class Scenes
         Obj("CameraMgr/MainCamera", typeof(Camera), typeof(CameraFollow));
         Obj("CameraMgr", typeof(CameraMgr));
         Pool("CharactersPool", Enumerable.Range(1, 5).Select(Role).Concat(new[] { Skateboard(), Prefab("LuckyFairy", typeof(Animator), typeof(FairyAnimator)) })
-            .Concat(Enumerable.Range(1, 4).Select(i => { var p = Prefab("Partner" + i, typeof(PartnerAnimManager), typeof(PartnerSkill)); NewChild(p, "Model").AddComponent<Animator>(); return p; })).ToArray());
+            .Concat(new[] { "SkillThrowSpear", "SkillAttackMonster", "SkillCreateShieldOrMagnet", "SkillCreateLeidOrXiep" }.Select(Partner)).ToArray());
         GameObject giftBag = Item("GiftBagProp", typeof(GiftBagProp));
         giftBag.GetComponent<GiftBagProp>().Type = GiftBagProp.GiftType.Leishen;
         Pool("ItemsPool",
@@ -599,6 +599,18 @@ public static class Scenes
     {
         monster.isCanTread = true;
         monster.targetPosition.localPosition = new Vector3(8, 0, 0);
+    }
+
+    /// <summary>A partner of the run (Partner1.., in the order of their ids): its skill event calls the skill that its
+    /// PartnerLevelData rows name (PropId3 19-22: spear, fire bird, shield or magnet, thunder or blood bottle).</summary>
+    static GameObject Partner(string skill, int index)
+    {
+        GameObject partner = Prefab("Partner" + (index + 1), typeof(PartnerAnimManager), typeof(PartnerSkill));
+        NewChild(partner, "Model").AddComponent<Animator>();
+        var skillEvent = new PartnerSkillEvent();
+        skillEvent.AddPersistentListener(partner.GetComponent<PartnerSkill>(), skill);
+        typeof(PartnerSkill).GetField("SkillEvent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(partner.GetComponent<PartnerSkill>(), skillEvent);
+        return partner;
     }
 
     /// <summary>A spiked ball: its animation trigger point sits two levels below it.</summary>

@@ -96,7 +96,13 @@ namespace UnityEngine
             var o = v as Object;
             if (o is StateMachineBehaviour) return Clone(o, null, false);
             if (o != null) { object m; return map != null && map.TryGetValue(o, out m) ? m : v; }
-            if (v is Events.UnityEventBase) return Activator.CreateInstance(t);
+            var ev = v as Events.UnityEventBase;
+            if (ev != null)
+            {
+                var ne = (Events.UnityEventBase)Activator.CreateInstance(t);
+                foreach (var call in ev.persistent) ne.AddPersistentListener((Object)CopyValue(call.Key, map, depth + 1), call.Value);
+                return ne;
+            }
             if (depth > 7) return v;
             var arr = v as Array;
             if (arr != null)

@@ -13,7 +13,18 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 a);
     public delegate void UnityAction<T0, T1>(T0 a, T1 b);
 
-    public abstract class UnityEventBase { }
+    /// <summary>An event; its persistent listeners (a target and the name of its method, as set in the editor) are kept
+    /// when the object is copied, pointing at the copy.</summary>
+    public abstract class UnityEventBase
+    {
+        internal readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
+        public void AddPersistentListener(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
+        public int GetPersistentEventCount() { return persistent.Count; }
+        protected void InvokePersistent()
+        {
+            foreach (var call in persistent.ToArray()) call.Key.GetType().GetMethod(call.Value, Type.EmptyTypes).Invoke(call.Key, null);
+        }
+    }
 
     public class UnityEvent : UnityEventBase
     {
@@ -21,8 +32,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction a) { calls.Add(a); }
         public void RemoveListener(UnityAction a) { calls.Remove(a); }
         public void RemoveAllListeners() { calls.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
-        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+        public void Invoke() { InvokePersistent(); foreach (var c in calls.ToArray()) c(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase

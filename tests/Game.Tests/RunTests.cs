@@ -275,14 +275,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARunWithAPartnerStartsWithThePartnerBesideTheRole()
+        public void APartnersSpearKillsAMonsterInItsRangeAfterTheCoolingTime()
         {
             Play.Start();
             ContextMgr.Instance.UI.Partner = 21001;
             Play.StartRun(start: false);
-            Assert.True(RoleController.Instance.isStartRun);
             Assert.True(RoleController.Instance.WithPartner);
-            Assert.NotNull(PartnerController.Instance.GetComponentInChildren<PartnerSkill>());
+            Engine.Wait(23);
+            var monster = PathologicalGames.PoolManager.Pools["ItemsPool"].Spawn("Monster_slm").GetComponent<MonsterObs>();
+            monster.transform.position = RoleController.Instance.transform.position + new Vector3(4, 0, 0);
+            monster.Init();
+            Program.Touch(Scenes.Find("Partner/PartnerSkillCheck"), monster.gameObject);
+            Engine.Wait(1);
+            Assert.False(monster.gameObject.activeSelf);
             Play.NoErrors();
         }
 
