@@ -499,12 +499,13 @@ public static class Scenes
         return prefab;
     }
 
-    /// <summary>A path prop: its start trigger (holding the path's points), its end trigger and its model.</summary>
-    static GameObject PathItem(string name, Type script)
+    /// <summary>A path prop: its start trigger (holding the path's points, with the way the role goes along it), its end
+    /// trigger and its model.</summary>
+    static GameObject PathItem(string name, Type script, GoPathAnimationType animation = GoPathAnimationType.Slide)
     {
         GameObject item = Prefab(name, script);
         Trigger(item, "BoxCollider", "Item");
-        Trigger(item, "StartPathTriggerPoint", "RoadTriggerPoint", typeof(GoPathTriggerPoint));
+        Trigger(item, "StartPathTriggerPoint", "RoadTriggerPoint", typeof(GoPathTriggerPoint)).GetComponent<GoPathTriggerPoint>().animationType = animation;
         Trigger(item, "PathEndTriggerPoint", "RoadTriggerPoint", typeof(GoPathEndTriggerPoint));
         NewChild(item, "Model");
         Wire(item);
@@ -539,8 +540,8 @@ public static class Scenes
             With<ChangeRoleProp>(Item("ChangeRoleProp", typeof(ChangeRoleProp)), p => p.roleName = RoleSkill.ChangeRoleName.Quanji),
             With<CollectionProp>(Item("CollectionProp", typeof(CollectionProp)), p => p.Type = CollectionProp.PropType.Basketball),
             With<GameSpaceEnterProp>(Item("GameSpaceEnterProp", typeof(GameSpaceEnterProp), 0, "Effect"), p => p.transform.Find("Effect").gameObject.AddComponent<ParticleSystem>()),
-            PathItem("PathProp", typeof(PathProp)), PathItem("HangPathProp", typeof(HangPathProp)),
-            With<FlyPathProp>(PathItem("FlyPathProp", typeof(FlyPathProp)), p => p.Type = ChangeToCheck.ChangeType.ToCoin),
+            PathItem("PathProp", typeof(PathProp)), PathItem("HangPathProp", typeof(HangPathProp), GoPathAnimationType.HangProp),
+            With<FlyPathProp>(PathItem("FlyPathProp", typeof(FlyPathProp), GoPathAnimationType.FlyProp), p => p.Type = ChangeToCheck.ChangeType.ToCoin),
             With<AirShipObs>(Item("AirShipObs", typeof(AirShipObs), 1), p => p.gameObject.AddComponent<Animator>()),
             Item("CutterObs", typeof(CutterObs), 1), Item("DiciObs", typeof(DiciObs), 1), Item("FireObs", typeof(FireObs), 1), Item("TunnelDoorObs", typeof(TunnelDoorObs), 1),
             Tieci("TieciObs", typeof(TieciObs)), Tieci("TieciHangObs", typeof(TieciHangObs)),
@@ -573,7 +574,9 @@ public static class Scenes
         Obj("Role/HangPathBalloon").SetActive(false);
         foreach (Type check in new[] { typeof(MonsterCheck), typeof(KillHelperCheck), typeof(MagnetCheck), typeof(ObsCheck), typeof(EnlargeSpaceCheck), typeof(SectionCheck) })
             Obj("Role/" + check.Name, typeof(BoxCollider), check);
-        Obj("ChangeToCheck", typeof(BoxCollider), typeof(ChangeToCheck));
+        var change = Obj("ChangeToCheck", typeof(BoxCollider), typeof(ChangeToCheck)).GetComponent<ChangeToCheck>();
+        change.goldCoinID = 14;
+        change.sliverCoinID = 15;
         Wire(Obj("Partner", typeof(PartnerController)));
         foreach (string[] weapon in new[] { new[] { "Spear", "" }, new[] { "FireBird", "" }, new[] { "Shield", "ShieldProp" }, new[] { "Magnet", "MagnetProp" },
             new[] { "Xieping", "BloodProp" }, new[] { "Leidian", "LeidianProp" } })
@@ -657,12 +660,16 @@ public static class Scenes
         GameObject road = Road("Road_Platform", typeof(AnimationRoad));
         Point<PlatformTriggerPoint>(road, "PlatformTriggerPoint", 3);
         Point<PlatformRiseTriggerPoint>(road, "PlatformRiseTriggerPoint", 8).rotateRoads = new[] { NewChild(road, "RiseRoad").transform };
+        road.transform.Find("RiseRoad").localRotation = Quaternion.Euler(0, 0, -30);
         var platform = NewChild(road, "DynamicRoad").AddComponent<DynamicRoadPlatform>();
         platform.Platform = NewChild(platform.gameObject, "Platform").transform;
         platform.targetPos = new Vector3(0, -3, 0);
         platform.moveTime = platform.rotTime = 1;
         Point<DynamicRoadPoint>(road, "DynamicRoad/DynamicRoadPoint", 14);
-        Point<LeftRightMoveTriggerPoint>(road, "LeftRightMoveTriggerPoint", 20).moveObj = NewChild(road, "MovePlatform").transform;
+        var leftRight = Point<LeftRightMoveTriggerPoint>(road, "LeftRightMoveTriggerPoint", 20);
+        leftRight.moveObj = NewChild(road, "MovePlatform").transform;
+        leftRight.leftX = 22;
+        leftRight.rightX = 26;
         return road;
     }
 

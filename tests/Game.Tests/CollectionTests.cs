@@ -39,6 +39,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UnlockingADressCostsItsFirstLevelRow()
+        {
+            Play.Start();
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/DressButton");
+            Program.Run("click Canvas/DressUI/Dress/Items/Item0/UpButton");
+            Assert.Equal("0", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
+            Assert.Equal("碎片不足！", Program.Show("Canvas/Win0/Text"));
+            ItemUtil.Add(111001, 5);
+            Program.Run("click Canvas/DressUI/Dress/BackButton");
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/DressButton");
+            Program.Run("click Canvas/DressUI/Dress/Items/Item0/UpButton");
+            Assert.Equal("1", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
+            Assert.Equal(950, ContextMgr.Instance.UI.Gold);
+            Play.NoErrors();
+        }
+
+        [Fact]
         public void ADressAndAPartnerAtTheirLastLevelShowNoUpgradeButton()
         {
             string folder = Play.Start();

@@ -68,6 +68,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TooFewGemsForARoleOfferTheGemPack()
+        {
+            Play.Start();
+            ContextMgr.Instance.UI.Gem = 0;
+            Program.Run("click Canvas/MainUI/Main/RightButton");
+            Program.Run("click Canvas/MainUI/Main/BuyButton");
+            Assert.Equal("shown", Program.Show("Canvas/GiftPack14"));
+            Assert.Equal("钻石礼包", Program.Show("GiftPack14.title"));
+            Play.NoErrors();
+        }
+
+        [Fact]
         public void TheRolePageUpgradesARoleWithGems()
         {
             Play.Start();
@@ -116,7 +128,7 @@ namespace Game.Tests
             Assert.Equal(gem, ContextMgr.Instance.UI.Gem);
             ItemUtil.Add(4040, 10);
             ItemUtil.Add(4000, 20);
-            ItemUtil.Add(1130000, 1);
+            ItemUtil.Add(1010, 1);
             Program.Run("click Canvas/SelectLevelUI/SelectLevel/BackButton");
             Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
             Program.Run("click Canvas/SelectLevelUI/SelectLevel/PartTargets/GetAwardButton");

@@ -64,9 +64,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheSilverEggIsClaimedAndItsCountdownStarts()
+        public void TheSilverEggIsClaimedItsCountdownStartsAndDaysLaterItIsClaimedAgain()
         {
-            Play.Start();
+            string folder = Play.Start();
             int gold = ContextMgr.Instance.UI.Gold;
             Program.Run("click Canvas/MainUI/Main/LeftPanel/EggButton");
             Program.Run("click Canvas/UIManager/ActivityEggMono/GetButtonLeft");
@@ -75,6 +75,14 @@ namespace Game.Tests
             Program.Run("click Canvas/UIManager/ActivityEggMono/closeBtn");
             Program.Run("click Canvas/MainUI/Main/LeftPanel/EggButton");
             Assert.Equal("shown", Program.Show("Canvas/UIManager/ActivityEggMono"));
+            DBMgr.Instance.SaveGameInfo("ActivityEggLeftLastLingQuTime", System.DateTime.Now.AddDays(-3).Ticks.ToString());
+            DBMgr.Instance.SaveGameInfo("LastRefreshTime", System.DateTime.Now.AddDays(-1).Ticks.ToString());
+            Play.Start(folder);
+            gold = ContextMgr.Instance.UI.Gold;
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/EggButton");
+            Program.Run("click Canvas/UIManager/ActivityEggMono/GetButtonLeft");
+            Assert.True(ContextMgr.Instance.UI.Gold > gold);
+            Assert.Equal("2", DBMgr.Instance.GetGameInfo("ActivityEggSilverLingQuTimes"));
             Play.NoErrors();
         }
 

@@ -133,11 +133,10 @@ namespace Game.Tests
             Play.NoErrors();
         }
 
-        /// <summary>Through the track's end to the goal, the result and the roulette, which the player stops.</summary>
-        static void WinAndStopTheRoulette()
+        /// <summary>Through the sections left to the goal, the result and the roulette, which the player stops.</summary>
+        static void WinAndStopTheRoulette(int sectionsLeft = 2)
         {
-            Play.PassSection();
-            Play.PassSection();
+            for (int i = 0; i < sectionsLeft; i++) Play.PassSection();
             RoleController.Instance.transform.position = new Vector3(Play.Spawned("Section:3").transform.position.x + 30, 0, 0);
             for (int i = 0; i < 500 && Play.Spawned("WinProp") == null; i++) Engine.Frames(1);
             Program.Touch(Play.Spawned("WinProp"));
@@ -180,6 +179,71 @@ namespace Game.Tests
             int warnings = Play.Log.Count(l => l.Contains("safe mode"));
             Engine.Wait(2);
             Assert.Equal(warnings, Play.Log.Count(l => l.Contains("safe mode")));
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void TheFifthLevelsChangeWaveTurnsAnObstacleIntoCoinsAndItsCollectionIsCountedAndSaved()
+        {
+            Play.StartRun(levelsPassed: 4);
+            Play.PassSection();
+            for (int i = 0; i < 2000 && Play.Spawned("ChangeProp") == null; i++) Engine.Frames(1);
+            GameObject change = Play.Spawned("ChangeProp"), obstacle = null;
+            for (int i = 0; i < 2000 && obstacle == null; i++, Engine.Frames(1))
+                obstacle = change.transform.parent.GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("DiciObs")).Select(t => t.gameObject).FirstOrDefault();
+            Program.Touch(change);
+            int coins = GameInfo.Instance.AccountCheck.CurCoin;
+            Program.Touch(Scenes.Find("ChangeToCheck"), obstacle);
+            Assert.False(obstacle.activeSelf);
+            Engine.Wait(1);
+            Assert.True(GameInfo.Instance.AccountCheck.CurCoin > coins);
+            for (int i = 0; i < 2000 && Play.Spawned("CollectionProp") == null; i++) Engine.Frames(1);
+            Program.Touch(Play.Spawned("CollectionProp"));
+            Assert.Equal("1", Program.Show("GameUICanvas/GameUI/Game/RightPanel/LayoutCollect/1010/Text"));
+            WinAndStopTheRoulette(1);
+            Assert.Equal(1, ItemUtil.Get(1010));
+        }
+
+        [Fact]
+        public void PlatformsRiseAndMoveAndPathPropsFlyAndHang()
+        {
+            Play.StartRun(levelsPassed: 7);
+            Play.PassSection();
+            Meet("PlatformRiseTriggerPoint");
+            Meet("LeftRightMoveTriggerPoint");
+            Engine.Wait(1.5f);
+            Transform road = Play.Spawned("PlatformRiseTriggerPoint").transform.parent;
+            Assert.Equal(0f, road.Find("RiseRoad").localEulerAngles.z, 1);
+            float x = road.Find("MovePlatform").localPosition.x;
+            Engine.Wait(0.3f);
+            Assert.NotEqual(x, road.Find("MovePlatform").localPosition.x);
+            Play.StartRun(levelsPassed: 6);
+            Play.PassSection();
+            var role = RoleController.Instance;
+            Meet("FlyPathProp");
+            Transform fly = Play.Spawned("FlyPathProp").transform;
+            Program.Touch(fly.Find("StartPathTriggerPoint").gameObject);
+            Assert.True(role.isFly);
+            Program.Touch(fly.Find("PathEndTriggerPoint").gameObject);
+            Meet("HangPathProp");
+            Program.Touch(Play.Spawned("HangPathProp").transform.Find("StartPathTriggerPoint").gameObject);
+            Assert.True(role.animatorManager.IsStrop);
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void TheSpidersSilkGivesAThirdJump()
+        {
+            string folder = Play.Start();
+            DBMgr.Instance.SavePublicInfo("RoleLevel", 3, "5");
+            DBMgr.Instance.SaveGameInfo("CurRoleId", "3");
+            Play.Start(folder);
+            Play.StartRun(levelsPassed: 4, start: false);
+            Play.PassSection();
+            Meet("SilkProp");
+            var role = RoleController.Instance;
+            for (int jump = 0; jump < 3; jump++) Program.Run("key Space");
+            Assert.Equal(3, role.curJumpCount);
             Play.NoErrors();
         }
 
