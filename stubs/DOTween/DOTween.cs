@@ -2,7 +2,8 @@
 // driven from the start value to the end value with the ease, after the delay, for the loops
 // (-1 = forever, Restart / Yoyo / Incremental); ids and targets serve Kill / Pause / Play;
 // sequences place tweens, intervals and callbacks on one timeline; OnUpdate, OnStepComplete and
-// OnComplete fire as the time passes them.
+// OnComplete fire as the time passes them; a tween whose update or callback throws is killed with a
+// warning, as safe mode does.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): components that draw, play or simulate. They keep
 // the values set on them and draw, play and simulate nothing. No physics: CharacterController.Move
-// moves the transform; contacts are delivered by whoever plays the engine's part.
+// moves the transform; contacts are delivered by whoever plays the engine's part. An Animator's trigger
+// enters the state its controller's transition names, and its state machine behaviours hear it.
 using System;
 using System.Collections.Generic;
 using System.Linq;

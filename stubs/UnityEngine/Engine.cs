@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): the player loop. Script messages are called by
 // name as the engine does (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable,
-// OnDestroy), with coroutines, Invoke and deferred Destroy. Whoever plays the engine's part (the
+// OnDestroy), with coroutines, Invoke and Destroy deferred to the frame's end. Whoever plays the engine's part (the
 // host or a test) advances it with Engine.Step / Engine.Frames / Engine.Wait.
 using System;
 using System.Collections;
