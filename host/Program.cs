@@ -99,9 +99,10 @@ public static class Program
     {
         string[] parts = arg.Split(new[] { ' ' }, 2);
         string text = parts.Length > 1 ? parts[1] : "";
-        var slider = Existing(parts[0]).GetComponent<Slider>();
+        GameObject go = Existing(parts[0]);
+        var slider = go.GetComponent<Slider>();
         if (slider != null) { slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture); return; }
-        var field = Existing(parts[0]).GetComponent<InputField>();
+        var field = go.GetComponent<InputField>();
         field.text = text;
         field.onEndEdit.Invoke(field.text);
     }

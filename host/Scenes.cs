@@ -850,11 +850,19 @@ public static class Scenes
         public string condition;
         public bool interactable;
         ContextHolder holder;
+        /// <summary>The condition read once: each part's path, the value wanted and whether it must differ.</summary>
+        Tuple<string, string, bool>[] checks;
         static readonly System.Collections.Generic.List<StateSetter> all = new System.Collections.Generic.List<StateSetter>();
 
         void Awake()
         {
             holder = GetComponentInParent<ContextHolder>();
+            checks = condition.Split('&').Select(c =>
+            {
+                string[] parts = c.TrimStart('!').Split('=');
+                string wanted = parts.Length > 1 ? parts[1] : c.StartsWith("!") ? "False" : "True";
+                return Tuple.Create(parts[0].TrimEnd('!'), wanted, parts[0].EndsWith("!"));
+            }).ToArray();
             all.Add(this);
         }
 
@@ -867,14 +875,8 @@ public static class Scenes
         void Apply()
         {
             object context = holder == null ? null : holder.Context;
-            bool holds = context != null && condition.Split('&').All(c =>
-            {
-                string[] parts = c.TrimStart('!').Split('=');
-                bool unequal = parts[0].EndsWith("!");
-                object value = Slash.Unity.DataBind.Core.Data.Context.Resolve(context, parts[0].TrimEnd('!'));
-                string wanted = parts.Length > 1 ? parts[1] : c.StartsWith("!") ? "False" : "True";
-                return (Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) == wanted) != unequal;
-            });
+            bool holds = context != null && checks.All(c => (Convert.ToString(Slash.Unity.DataBind.Core.Data.Context.Resolve(context, c.Item1),
+                System.Globalization.CultureInfo.InvariantCulture) == c.Item2) != c.Item3);
             if (interactable) GetComponent<Selectable>().interactable = holds;
             else if (gameObject.activeSelf != holds) gameObject.SetActive(holds);
         }

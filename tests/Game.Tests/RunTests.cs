@@ -169,8 +169,7 @@ namespace Game.Tests
         public void LeavingARunByThePauseMenuRightAfterACoinLogsNoError()
         {
             Play.StartRun(levelsPassed: 1);
-            for (int i = 0; i < 2000 && Play.Spawned("SmallCoinProp") == null; i++) Engine.Frames(1);
-            Program.Touch(Play.Spawned("SmallCoinProp"));
+            Meet("SmallCoinProp");
             Program.Run("click GameUICanvas/GameUI/Game/TopPanel/ButtonMenu");
             Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/MenuPanel"));
             Program.Run("click GameUICanvas/GameUI/MenuPanel/Panel/ButtonBack");
@@ -197,8 +196,7 @@ namespace Game.Tests
             Assert.False(obstacle.activeSelf);
             Engine.Wait(1);
             Assert.True(GameInfo.Instance.AccountCheck.CurCoin > coins);
-            for (int i = 0; i < 2000 && Play.Spawned("CollectionProp") == null; i++) Engine.Frames(1);
-            Program.Touch(Play.Spawned("CollectionProp"));
+            Meet("CollectionProp");
             Assert.Equal("1", Program.Show("GameUICanvas/GameUI/Game/RightPanel/LayoutCollect/1010/Text"));
             WinAndStopTheRoulette(1);
             Assert.Equal(1, ItemUtil.Get(1010));
