@@ -146,7 +146,7 @@ public static class Scenes
         Get<TextSetter>(canvas + "/Win0/Text").Data = new DataBinding { Type = DataBindingType.Context, Path = "Text" };
         for (int i = 1; i < wins.Winss.Count; i++)
         {
-            Bind(canvas + "/Win" + i + "/SureButton", "ToGo");
+            Bind(canvas + "/Win" + i + "/SureButton", "ToGo").onClick.AddPersistentListener(wins.Winss[i], "Hide");
             Bind(canvas + "/Win" + i + "/CloseButton", "Hide", wins.Winss[i]);
         }
     }
@@ -289,7 +289,7 @@ public static class Scenes
         When(Bind("Canvas/PartnerUI/Partner/ContentTemplate/UpButton", "UpLevel"), "Level!=6");
         List("Canvas/DressUI/Dress/Items", "DressItems");
         Bind("Canvas/DressUI/Dress/ItemsTemplate", "TapDressItem");
-        When(Bind("Canvas/DressUI/Dress/ItemsTemplate/UpButton", "UpLevel"), "Level!=6");
+        When(Bind("Canvas/DressUI/Dress/ItemsTemplate/UpButton", "UpLevel"), "Have&Level!=6");
         Bind("Canvas/DressUI/Dress/ItemsTemplate/TakeOffButton", "TapUnDressItem");
         for (int part = 1; part <= 4; part++) Bind("Canvas/DressUI/Dress/Part" + part, "TapDress", null, part.ToString());
         foreach (string dice in new[] { "DressDiceUI/DiceDress/ItemList", "DressDiceUI/DiceDress/LuckitemList", "PartnerDiceUI/DicePartner/ItemList" })
@@ -441,6 +441,15 @@ public static class Scenes
             typeof(GloryShopContext), typeof(BuyPlayAccountSkillContext), typeof(OpenPropContext), typeof(FindGemContext) })
             Holder("Contexts/" + t.Name, t).enabled = false;
         Obj("Canvas/UIManager", typeof(ModelMgr), typeof(PageView));
+        Obj("Canvas", typeof(Canvas));
+        Stretch(Obj("Canvas/UIManager"), controller.AwardsMono.gameObject);
+        Obj("Canvas/UIManager").transform.SetAsLastSibling();
+    }
+
+    /// <summary>The objects' RectTransforms stretched over their parents, as the full-screen overlays are in the editor.</summary>
+    static void Stretch(params GameObject[] objects)
+    {
+        foreach (var rect in objects.Select(o => (RectTransform)o.transform)) { rect.anchorMin = Vector2.zero; rect.anchorMax = Vector2.one; }
     }
 
     /// <summary>UI children under a root: "path" or "path=Type" (Button (with its Image), Text, Image, RawImage, Slider, ParticleSystem, Renderer, UIDepth).</summary>
@@ -777,6 +786,8 @@ public static class Scenes
         var awards = Obj("GameUICanvas").GetComponent<UIControllerMono>().AwardsMono = Obj("GameUICanvas/AwardsMono", typeof(Image), typeof(AwardsMono)).GetComponent<AwardsMono>();
         Wire(awards.gameObject);
         awards.gameObject.SetActive(false);
+        Obj("GameUICanvas", typeof(Canvas));
+        Stretch(awards.gameObject);
         Windows("GameUICanvas", Obj("GameUICanvas").GetComponent<WinManager>());
         GiftPacks("GameUICanvas", Obj("GameUICanvas").GetComponent<PopWinManager>());
     }

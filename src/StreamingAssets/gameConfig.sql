@@ -291,10 +291,10 @@ INSERT INTO GiftPack VALUES ('7', '鸿荒之力礼包', '7', '2', '2,60,2,钻石
 INSERT INTO GiftPack VALUES ('8', '一键满级', '8', '6', '2,60,2,钻石x60|1,1000,1,金币x1000', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P008', '领取', '1', '2', '一键满级说明', '7', '1');
 INSERT INTO GiftPack VALUES ('9', '寻宝礼包', '9', '3', '2,60,2,钻石x60|1,1000,1,金币x1000', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P009', '领取', '2', '2', '寻宝礼包说明', '8', '1');
 INSERT INTO GiftPack VALUES ('10', '大满贯', '10', '30', '2,60,2,钻石x60|1,1000,1,金币x1000', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P010', '领取', '0', '2', '大满贯说明', '9', '1');
-INSERT INTO GiftPack VALUES ('11', '金币礼包', '11', '6', '2,60,2,钻石x60|1,1000,1,金币x1000', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P011', '领取', '1', '2', '金币礼包说明', '10', '1');
-INSERT INTO GiftPack VALUES ('12', '体力礼包', '12', '6', '2,60,2,钻石x60|1,1000,1,金币x1000', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P012', '领取', '2', '2', '体力礼包说明', '11', '1');
-INSERT INTO GiftPack VALUES ('13', '伙伴礼包', '13', '6', '2,60,2,钻石x60|1,1000,1,金币x1000', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P013', '领取', '0', '2', '伙伴礼包说明', '12', '1');
-INSERT INTO GiftPack VALUES ('14', '钻石礼包', '14', '6', '2,60,2,钻石x60|1,1000,1,金币x1000', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P014', '领取', '1', '2', '钻石礼包说明', '13', '1');
+INSERT INTO GiftPack VALUES ('11', '金币礼包', '11', '6', '1,1000,1,金币x1000', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P011', '领取', '1', '2', '金币礼包说明', '10', '1');
+INSERT INTO GiftPack VALUES ('12', '体力礼包', '12', '6', '3,20,3,体力x20', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P012', '领取', '2', '2', '体力礼包说明', '11', '1');
+INSERT INTO GiftPack VALUES ('13', '伙伴礼包', '13', '6', '120000,30,120000,召唤碎片x30', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P013', '领取', '0', '2', '伙伴礼包说明', '12', '1');
+INSERT INTO GiftPack VALUES ('14', '钻石礼包', '14', '6', '2,60,2,钻石x60', '超值|限时', '局内|特惠', '其他', 'Public/btnClose', 'P014', '领取', '1', '2', '钻石礼包说明', '13', '1');
 CREATE TABLE EveryDayTask (Id TEXT, type TEXT, targetNum TEXT, mission TEXT, rewar_1 TEXT, rewar_2 TEXT, activity TEXT, gotoPage TEXT);
 INSERT INTO EveryDayTask VALUES ('1', '1', '5', '每日任务1', '1|100', '2|5', '10', 'SelectLevelUI');
 INSERT INTO EveryDayTask VALUES ('2', '2', '5', '每日任务2', '1|100', '2|5', '10', 'SelectLevelUI');

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UI system (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events):
 // widgets keep their values and draw nothing; a tap is delivered to the pointer handlers of the
-// object and its parents, as the engine's event system does.
+// object and its parents, as the engine's event system does, unless a raycast-catching graphic
+// stretched over the canvas lies above it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,15 +90,38 @@ namespace UnityEngine.EventSystems
         public void SetSelectedGameObject(GameObject go) { currentSelectedGameObject = go; }
         public bool IsPointerOverGameObject() { return false; }
 
-        /// <summary>A tap on the object: down, up and click, each delivered to the nearest object up the tree that handles it.</summary>
+        /// <summary>A tap on the object: down, up and click, each delivered to the nearest object up the tree that handles it.
+        /// A shown graphic that catches rays, covers the object's canvas and is drawn above the object takes the tap instead.</summary>
         public static bool Tap(GameObject target)
         {
             if (target == null || !target.activeInHierarchy) return false;
+            target = Above(target) ?? target;
             var e = new PointerEventData(current) { pointerPress = target, rawPointerPress = target, pointerEnter = target };
             bool any = Send<IPointerDownHandler>(target, h => h.OnPointerDown(e));
             any |= Send<IPointerUpHandler>(target, h => h.OnPointerUp(e));
             any |= Send<IPointerClickHandler>(target, h => h.OnPointerClick(e));
             return any;
+        }
+
+        /// <summary>The topmost graphic after the object in its outermost canvas (drawn later, so above it) that catches rays and
+        /// whose RectTransform, and each one above it up to the canvas, is stretched over its parent; null when none is.</summary>
+        static GameObject Above(GameObject target)
+        {
+            Canvas canvas = target.GetComponentsInParent<Canvas>().LastOrDefault();
+            if (canvas == null) return null;
+            var order = canvas.GetComponentsInChildren<Transform>().ToList();
+            return order.Skip(order.IndexOf(target.transform) + 1).Select(t => t.GetComponent<UnityEngine.UI.Graphic>())
+                .LastOrDefault(g => g != null && g.isActiveAndEnabled && g.raycastTarget && Covers(g.transform, canvas.transform))?.gameObject;
+        }
+
+        static bool Covers(Transform t, Transform canvas)
+        {
+            for (; t != canvas; t = t.parent)
+            {
+                var rect = t as RectTransform;
+                if (rect == null || rect.anchorMin != Vector2.zero || rect.anchorMax != Vector2.one) return false;
+            }
+            return true;
         }
 
         static bool Send<T>(GameObject target, Action<T> call) where T : class

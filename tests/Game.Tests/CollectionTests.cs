@@ -25,6 +25,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnUpgradeConfirmedWithUniversalPiecesIsPaidOnce()
+        {
+            Play.Start();
+            ItemUtil.Add(11001, 1);
+            ContextMgr.Instance.UI.DressPieceCount = 3000;
+            Program.Run("click Canvas/MainUI/Main/BottomPanel/DressButton");
+            Program.Run("click Canvas/DressUI/Dress/Items/Item0/UpButton");
+            Program.Run("click Canvas/Win3/SureButton");
+            Assert.Equal("2", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
+            int pieces = ContextMgr.Instance.UI.DressPieceCount, gold = ContextMgr.Instance.UI.Gold;
+            Program.Run("click Canvas/Win3/SureButton");
+            Assert.Equal("2", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
+            Assert.Equal(pieces, ContextMgr.Instance.UI.DressPieceCount);
+            Assert.Equal(gold, ContextMgr.Instance.UI.Gold);
+            Play.NoErrors();
+        }
+
+        [Fact]
         public void APartnerIsUnlockedWithPiecesAndEquipped()
         {
             Play.Start();
@@ -65,6 +83,7 @@ namespace Game.Tests
             Program.Run("click Canvas/MainUI/Main/BottomPanel/DressButton");
             Assert.Equal("hidden", Program.Show("Canvas/DressUI/Dress/Items/Item0/UpButton"));
             Assert.Equal("shown", Program.Show("Canvas/DressUI/Dress/Items/Item1/UpButton"));
+            Assert.Equal("hidden", Program.Show("Canvas/DressUI/Dress/Items/Item9/UpButton"));
             Program.Run("command UI.SetPage PartnerUI");
             Assert.Equal("hidden", Program.Show("Canvas/PartnerUI/Partner/Content/Item0/UpButton"));
             Play.NoErrors();
@@ -96,6 +115,7 @@ namespace Game.Tests
             Assert.Equal("False", DBMgr.Instance.GetUserDic("DiceData")[1]["IsFirst"]);
             Assert.Equal("1", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
             Assert.Equal("shown", Program.Show("Canvas/Win2"));
+            Engine.Wait(3);
             Program.Run("click Canvas/Win2/CloseButton");
             Assert.Equal("hidden", Program.Show("Canvas/Win2"));
             Play.NoErrors();

@@ -16,21 +16,28 @@ namespace Game.Tests
             Program.Run("click Canvas/MainUI/Main/LeftPanel/" + window + "Button");
         }
 
-        [Fact]
-        public void AFinishedDailyTaskAndThenItsActivityChestAreClaimedAndTheListIsRerolledForAGem()
+        /// <summary>A new player's first daily task finished and the tasks' window opened; returns the task and its row.</summary>
+        static int[] FinishATask()
         {
             Play.Start();
             int task = DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState").First(kv => kv.Value == "1").Key;
             var type = (EveryDayTaskType)DBMgr.Instance.GetConfigDic("EveryDayTask")[task]["type"].ToInt();
             AchievementCheckManager.Instance.Check(type, 100);
             Program.Run("click Canvas/MainUI/Main/LeftPanel/EveryDayTaskButton");
-            int index = ContextMgr.Instance.EveryDayTask.Items.ToList().FindIndex(i => i.id == task);
+            return new[] { task, ContextMgr.Instance.EveryDayTask.Items.ToList().FindIndex(i => i.id == task) };
+        }
+
+        [Fact]
+        public void AFinishedDailyTaskAndThenItsActivityChestAreClaimedAndTheListIsRerolledForAGem()
+        {
+            int[] finished = FinishATask();
+            int task = finished[0], index = finished[1];
             Assert.Equal(EveryDayTaskState.FinishNotGeted, ContextMgr.Instance.EveryDayTask.Items[index].eveyDayTaskState);
             int gold = ContextMgr.Instance.UI.Gold;
             Program.Run("click Canvas/EveryDayTask/Panel/List/Item" + index + "/GetButton");
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState")[task]);
-            Engine.Wait(1);
+            Engine.Wait(3);
             foreach (int i in Enumerable.Range(0, ContextMgr.Instance.EveryDayTask.Items.Count))
                 Assert.Equal("hidden", Program.Show("Canvas/EveryDayTask/Panel/List/Item" + i + "/GetButton"));
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("EveryDayTaskActivity"));
@@ -40,8 +47,21 @@ namespace Game.Tests
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskActivityAwardStates")[1]);
             ContextMgr.Instance.UI.Gem = 5;
+            Engine.Wait(3);
             Program.Run("click Canvas/EveryDayTask/Panel/RefreshButton");
             Assert.Equal(4, ContextMgr.Instance.UI.Gem);
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void AQuickSecondTapOnAClaimedTaskFallsOnTheAwardsAndPaysNothing()
+        {
+            string button = "click Canvas/EveryDayTask/Panel/List/Item" + FinishATask()[1] + "/GetButton";
+            Program.Run(button);
+            int gold = ContextMgr.Instance.UI.Gold, gem = ContextMgr.Instance.UI.Gem;
+            Program.Run(button);
+            Assert.Equal(gold, ContextMgr.Instance.UI.Gold);
+            Assert.Equal(gem, ContextMgr.Instance.UI.Gem);
             Play.NoErrors();
         }
 
@@ -182,6 +202,7 @@ namespace Game.Tests
             Assert.Equal(power + 5, ContextMgr.Instance.UI.Power);
             Assert.Equal("shown", Program.Show("Canvas/AccountLevelUpItemAward"));
             int gem = ContextMgr.Instance.UI.Gem;
+            Engine.Wait(3);
             Program.Run("click Canvas/AccountLevelUpItemAward/GetButton");
             Assert.Equal(gem + 10, ContextMgr.Instance.UI.Gem);
             Play.NoErrors();
@@ -194,7 +215,9 @@ namespace Game.Tests
             ContextMgr.Instance.UI.Level = 3;
             PopWinManager.Instance.Show(PopWinManager.Instance.AccountLevelUpGoldenAward, AccountLevelUpGoldenAwardModel.Instance.GetContext());
             Program.Run("click Canvas/AccountLevelUpGoldenAward/GetButton");
+            Engine.Wait(3);
             Program.Run("click Canvas/AccountLevelUpPowerAward/GetButton");
+            Engine.Wait(3);
             Assert.Equal("shown", Program.Show("Canvas/AccountLevelUpItemAward"));
             int gem = ContextMgr.Instance.UI.Gem;
             Assert.Equal("hidden", Program.Show("Canvas/AccountLevelUpItemAward/GetButton"));
