@@ -442,8 +442,8 @@ public static class Scenes
             Holder("Contexts/" + t.Name, t).enabled = false;
         Obj("Canvas/UIManager", typeof(ModelMgr), typeof(PageView));
         Obj("Canvas", typeof(Canvas));
-        Stretch(Obj("Canvas/UIManager"), controller.AwardsMono.gameObject);
-        Obj("Canvas/UIManager").transform.SetAsLastSibling();
+        Stretch(manager.gameObject, controller.AwardsMono.gameObject);
+        manager.transform.SetAsLastSibling();
     }
 
     /// <summary>The objects' RectTransforms stretched over their parents, as the full-screen overlays are in the editor.</summary>

@@ -115,7 +115,7 @@ namespace Game.Tests
             Assert.Equal("False", DBMgr.Instance.GetUserDic("DiceData")[1]["IsFirst"]);
             Assert.Equal("1", DBMgr.Instance.GetUserDic("DressList")[1]["Level"]);
             Assert.Equal("shown", Program.Show("Canvas/Win2"));
-            Engine.Wait(3);
+            Play.AwardsGone();
             Program.Run("click Canvas/Win2/CloseButton");
             Assert.Equal("hidden", Program.Show("Canvas/Win2"));
             Play.NoErrors();

@@ -79,6 +79,9 @@ namespace Game.Tests
         /// <summary>The errors and exceptions the game logged since the launch.</summary>
         public static string[] Errors { get { return Log.Where(l => l.StartsWith("Error") || l.StartsWith("Exception")).ToArray(); } }
 
+        /// <summary>Waits out a claim's award overlay, which takes every tap for the ~2 s it shows, as a player does.</summary>
+        public static void AwardsGone() { Engine.Wait(3); }
+
         /// <summary>Fails with the logged errors, if any.</summary>
         public static void NoErrors() { Xunit.Assert.True(Errors.Length == 0, string.Join("\n", Errors)); }
     }

@@ -37,7 +37,7 @@ namespace Game.Tests
             Program.Run("click Canvas/EveryDayTask/Panel/List/Item" + index + "/GetButton");
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskCurState")[task]);
-            Engine.Wait(3);
+            Play.AwardsGone();
             foreach (int i in Enumerable.Range(0, ContextMgr.Instance.EveryDayTask.Items.Count))
                 Assert.Equal("hidden", Program.Show("Canvas/EveryDayTask/Panel/List/Item" + i + "/GetButton"));
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("EveryDayTaskActivity"));
@@ -47,7 +47,7 @@ namespace Game.Tests
             Assert.Equal(gold + 100, ContextMgr.Instance.UI.Gold);
             Assert.Equal("2", DBMgr.Instance.GetPublicInfoDict("EveryDayTaskActivityAwardStates")[1]);
             ContextMgr.Instance.UI.Gem = 5;
-            Engine.Wait(3);
+            Play.AwardsGone();
             Program.Run("click Canvas/EveryDayTask/Panel/RefreshButton");
             Assert.Equal(4, ContextMgr.Instance.UI.Gem);
             Play.NoErrors();
@@ -202,7 +202,7 @@ namespace Game.Tests
             Assert.Equal(power + 5, ContextMgr.Instance.UI.Power);
             Assert.Equal("shown", Program.Show("Canvas/AccountLevelUpItemAward"));
             int gem = ContextMgr.Instance.UI.Gem;
-            Engine.Wait(3);
+            Play.AwardsGone();
             Program.Run("click Canvas/AccountLevelUpItemAward/GetButton");
             Assert.Equal(gem + 10, ContextMgr.Instance.UI.Gem);
             Play.NoErrors();
@@ -215,9 +215,9 @@ namespace Game.Tests
             ContextMgr.Instance.UI.Level = 3;
             PopWinManager.Instance.Show(PopWinManager.Instance.AccountLevelUpGoldenAward, AccountLevelUpGoldenAwardModel.Instance.GetContext());
             Program.Run("click Canvas/AccountLevelUpGoldenAward/GetButton");
-            Engine.Wait(3);
+            Play.AwardsGone();
             Program.Run("click Canvas/AccountLevelUpPowerAward/GetButton");
-            Engine.Wait(3);
+            Play.AwardsGone();
             Assert.Equal("shown", Program.Show("Canvas/AccountLevelUpItemAward"));
             int gem = ContextMgr.Instance.UI.Gem;
             Assert.Equal("hidden", Program.Show("Canvas/AccountLevelUpItemAward/GetButton"));
