@@ -344,6 +344,7 @@ public static class Scenes
         var arrows = Get<SectionUpDownMono>(sl + "PartArrows");
         arrows.tfPre = Bind(sl + "PartArrows/Up", "SelectPartUp").gameObject;
         arrows.tfNext = Bind(sl + "PartArrows/Down", "SelectPartDown").gameObject;
+        selectLevel.mask = Obj(sl + "mask", typeof(Image));
         Wire(selectLevel.gameObject);
         controller.ActivityEggMono = Obj("Canvas/UIManager/ActivityEggMono", typeof(ActivityEggMono)).GetComponent<ActivityEggMono>();
         controller.GloryShopMono = Obj("Canvas/GloryShopUI/GloryShop", typeof(GloryShopMono)).GetComponent<GloryShopMono>();
@@ -352,6 +353,7 @@ public static class Scenes
         eggs.GetButtonLeft = Bind("Canvas/UIManager/ActivityEggMono/GetButtonLeft", "ClickGetBtnLeft", eggs);
         eggs.GetButtonRight = Bind("Canvas/UIManager/ActivityEggMono/GetButtonRight", "ClickGetBtnRight", eggs);
         eggs.closeBtn = Bind("Canvas/UIManager/ActivityEggMono/closeBtn", "Hide", eggs).transform;
+        eggs.mask = Obj("Canvas/UIManager/ActivityEggMono/mask", typeof(Image));
         Bind("Canvas/MainUI/Main/LeftPanel/EggButton", "ShowEgg", eggs);
         Wire(controller.ActivityEggMono.gameObject);
         Wire(controller.GloryShopMono.gameObject);
@@ -442,7 +444,8 @@ public static class Scenes
             Holder("Contexts/" + t.Name, t).enabled = false;
         Obj("Canvas/UIManager", typeof(ModelMgr), typeof(PageView));
         Obj("Canvas", typeof(Canvas));
-        Stretch(manager.gameObject, controller.AwardsMono.gameObject);
+        Stretch(manager.gameObject, controller.AwardsMono.gameObject, eggs.gameObject, eggs.mask,
+            selectLevel.contextHolder.gameObject, selectLevel.gameObject, selectLevel.mask);
         manager.transform.SetAsLastSibling();
     }
 

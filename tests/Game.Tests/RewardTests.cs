@@ -107,6 +107,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AQuickSecondTapOnAClaimedEggFallsOnItsMaskAndPaysNothing()
+        {
+            Play.Start();
+            Program.Run("click Canvas/MainUI/Main/LeftPanel/EggButton");
+            Program.Run("click Canvas/UIManager/ActivityEggMono/GetButtonLeft");
+            int gold = ContextMgr.Instance.UI.Gold;
+            Program.Run("click Canvas/UIManager/ActivityEggMono/GetButtonLeft");
+            Assert.Equal(gold, ContextMgr.Instance.UI.Gold);
+            Assert.Equal("1", DBMgr.Instance.GetGameInfo("ActivityEggSilverLingQuTimes"));
+            Play.NoErrors();
+        }
+
+        [Fact]
         public void AnAccountSkillIsUpgradedWithGold()
         {
             Play.Start();
