@@ -175,6 +175,7 @@ public class AudioManger : MonoBehaviour
     public void StopMusic()                         //停止背景音乐                
     {
         AudioController.StopMusic();
+        curMusicName = MusicName.BG_Null;
     }
 
     public void PauseMusic()                        //停止背景音乐

@@ -45,9 +45,12 @@ public class EventDispatcher : Singleton<EventDispatcher>, IEventDispatcher
 		// Names with no listeners are ignored; the payload defaults to null.
 		if (m_listeners.TryGetValue(evtName, out listenerList))
 		{		
-            for (int i = 0; i < listenerList.Count; ++i)
+            // Calls a copy of the list, so a listener that removes or re-adds itself during the call
+            // makes no other listener skipped or called twice.
+            var listeners = listenerList.ToArray();
+            for (int i = 0; i < listeners.Length; ++i)
             {
-                listenerList[i](evt);
+                listeners[i](evt);
             }
 		}
 	}

@@ -155,8 +155,14 @@ public class ItemUtil
             return ContextMgr.Instance.UI.Gem;
         if (itemId == 3)
             return ContextMgr.Instance.UI.Power;
+        if (itemId == 4)
+            return ContextMgr.Instance.UI.Glory;
         if (itemId == 5)
             return ContextMgr.Instance.UI.Luck;
+        if (itemId == 110000)
+            return ContextMgr.Instance.UI.DressPieceCount;
+        if (itemId == 120000)
+            return ContextMgr.Instance.UI.PartnerPieceCount;
         return ItemCount[itemId].ToInt();
     }
 

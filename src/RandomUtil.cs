@@ -38,7 +38,7 @@ public class RandomUtil
     /// </summary>
     public static int RandomByWeights(string[] weights)
     {
-        System.Random ro = new System.Random(DateTime.Now.Millisecond);
+        System.Random ro = new System.Random();
         int totalWeight = Sum(weights);//权重之和
         // Example: weights 2, 3, 5 total 10; a roll of 4 is first reached by the running sum 5, so
         // index 1 is returned. Empty or all-zero weights return 0.

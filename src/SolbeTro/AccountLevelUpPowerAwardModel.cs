@@ -30,7 +30,7 @@ namespace SolbeTro
             AwardsContext[] awsNext = GiftPackModel.GetAwardsContexts(accountLevelInfo[MonoSingletonBase<ContextMgr>.Instance.UI.Level + 1]["Awards2"]);
             AwardsContext awNext = awsNext == null || awsNext.Length < 1 ? null : awsNext[0];
 
-            context.nextAwardDesc = "下级可获得" + awNext.itemDesc;
+            context.nextAwardDesc = awNext == null ? string.Empty : "下级可获得" + awNext.itemDesc;
             return context;
         }
     }

@@ -63,8 +63,7 @@ namespace SolbeTro
                 if (strID == "\n" || strID == string.Empty)
                 {
                     //去除空行
-                    --rowCnt;
-                    DataRow = rowCnt - 1;
+                    --DataRow;
                     continue;
                 }
                 strID = map[i][0].Trim();

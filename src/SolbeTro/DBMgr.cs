@@ -86,6 +86,7 @@ namespace SolbeTro
                 }
                 ret.Add(curRow);
             }
+            reader.Close();
 
             return ret;
         }
@@ -116,6 +117,7 @@ namespace SolbeTro
                 // stored at ret[3], and its dictionary still includes that first column.
                 ret.Add(reader.GetString(0).ToInt(), curRow);
             }
+            reader.Close();
 
             return ret;
         }
@@ -134,6 +136,7 @@ namespace SolbeTro
                     continue;
                 ret[reader.GetString(0).ToInt()] = reader.GetString(1);
             }
+            reader.Close();
             return ret;
         }
 
@@ -151,6 +154,7 @@ namespace SolbeTro
                     continue;
                 ret[reader.GetString(0).ToInt()] = reader.GetString(1);
             }
+            reader.Close();
             return ret;
         }
 
@@ -213,6 +217,7 @@ namespace SolbeTro
                     continue;
                 ret[reader.GetString(0).ToInt()] = reader.GetString(1);
             }
+            reader.Close();
             return ret;
         }
 
@@ -230,6 +235,7 @@ namespace SolbeTro
                     continue;
                 ret.Add(reader.GetString(0));
             }
+            reader.Close();
             return ret;
         }
 

@@ -72,7 +72,7 @@ namespace SolbeTro
                 rew_itemCounts.RemoveAt(0);
                 rew_itemIds.Add(firstItem[0].ToInt());
                 rew_itemCounts.Add(firstItem[1].ToInt());
-                DBMgr.Instance.SaveValue("DiceData", "IsFirst", dic["Id"].ToInt(), false.ToString());
+                DBMgr.Instance.SaveValue("DiceData", "IsFirst", dic["Id"].ToInt() - (type == 2 ? 3 : 0), false.ToString());
             }
 
             for (int i = 0; i < timesOfTen; i++)

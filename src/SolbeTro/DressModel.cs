@@ -100,7 +100,14 @@ namespace SolbeTro
             int suitType = ContextMgr.Instance.Dress.SuitType;
             if (suitType > 0)
             {
-                result.Add(suitType, 1);
+                if (result.ContainsKey(suitType))
+                {
+                    result[suitType] += 1;
+                }
+                else
+                {
+                    result.Add(suitType, 1);
+                }
             }
             return result;
         }

@@ -90,7 +90,14 @@ namespace SolbeTro
                 for (int i = 0; i < itemList.Count; i++)
                 {
                     var item = itemList[i];
-                    EveryDayTaskItemContext.Replace(ContextMgr.Instance.EveryDayTask.Items[i], item);
+                    if (i < ContextMgr.Instance.EveryDayTask.Items.Count)
+                        EveryDayTaskItemContext.Replace(ContextMgr.Instance.EveryDayTask.Items[i], item);
+                    else
+                        ContextMgr.Instance.EveryDayTask.Items.Add(item);
+                }
+                while (ContextMgr.Instance.EveryDayTask.Items.Count > itemList.Count)
+                {
+                    ContextMgr.Instance.EveryDayTask.Items.RemoveAt(itemList.Count);
                 }
             }
 

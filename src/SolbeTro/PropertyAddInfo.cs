@@ -30,6 +30,10 @@ namespace SolbeTro
                 {
                     PropertyDic.Add(item.Key, item.Value);
                 }
+                else
+                {
+                    PropertyDic[item.Key] += item.Value;
+                }
             }
         }
         //取得总加成

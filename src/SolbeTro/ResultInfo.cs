@@ -81,16 +81,16 @@ namespace SolbeTro
 
             var scorePercentAdd2 = getDictionaryNum(dressAdd, 1) / 100f;
             var goldPercentAdd2 = getDictionaryNum(dressAdd, 2) / 100f;
-            var expPercentAdd2 = getDictionaryNum(roleAdd, 3) / 100f;
-            var honorPercentAdd2 = getDictionaryNum(roleAdd, 4) / 100f;
+            var expPercentAdd2 = getDictionaryNum(dressAdd, 3) / 100f;
+            var honorPercentAdd2 = getDictionaryNum(dressAdd, 4) / 100f;
             var scoreEveryPickupAdd2 = getDictionaryNum(dressAdd, 6);
             var scoreEveryDefeatAdd2 = getDictionaryNum(dressAdd, 8);
             var scoreEveryKillbossAdd2 = getDictionaryNum(dressAdd, 10);
 
             var scorePercentAdd3 = getDictionaryNum(partnerAdd, 1) / 100f;
             var goldPercentAdd3 = getDictionaryNum(partnerAdd, 2) / 100f;
-            var expPercentAdd3 = getDictionaryNum(roleAdd, 3) / 100f;
-            var honorPercentAdd3 = getDictionaryNum(roleAdd, 4) / 100f;
+            var expPercentAdd3 = getDictionaryNum(partnerAdd, 3) / 100f;
+            var honorPercentAdd3 = getDictionaryNum(partnerAdd, 4) / 100f;
             var scoreEveryPickupAdd3 = getDictionaryNum(partnerAdd, 6);
             var scoreEveryDefeatAdd3 = getDictionaryNum(partnerAdd, 8);
             var scoreEveryKillbossAdd3 = getDictionaryNum(partnerAdd, 10);
@@ -161,7 +161,7 @@ namespace SolbeTro
             }
             else
             {
-                rankingPercent = 0.32f + (score - 10000 - 1) / 2000 / 100;
+                rankingPercent = 0.32f + (score - 10000 - 1) / 2000 / 100f;
                 if (rankingPercent > 0.98f)
                 {
                     rankingPercent = 0.98f;
@@ -266,11 +266,9 @@ namespace SolbeTro
                         //添加最佳玩家
                         playersNew.Add(scoreInfo);
                     }
-                    else
-                    {
-                        playersNew.Add(players[i]);
-                    }
+                    playersNew.Add(players[i]);
                 }
+                playersNew.RemoveAt(playersNew.Count - 1);
 
                 listPlayer.Clear();
                 listPlayer = playersNew;

@@ -171,13 +171,14 @@ namespace SolbeTro
         public void SetRoleForTest(int roleId, bool isFull)
         {
             testRoleId = CurRoleId;
-            CurRoleId = roleId;
+            curRoleId = roleId;
             if (isFull)
             {
                 var info = GetCurRoleInfo();
                 info.Level = (int)RoleLevel.YAOSHENG;
             }
             InitRoleInfo(roleId);
+            Singleton<DBMgr>.Instance.SaveGameInfo("CurRoleId", testRoleId.ToString());
         }
 
         private void backRoleTest(ref int id) //用于临时切换查看店铺人物形象
@@ -185,6 +186,8 @@ namespace SolbeTro
             if (testRoleId > 0)
             {
                 initRoleList();
+                id = testRoleId;
+                CurRoleId = id;
                 testRoleId = 0;
             }
         }

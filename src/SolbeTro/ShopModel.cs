@@ -41,6 +41,8 @@ namespace SolbeTro
             {
                 if (o1.displayIndex < o2.displayIndex)
                     return -1;
+                if (o1.displayIndex == o2.displayIndex)
+                    return 0;
                 return 1;
             });
             // Items are built and sorted in a local list first, so the bound collection is cleared

@@ -102,6 +102,7 @@ namespace Game.Tests
             Assert.Equal("hidden", Program.Show("Canvas/DressDiceUI/DiceDress/ItemList"));
             Program.Run("click Canvas/DressDiceUI/DiceDress/LuckitemList/Item0/BuyButton");
             Assert.Equal(0, ContextMgr.Instance.UI.Luck);
+            Assert.Equal("False", DBMgr.Instance.GetUserDic("DiceData")[1]["IsFirst"]);
             Play.NoErrors();
         }
 

@@ -215,6 +215,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheNewRoleGuideStepLendsTheFifthRoleForOneRunAndGivesTheOwnRoleBack()
+        {
+            Play.Start();
+            for (int level = 1; level <= 3; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
+            DBMgr.Instance.SavePublicInfo("AllLevelData", 4, "1");
+            Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
+            Engine.Wait(4);
+            Program.Run("click Canvas/GiftPack1/Panel/CloseButton");
+            Engine.Wait(1);
+            Program.Run("click Canvas/Guide/NewRoleUI/Button");
+            for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
+            Assert.Equal(5, RoleController.Instance.CurRoleId);
+            Assert.Equal("1", DBMgr.Instance.GetGameInfo("CurRoleId"));
+            Engine.SendToAll("OnApplicationFocus", false, true);
+            Program.Run("click GameUICanvas/GameUI/MenuPanel/Panel/ButtonBack");
+            Engine.Wait(5);
+            Assert.Equal(1, RoleModel.Instance.CurRoleId);
+            Assert.Equal(1, ContextMgr.Instance.UI.RoleId);
+            Play.NoErrors();
+        }
+
+        [Fact]
         public void ClosingTheNewPlayersPackLetsTheGuideShowTheRoleStep()
         {
             Play.Start();

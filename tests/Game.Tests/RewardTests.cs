@@ -136,7 +136,10 @@ namespace Game.Tests
         [Fact]
         public void OpenPropsAreBoughtToggledAndUsedByTheEndlessRun()
         {
-            Play.Start(null, 10);
+            string folder = Play.Start(null, 10);
+            DBMgr.Instance.SavePublicInfo("RoleLevel", 5, "4");
+            DBMgr.Instance.SaveGameInfo("CurRoleId", "5");
+            Play.Start(folder);
             Program.Run("click Canvas/MainUI/Main/RightPanel/btnwujin");
             Program.Run("click Canvas/GloryShopUI/GloryShop/ToGo");
             Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
@@ -154,6 +157,7 @@ namespace Game.Tests
             Assert.Equal(FightType.overLess, GlobalVarMgr.CurFightType);
             Assert.Equal("true", DBMgr.Instance.GetPublicInfoDict("OpenPropGameUsingState")[2]);
             Assert.Equal("0", DBMgr.Instance.GetPublicInfoDict("OpenPropCount")[2]);
+            Assert.Equal(1 + 1, GameInfo.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_score_prop));
             Play.NoErrors();
         }
 

@@ -432,19 +432,31 @@ namespace Game.Tests
             Play.NoErrors();
         }
 
-        [Fact]
-        public void AnEndlessRunEndsInItsResultWithRecordAndGlory()
+        /// <summary>From the main page into an endless run, until the role runs.</summary>
+        static void StartEndless()
         {
-            Play.Start(null, 10);
             Program.Run("click Canvas/MainUI/Main/RightPanel/btnwujin");
             Program.Run("click Canvas/GloryShopUI/GloryShop/ToGo");
             Program.Run("click Canvas/BuyPlayUI/OpenProp/ToGame");
             for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
-            Program.Touch(Play.Spawned("SmallCoinProp"));
-            Engine.Wait(2);
+        }
+
+        /// <summary>The role dies and the player gives up, which shows the run's result.</summary>
+        static void GiveUp()
+        {
             GameInfo.Instance.RoleInfo.CurHp = 0;
             Engine.Wait(4.5f);
             Program.Run("click GameUICanvas/GameUI/DeathPanel/BGPanel/ButtonClose");
+        }
+
+        [Fact]
+        public void AnEndlessRunEndsInItsResultWithRecordAndGlory()
+        {
+            Play.Start(null, 10);
+            StartEndless();
+            Program.Touch(Play.Spawned("SmallCoinProp"));
+            Engine.Wait(2);
+            GiveUp();
             Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultEndlessPanel"));
             Assert.True(ContextMgr.Instance.UI.Glory >= 10);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("HighestWuJinDistance"));
@@ -452,6 +464,24 @@ namespace Game.Tests
             string exp = Program.Show("GameUICanvas/GameUI/ResultEndlessPanel/Panel/LayoutItem/ItemExp/Text");
             Assert.NotEqual("0", exp);
             Assert.Equal(exp, DBMgr.Instance.GetGameInfo("GameExp"));
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void TheEndlessResultCountsTheWornDressesExperienceBonusAndRanksAHighScore()
+        {
+            Play.Start(null, 10);
+            Program.Run("command UI.SetPage DressUI");
+            ItemUtil.Add(13001, 1);
+            Program.Run("click Canvas/DressUI/Dress/Part3");
+            Program.Run("click Canvas/DressUI/Dress/Items/Item0");
+            Program.Run("command UI.SetPage MainUI");
+            StartEndless();
+            GameInfo.Instance.AccountCheck.PickupScore = 20000;
+            GiveUp();
+            const string result = "GameUICanvas/GameUI/ResultEndlessPanel/Panel/";
+            Assert.Equal("2%", Program.Show(result + "LayoutItem/ItemExp/TextPercent"));
+            Assert.Equal("36%", Program.Show(result + "ImageChaoYue/TextTranscend"));
             Play.NoErrors();
         }
 
@@ -469,9 +499,7 @@ namespace Game.Tests
             string coin = "SectionMgr/MainSection/Section:1#2/ItemGruopGO:1/SmallCoinProp001";
             for (int i = 0; i < 2000 && Scenes.Find(coin) == null; i++) Engine.Frames(1);
             Program.Run("touch " + coin);
-            GameInfo.Instance.RoleInfo.CurHp = 0;
-            Engine.Wait(4.5f);
-            Program.Run("click GameUICanvas/GameUI/DeathPanel/BGPanel/ButtonClose");
+            GiveUp();
             Assert.Equal("shown", Program.Show("GameUICanvas/GameUI/ResultXunBaoPanel"));
             Assert.Equal("1", Program.Show("GameUICanvas/GameUI/ResultXunBaoPanel/Panel/TextGold"));
             Assert.Equal(gold + 1, ContextMgr.Instance.UI.Gold);

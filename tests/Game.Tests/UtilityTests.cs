@@ -42,6 +42,14 @@ namespace Game.Tests
             events.RemoveListener("ShowEffect", listener);
             events.Dispatch("ShowEffect", 3);
             Assert.Equal(2, got);
+
+            int calls = 0;
+            EventDispatcherDelegate once = null;
+            once = e => events.RemoveListener("ShowEffect", once);
+            events.AddListener("ShowEffect", once);
+            events.AddListener("ShowEffect", e => calls++);
+            events.Dispatch("ShowEffect", 4);
+            Assert.Equal(1, calls);
         }
 
         [Fact]
