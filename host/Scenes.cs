@@ -915,7 +915,7 @@ public static class Scenes
             object value = Property(out owner).GetValue(owner);
             var slider = GetComponent<Slider>();
             if (slider != null) slider.value = Convert.ToSingle(value);
-            else Set(GetComponent<InputField>().text = Convert.ToString(value));
+            else GetComponent<InputField>().text = Convert.ToString(value);
         }
 
         void Set(object value)

@@ -40,7 +40,7 @@ public class PowerMono : MonoBehaviour {
 				}
 			}
 
-			Singleton<DBMgr>.Instance.SaveGameInfo("PowerLastAddTime", DateTime.Now.AddSeconds(s_num).Ticks.ToString());
+			Singleton<DBMgr>.Instance.SaveGameInfo("PowerLastAddTime", DateTime.Now.AddSeconds(-s_num).Ticks.ToString());
 		}
 
 		//时间记时

@@ -46,8 +46,11 @@ namespace SolbeTro
 
             List<int> itemIds = new List<int>();
             List<int> counts = new List<int>();
-            itemIds.Add(award.itemId);
-            counts.Add(award.itemCount);
+            if (award != null)
+            {
+                itemIds.Add(award.itemId);
+                counts.Add(award.itemCount);
+            }
             UIControllerMono.Instance.AwardsMono.Show(itemIds, counts);
 
             MonoSingletonBase<PopWinManager>.Instance.AccountLevelUpGoldenAward.Hide();

@@ -46,8 +46,11 @@ namespace SolbeTro
             GiftPackContext.AddAward(award);
             List<int> itemIds = new List<int>();
             List<int> counts = new List<int>();
-            itemIds.Add(award.itemId);
-            counts.Add(award.itemCount);
+            if (award != null)
+            {
+                itemIds.Add(award.itemId);
+                counts.Add(award.itemCount);
+            }
 
             MonoSingletonBase<PopWinManager>.Instance.AccountLevelUpPowerAward.Hide();
             bool isFeedBackLevel = Singleton<DBMgr>.Instance.GetGameInfo("isFeedBackLevel").ToBool();

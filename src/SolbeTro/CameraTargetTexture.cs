@@ -28,6 +28,10 @@ namespace SolbeTro
         public void SetRenTexture()
         {
             rawImage = GetComponent<RawImage>();
+            if (renderTexture != null)
+            {
+                renderTexture.Release();
+            }
             //RenderTexture中，第一个参数是宽，第二个是高,第三个参数是深度缓存至少为16（因为是实时渲染的物体，建议32）
             renderTexture = new RenderTexture((int)rawImage.rectTransform.sizeDelta.x, (int)rawImage.rectTransform.sizeDelta.y, 24);
             renderTexture.antiAliasing = 2;        //抗锯齿线

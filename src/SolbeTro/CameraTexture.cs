@@ -35,6 +35,7 @@ namespace SolbeTro
             if (referenceCount <= 0)
             {
                 GetComponent<Camera>().targetTexture = null;
+                renderTexture.Release();
             }
         }
     }

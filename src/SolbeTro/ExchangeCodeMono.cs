@@ -48,7 +48,7 @@ namespace SolbeTro
             // Dashes and spaces are removed and letters lowered, so 'AB12-CD34' becomes
             // 'ab12cd34'. After that, any character outside a to z and 0 to 9 makes the code fail.
             ExchangeCodeContext context = contextHolder.Context as ExchangeCodeContext;
-            string code = context.enterText;
+            string code = context.enterText ?? string.Empty;
             code = code.Replace("-", string.Empty);
             code = code.Replace(" ", string.Empty);
             code = code.ToLower();
@@ -139,6 +139,7 @@ namespace SolbeTro
         {
             errorTf.gameObject.SetActive(true);
             RectTransform errorRT = errorTf.GetComponent<RectTransform>();
+            errorRT.DOKill();
             errorRT.anchoredPosition = Vector2.zero;
             errorRT.DOLocalMoveY(160, 1f).OnComplete(delegate
             {

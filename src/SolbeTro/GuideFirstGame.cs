@@ -30,8 +30,8 @@ namespace SolbeTro
                 return;
             }
 
-            this.isShow = isShow;
-            if (isShow && MonoSingletonBase<ContextMgr>.Instance.UI.Page == "SelectLevelUI")
+            this.isShow = isShow && MonoSingletonBase<ContextMgr>.Instance.UI.Page == "SelectLevelUI";
+            if (this.isShow)
             {
                 GuideControl.Instance.scHighlightMask.SetMask(selectUIButon, null, gameObject);
             }

@@ -54,6 +54,7 @@ namespace SolbeTro
         private Button button;
 
         private ResultInfo info = new ResultInfo();
+        private bool isExpAdded;
 
         void Awake()
         {
@@ -129,6 +130,7 @@ namespace SolbeTro
         {
             if (go == button.gameObject)
             {
+                if (!isExpAdded) AddExp();
                 LoadSceneManager.LoadScene(LoadingType.type_UIScene, "BuyPlayUI");
             }
         }
@@ -212,6 +214,7 @@ namespace SolbeTro
         /// </summary>
         private void AddExp()
         {
+            isExpAdded = true;
             int addExp = info.exp;
             int exp = Singleton<DBMgr>.Instance.GetGameInfo("GameExp").ToInt();
             int count = exp + addExp;

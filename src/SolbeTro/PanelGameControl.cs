@@ -47,6 +47,7 @@ namespace SolbeTro
         private long timeFindGem = 0;
 
         GameObject countDown, bossHp, giftMask;
+        Coroutine countDownRoutine;
 
         private bool isGuiding = false;
         private GuideType guideType = GuideType.Type_Null;
@@ -665,7 +666,7 @@ namespace SolbeTro
             }
             if (!isShow && go != null)
             {
-                StopCoroutine("DoCountDown");
+                StopCoroutine(countDownRoutine);
                 GameObject.Destroy(go);
                 return;
             }
@@ -676,7 +677,7 @@ namespace SolbeTro
             }
             Text text = go.GetComponent<Text>();
             text.text = countTime.ToString();
-            StartCoroutine(DoCountDown(countTime, waitTime, text, action));
+            countDownRoutine = StartCoroutine(DoCountDown(countTime, waitTime, text, action));
         }
 
         IEnumerator DoCountDown(float countTime, float waitTime, Text text, Action action)

@@ -90,6 +90,7 @@ namespace SolbeTro{
 
 		void loadEffect(){
 			gameUIPool = PoolManager.Pools ["GameUIPool"];
+			if (effectHuang != null) return;
 			effectHuang = gameUIPool.Spawn ("JieSuanUI_ceshi(huang)").gameObject;
 			effectLan = gameUIPool.Spawn ("JieSuanUI_ceshi(lan)").gameObject;
 		}

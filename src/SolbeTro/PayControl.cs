@@ -269,7 +269,7 @@ namespace SolbeTro
                             }
                             else if (popRule == (int)ShowGiftPackType2.IntoChuShu)
                             {
-                                if (GlobalVarMgr.intoRoleUIPageCount % 2 == 1 && Singleton<RoleModel>.Instance.IsHasCurRole())
+                                if (GlobalVarMgr.intoRoleUIPageCount % 2 == 1)
                                 {
                                     if (Singleton<RoleModel>.Instance.IsHasCurRole())
                                     {

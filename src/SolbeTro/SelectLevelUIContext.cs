@@ -440,7 +440,7 @@ namespace SolbeTro
                     Singleton<DBMgr>.Instance.SaveGameInfo("GameCurSelectLevel", temptCurSelectLevel.ToString());
                 }
                 // 设置通关 or 未通关
-                if (temptType != tempPart)
+                if (temptType != Singleton<DBMgr>.Instance.GetGameInfo("GameCurSelecType").ToInt())
                 {
                     Singleton<DBMgr>.Instance.SaveGameInfo("GameCurSelecType", temptType.ToString());
                 }

@@ -41,13 +41,14 @@ namespace SolbeTro
         /// </summary>
         void ShowOneEffect(object id)
         {
-            // Deactivating first makes a repeat event restart the effect; each call also schedules
-            // its own hide one second later.
+            // Deactivating first makes a repeat event restart the effect; each call cancels the hide
+            // an earlier one scheduled and schedules its own one second later.
             if (EffectObj.activeSelf)
             {
                 EffectObj.SetActive(false);
             }
             EffectObj.SetActive(true);
+            CancelInvoke("HideEffect");
             Invoke("HideEffect", 1f);
         }
 
@@ -71,7 +72,7 @@ namespace SolbeTro
                 if (holder.Context != null)
                 {
                     PartnerItemContext pitemContext = holder.Context as PartnerItemContext;
-                    if (pitemContext.Id.ToString() != id.ToString()) ///现在在UI上挂好了 PartnerBtn 的prefab,这里取出id,判断是否是自己生成的Tips
+                    if (pitemContext != null && pitemContext.Id.ToString() != id.ToString()) ///现在在UI上挂好了 PartnerBtn 的prefab,这里取出id,判断是否是自己生成的Tips
                     {
                         return;
                     }
@@ -83,6 +84,7 @@ namespace SolbeTro
                 EffectObj.SetActive(false);
             }
             EffectObj.SetActive(true);
+            CancelInvoke("HideEffect");
             Invoke("HideEffect", 1f);
         }
     }

@@ -117,7 +117,12 @@ namespace SolbeTro
 
             if (path.Contains("zzx"))
             {
-                Transform tran = Pool.Spawn("zzx_enter_silk");
+                Transform tran = RoleModelTran1.FindChild("zzx_enter_silk");
+                if (tran == null)
+                {
+                    tran = Pool.Spawn("zzx_enter_silk");
+                    tran.name = "zzx_enter_silk";
+                }
                 tran.SetParent(RoleModelTran1);
                 tran.localPosition = Vector3.zero;
             }

@@ -35,6 +35,10 @@ namespace SolbeTro
 
 		public void SetRoleModel(int index)
 		{
+			if (Pool == null)
+			{
+				Pool = PoolManager.Pools["CharactersPool"];
+			}
 			if (RoleModelTran != null)
 			{
 				Pool.Despawn(RoleModelTran);
@@ -45,7 +49,12 @@ namespace SolbeTro
 
 			if (path.Contains("zzx"))
 			{
-				Transform tran = Pool.Spawn("zzx_enter_silk");
+				Transform tran = RoleModelTran.FindChild("zzx_enter_silk");
+				if (tran == null)
+				{
+					tran = Pool.Spawn("zzx_enter_silk");
+					tran.name = "zzx_enter_silk";
+				}
 				tran.SetParent(RoleModelTran);
 				tran.localPosition = Vector3.zero;
 			}
@@ -81,7 +90,12 @@ namespace SolbeTro
 
             if (path.Contains("zzx"))
             {
-                Transform tran = Pool.Spawn("zzx_enter_silk");
+                Transform tran = RoleModelTran.FindChild("zzx_enter_silk");
+                if (tran == null)
+                {
+                    tran = Pool.Spawn("zzx_enter_silk");
+                    tran.name = "zzx_enter_silk";
+                }
                 tran.SetParent(RoleModelTran);
                 tran.localPosition = Vector3.zero;
             }

@@ -229,7 +229,7 @@ namespace SolbeTro
             {
                 lastFrameComplete = false;
                 this.mDelta = 0f;
-                if (this.FrameLoopType == LoopTypeEm.Restart)
+                if (this.FrameLoopType == LoopTypeEm.Restart || this.FrameLoopType == LoopTypeEm.None)
                 {
                     this.mCurFrame++;
                 }

@@ -23,6 +23,7 @@ namespace Sword
         private bool isPlay = true;
         private int _playCount = 0;
         private int _offsetIndex = 0; //offset起始点
+        private int _lastIndex = -1;
         private Boolean _isStartOff = true;
         void Start()
         {
@@ -63,7 +64,7 @@ namespace Sword
             if (!isLoop)
             {
                 // A play is counted once the index reaches the last frame, tileX*tileY-1.
-                if (index >= (tileX*tileY)-1)
+                if (index >= (tileX*tileY)-1 && index != _lastIndex)
                 {
                     _playCount++;
                     if (_playCount >= playTimes)
@@ -71,6 +72,7 @@ namespace Sword
                         isPlay = false;
                     }
                 }
+                _lastIndex = index;
             }
             else
             {

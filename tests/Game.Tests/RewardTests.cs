@@ -203,6 +203,7 @@ namespace Game.Tests
             Program.Run("command UI.SetPage RoleUI");
             Program.Run("command UI.SetPage MainUI");
             Assert.Equal(12, ContextMgr.Instance.UI.Power);
+            Assert.True(long.Parse(DBMgr.Instance.GetGameInfo("PowerLastAddTime")) < System.DateTime.Now.Ticks);
         }
 
         [Fact]

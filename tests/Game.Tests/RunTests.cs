@@ -468,7 +468,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheEndlessResultCountsTheWornDressesExperienceBonusAndRanksAHighScore()
+        public void TheEndlessResultCountsTheWornDressesExperienceBonusRanksAHighScoreAndKeepsItsExperienceWhenLeftAtOnce()
         {
             Play.Start(null, 10);
             Program.Run("command UI.SetPage DressUI");
@@ -482,6 +482,10 @@ namespace Game.Tests
             const string result = "GameUICanvas/GameUI/ResultEndlessPanel/Panel/";
             Assert.Equal("2%", Program.Show(result + "LayoutItem/ItemExp/TextPercent"));
             Assert.Equal("36%", Program.Show(result + "ImageChaoYue/TextTranscend"));
+            Program.Run("click " + result + "Button");
+            Engine.Wait(5);
+            Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
+            Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("GameExp"));
             Play.NoErrors();
         }
 

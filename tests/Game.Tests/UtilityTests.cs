@@ -53,6 +53,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AUvAnimationPlaysItsFramesAsManyTimesAsAsked()
+        {
+            UnityEngine.Engine.Reset();
+            var sheet = new UnityEngine.GameObject("sheet", typeof(UnityEngine.MeshRenderer));
+            var uv = sheet.AddComponent<Sword.UvAnimator>();
+            uv.tileX = 2;
+            uv.playTimes = 2;
+            uv.delayTime = 0;
+            UnityEngine.Engine.Wait(0.25f);
+            Assert.Equal(0f, sheet.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset.x);
+        }
+
+        [Fact]
         public void TextConvertsToColoursAndTrims()
         {
             Assert.Equal(new UnityEngine.Color(1, 0, 0, 1), "FF0000FF".ToColor());
