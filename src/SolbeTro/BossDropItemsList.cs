@@ -124,7 +124,7 @@ namespace SolbeTro
                     // 3π/2, at a distance between 0.8 and 1.6 radius (1.28 to 2.56 for a radius of
                     // 1.6), over 0.6 to 1.4 s, before falling.
                     seq.Append(TempItem1.DOLocalMove(CalculateAngleToPoint(Vector3.zero, UnityEngine.Random.Range(radius * 0.8f, radius * 1.6f), Mathf.PI * 2 / itemIdArray.Length * i), UnityEngine.Random.Range(0.6f, 1.4f)));
-                    seq.Append(TempItem1.DOLocalMoveY(TempItem1.position.y - 5f, 1f).SetEase(Ease.InCubic));
+                    seq.Append(TempItem1.DOLocalMoveY(TempItem1.localPosition.y - 5f, 1f).SetEase(Ease.InCubic));
                 }
             }
             // Coin children come after the item children, so their index is offset by
@@ -161,7 +161,7 @@ namespace SolbeTro
                 float delayTime = UnityEngine.Random.Range(0.3f, 1.2f);
                 mySequence.Append(TempItem1.DOLocalMoveY(upY, 0.2f).SetDelay(delayTime).SetEase(Ease.OutCubic).OnComplete(() =>
                 {
-                    mySequence.Append(TempItem1.DOLocalMoveY(-5f, 1f).SetEase(Ease.InCubic));
+                    TempItem1.DOLocalMoveY(-5f, 1f).SetEase(Ease.InCubic).SetId("BossDropItemSequence");
                 }));
                 mySequence.Join(TempItem1.DOLocalMoveX(x, 0.8f));
             }

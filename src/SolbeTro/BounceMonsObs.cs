@@ -53,9 +53,12 @@ namespace SolbeTro
                 return;
             }
             
-            // Saved before the tween starts; it is both the floor for every hop and the position
-            // restored when the slide ends.
-            oriPos = transform.localPosition;
+            // Saved before the first slide starts, not again mid-hop; it is both the floor for every
+            // hop and the position restored when the slide ends.
+            if (!bouncing)
+            {
+                oriPos = transform.localPosition;
+            }
 
             // Killing earlier tweens means a repeated trigger restarts the 65-second slide instead
             // of stacking a second one.

@@ -87,12 +87,6 @@ namespace SolbeTro
         void Awake()
         {
             Instance = this;
-            // Outside common fights and in the boss or enlarge space setup is skipped and the
-            // fields stay unset; DropItem_killMons checks the same conditions before using them.
-            if (GlobalVarMgr.CurFightType != FightType.common || GameInfo.Instance.isBossSpace || GameInfo.Instance.isEnlargeSpace)
-            {
-                return;
-            }
             ReadyToUseContainer = new List<Transform>();
             TempItem = transform.FindChildByName("TempItem");
             ItemsListContainer = transform.FindChildByName("ItemsListContainer");
@@ -100,6 +94,12 @@ namespace SolbeTro
             allItemsList = Singleton<ConfigData>.Instance.ItemConfig;
             greenDressChipList = Singleton<ConfigData>.Instance.GetItemsByTypeAndTrait((int)ItemBaseType.ClothesChip, (int)TraitRule.GreenTween);
             blueDressChipList = Singleton<ConfigData>.Instance.GetItemsByTypeAndTrait((int)ItemBaseType.ClothesChip, (int)TraitRule.BlueTween);
+            // Outside common fights the level's drop rules are not loaded and stay unset;
+            // DropItem_killMons and DropItem_boss check the fight type before using them.
+            if (GlobalVarMgr.CurFightType != FightType.common)
+            {
+                return;
+            }
             // The first two gift items of the current part supply the basal and rare drop ids.
             basalDropItemId = ContextMgr.Instance.SelectLevel.CurPart.GiftItems[0].Id;
             rareDropItemId = ContextMgr.Instance.SelectLevel.CurPart.GiftItems[1].Id;
@@ -146,12 +146,12 @@ namespace SolbeTro
                 }
                 //==========随机掉落特殊物品 start========
                 float randomValue = UnityEngine.Random.Range(0, 100);
-                if (randomValue <= smallMonsDropRule[4])
+                if (randomValue < smallMonsDropRule[4])
                 {
                     ItemIdList.Add(basalDropItemId);
                 }
                 randomValue = UnityEngine.Random.Range(0, 100);
-                if (randomValue <= smallMonsDropRule[5])
+                if (randomValue < smallMonsDropRule[5])
                 {
                     ItemIdList.Add(luckyDropItemId);
                 }
@@ -175,17 +175,17 @@ namespace SolbeTro
                 }
                 //==========随机掉落特殊物品 start========
                 float randomValue = UnityEngine.Random.Range(0, 100);
-                if (randomValue <= bigMonsDropRule[4])
+                if (randomValue < bigMonsDropRule[4])
                 {
                     ItemIdList.Add(basalDropItemId);
                 }
                 randomValue = UnityEngine.Random.Range(0, 100);
-                if (randomValue <= bigMonsDropRule[5])
+                if (randomValue < bigMonsDropRule[5])
                 {
                     ItemIdList.Add(rareDropItemId);
                 }
                 randomValue = UnityEngine.Random.Range(0, 100);
-                if (randomValue <= bigMonsDropRule[6])
+                if (randomValue < bigMonsDropRule[6])
                 {
                     ItemIdList.Add(luckyDropItemId);
                 }
@@ -290,7 +290,7 @@ namespace SolbeTro
                 ItemIdList.Add(basalDropItemId);//生命值之心
             }
             float randomValue = UnityEngine.Random.Range(0, 100);
-            if (randomValue <= bossDropRule[6])
+            if (randomValue < bossDropRule[6])
             {
                 ItemIdList.Add(rareDropItemId);//特殊物品 幸运草
             }

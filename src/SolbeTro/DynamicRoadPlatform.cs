@@ -40,7 +40,7 @@ namespace SolbeTro
 
             Platform.DOLocalMove(targetPos, moveTime).SetEase(Ease.Linear).SetDelay<Tweener>(moveDelay).OnComplete(() =>
             {
-                if (moveTime >= rotTime)
+                if (moveDelay + moveTime >= rotDelay + rotTime)
                 {
                     GameInfo.Instance.IsPauseChangeEvent -= this.PauseEvent;
                 }
@@ -49,7 +49,7 @@ namespace SolbeTro
 
             Platform.DORotate(targetRot, rotTime).SetEase(Ease.Linear).SetDelay<Tweener>(rotDelay).OnComplete(() =>
             {
-                if (rotTime > moveTime)
+                if (rotDelay + rotTime > moveDelay + moveTime)
                 {
                     GameInfo.Instance.IsPauseChangeEvent -= this.PauseEvent;
                 }

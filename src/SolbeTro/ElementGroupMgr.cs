@@ -45,7 +45,7 @@ namespace SolbeTro
                 string strContent = CsvDataBase<ItemGroupData>.Instance.GetContent(intID);
                 list = RunScenEelementInfoMgr.ExplainContentStr(strContent);
 
-                Section.itemCacheTable.Add(intID, list);//添加到Cache里面.
+                Section.itemCacheTable[intID] = list;//添加到Cache里面.
             }
 
             for (int i = 0; i < list.Count; i++)

@@ -33,6 +33,7 @@ namespace SolbeTro
             var qualityLevel = parti.GetComponent<ParticleQualityLevel>();
             if (qualityLevel != null && QualitySetting.QualityLevel < qualityLevel.QualityLevel)
             {
+                pool.Despawn(parti);
                 return;
             }
 

@@ -273,6 +273,7 @@ namespace SolbeTro
             var offset = prop.position - role.position;
             float oriY = role.position.y;
             Sequence s = DOTween.Sequence();
+            s.SetTarget(prop);
             s.Append(DOTween.To(() => offset,
                 x => offset = x, new Vector3(3.8f, 2.5f, 0), 1.5f));
             s.Append(DOTween.To(() => offset,
@@ -283,6 +284,7 @@ namespace SolbeTro
                 oriY = Mathf.Lerp(oriY, role.position.y, 1f * Time.deltaTime);
                 if (!prop.GetComponent<PartnerSkillProp>().PropEnabled)
                 {
+                    s.Kill();
                     PropStopMove(prop);
                 }
             });

@@ -259,7 +259,7 @@ namespace SolbeTro
 
             StartCoroutine(RecycleModelItem(model, moveTime));
 
-            Sequence animSequence = DOTween.Sequence();
+            Sequence animSequence = DOTween.Sequence().SetTarget(model);
             animSequence.Append(DOTween.To(() =>
             {
                 return curOffet;
@@ -370,7 +370,7 @@ namespace SolbeTro
                 moveSequence.Append(item.DOLocalMoveY(yPos, 0.2f).SetEase(Ease.OutCubic).SetDelay(delay)
                 .OnComplete(() =>
                 {
-                    item.DOLocalMoveY(yPos - 3f, 0.6f).SetEase(Ease.InCubic);
+                    item.DOLocalMoveY(yPos - 3f, 0.6f).SetEase(Ease.InCubic).SetId("PickupItem");
                 }));
 
                 moveSequence.Join(item.DOLocalMoveX(xPos, 0.8f));
@@ -396,7 +396,7 @@ namespace SolbeTro
             CameraOffset, 0.4f).SetEase(Ease.Linear).SetDelay(0.8f).OnUpdate(() =>
             {
                 ItemsListContainer.position = CameraFollow.instace.transform.position + curOffet;
-            });
+            }).SetId("PickupItem");
         }
     }
 }

@@ -76,7 +76,7 @@ namespace SolbeTro
                 {
                     roadSafeRebornPointList.Add(transform.GetChild(i));
                 }
-                if (transform.GetChild(i).name.CompareTo("FlyDownPoint") == 0)
+                if (transform.GetChild(i).name.Contains("FlyDownPoint"))
                 {
                     flyDownPointList.Add(transform.GetChild(i));
                 }

@@ -435,6 +435,7 @@ namespace SolbeTro
             animatorManager = ActorRoleTrans.GetComponent<AnimatorManager>();
             animatorManager.Init();
             animatorManager.Run();
+            actorSkins = ActorRoleTrans.GetComponentsInChildren<SkinnedMeshRenderer>();
             
             RebornParticle(true);
         }
@@ -1277,6 +1278,7 @@ namespace SolbeTro
             isMagnet = true;
             timeMagnet = time;
             MagnetCheck.Instance.Magnet(type);
+            StopCoroutine("IEMagnet");
             StartCoroutine("IEMagnet");
             MagnetParticle(true);
         }

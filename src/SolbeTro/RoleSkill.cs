@@ -53,6 +53,7 @@ namespace SolbeTro {
 		public void ResetSkillCoolingTime() {
 			curSkillTime = 0f;
 			skillEnabled = false;
+			StopCoroutine("FirstCoolingTimeIE");
 			StopCoroutine("SkillCoolingTimeIE");
 			StartCoroutine("SkillCoolingTimeIE");
 		}

@@ -88,7 +88,9 @@ namespace SolbeTro {
         public Vector3 GetNearestSafeRebornPointPos(Vector3 playerPos) {
             List<Vector3> posList = new List<Vector3>();
             for(int i = 0; i < sectionList.Count; i++) {
-                if(sectionList[i].transform.position.x < playerPos.x) {
+                // The sections begun behind the role, and the first one ahead when they hold no point
+                // ahead of it.
+                if(sectionList[i].transform.position.x < playerPos.x || posList.Count == 0) {
                     for(int j = 0; j < sectionList[i].roadSafeRebornPointList.Count; j++) {
                         if(sectionList[i].roadSafeRebornPointList[j].position.x < playerPos.x) {
                             continue;

@@ -299,6 +299,10 @@ namespace Game.Tests
             Assert.True((float)field.GetValue(boss) < hp);
             Assert.False(boss.gameObject.activeSelf);
             Assert.Equal(1, GameInfo.Instance.MissionCheck.KillBossCounts);
+            Engine.Wait(2.45f);
+            Transform drops = Scenes.Find("DropItemMgr/BossDropListContainer").transform;
+            foreach (Transform drop in Enumerable.Range(0, drops.childCount).Select(drops.GetChild).Where(d => d.gameObject.activeSelf))
+                Assert.Equal(-5f, drop.localPosition.y, 2);
             for (int i = 0; i < 150 && GameInfo.Instance.isBossSpace; i++) Engine.Wait(1);
             Assert.False(GameInfo.Instance.isBossSpace);
             Play.NoErrors();
@@ -429,6 +433,10 @@ namespace Game.Tests
             Program.Run("click " + Hud + "LeftPanel/ButtonMagnet");
             Assert.True(RoleController.Instance.isMagnet);
             Assert.True(ContextMgr.Instance.UI.Gem < 100);
+            Engine.Wait(2);
+            Program.Run("click " + Hud + "LeftPanel/ButtonMagnet");
+            Engine.Wait(4);
+            Assert.True(RoleController.Instance.isMagnet);
             Play.NoErrors();
         }
 
@@ -486,6 +494,20 @@ namespace Game.Tests
             Engine.Wait(5);
             Assert.Equal("BuyPlayUI", ContextMgr.Instance.UI.Page);
             Assert.NotEqual("0", DBMgr.Instance.GetGameInfo("GameExp"));
+            Play.NoErrors();
+        }
+
+        [Fact]
+        public void TheRolesSkillInAnEndlessRunDropsSilverCoins()
+        {
+            string folder = Play.Start(null, 10);
+            DBMgr.Instance.SavePublicInfo("RoleLevel", 1, "2");
+            Play.Start(folder);
+            StartEndless();
+            Engine.Wait(1.5f);
+            Program.Run("key X");
+            Engine.Wait(1);
+            Assert.Equal("shown", Program.Show("DropItemMgr/ItemsListContainer(Clone)"));
             Play.NoErrors();
         }
 
