@@ -225,7 +225,7 @@ namespace Game.Tests
             Program.Run("click Canvas/GiftPack1/Panel/CloseButton");
             Engine.Wait(1);
             Program.Run("click Canvas/Guide/NewRoleUI/Button");
-            for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
+            Play.UntilTheRoleRuns();
             Assert.Equal(5, RoleController.Instance.CurRoleId);
             Assert.Equal("1", DBMgr.Instance.GetGameInfo("CurRoleId"));
             Engine.SendToAll("OnApplicationFocus", false, true);

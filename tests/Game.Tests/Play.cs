@@ -52,6 +52,12 @@ namespace Game.Tests
             for (int level = 1; level <= levelsPassed; level++) DBMgr.Instance.SavePublicInfo("AllLevelData", level, "3");
             Program.Run("click Canvas/MainUI/Main/RightPanel/btngo");
             Program.Run("click Canvas/SelectLevelUI/SelectLevel/RightPanel/Bottom/ToGo");
+            UntilTheRoleRuns();
+        }
+
+        /// <summary>Lets the frames run until the run scene's role runs, unpaused.</summary>
+        public static void UntilTheRoleRuns()
+        {
             for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
         }
 

@@ -299,7 +299,7 @@ namespace Game.Tests
             Assert.True((float)field.GetValue(boss) < hp);
             Assert.False(boss.gameObject.activeSelf);
             Assert.Equal(1, GameInfo.Instance.MissionCheck.KillBossCounts);
-            Engine.Wait(2.45f);
+            Engine.Wait(2.45f); // the longest drop has fallen (2.4 s), and the role has not left yet
             Transform drops = Scenes.Find("DropItemMgr/BossDropListContainer").transform;
             foreach (Transform drop in Enumerable.Range(0, drops.childCount).Select(drops.GetChild).Where(d => d.gameObject.activeSelf))
                 Assert.Equal(-5f, drop.localPosition.y, 2);
@@ -446,7 +446,7 @@ namespace Game.Tests
             Program.Run("click Canvas/MainUI/Main/RightPanel/btnwujin");
             Program.Run("click Canvas/GloryShopUI/GloryShop/ToGo");
             Program.Run("click Canvas/BuyPlayUI/OpenProp/ToGame");
-            for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
+            Play.UntilTheRoleRuns();
         }
 
         /// <summary>The role dies and the player gives up, which shows the run's result.</summary>
@@ -520,7 +520,7 @@ namespace Game.Tests
             Program.Run("click Canvas/MainUI/Main/RightPanel/btnfindgem");
             Program.Run("click Canvas/FindGemUI/FindGem/Items/Item0");
             Program.Run("click Canvas/BuyPlayUI/OpenProp/ToGame");
-            for (int i = 0; i < 2000 && (RoleController.Instance == null || !RoleController.Instance.isStartRun || GameInfo.Instance.IsPause); i++) Engine.Frames(1);
+            Play.UntilTheRoleRuns();
             Play.PassSection();
             string coin = "SectionMgr/MainSection/Section:1#2/ItemGruopGO:1/SmallCoinProp001";
             for (int i = 0; i < 2000 && Scenes.Find(coin) == null; i++) Engine.Frames(1);
