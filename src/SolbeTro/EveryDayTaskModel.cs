@@ -108,7 +108,7 @@ namespace SolbeTro
             ContextMgr.Instance.EveryDayTask.activityAward3 = GetEveryDayTaskActivityAwardContext(activityStatePublicInfoDict[3], activityItemsPublicInfoDict[3]);
             ContextMgr.Instance.EveryDayTask.activityAward4 = GetEveryDayTaskActivityAwardContext(activityStatePublicInfoDict[4], activityItemsPublicInfoDict[4]);
 
-            ContextMgr.Instance.EveryDayTask.activityPercent = ((float)ContextMgr.Instance.EveryDayTask.curActivity) / 100f;
+            ContextMgr.Instance.EveryDayTask.activityPercent = ContextMgr.Instance.EveryDayTask.curActivity / 100f;
 
             if (ContextMgr.Instance.EveryDayTask.activityAward1.state == AchievementState.FinishNotGeted ||
                 ContextMgr.Instance.EveryDayTask.activityAward2.state == AchievementState.FinishNotGeted ||

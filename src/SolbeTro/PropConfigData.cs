@@ -35,9 +35,8 @@ namespace SolbeTro
         public float GetTime(int id)
         {
             var str = GetProperty("Time", id);
-            float timeValue = default(float);
-            var flag = float.TryParse(str, out timeValue);
-            if (flag)
+            float timeValue;
+            if (float.TryParse(str, out timeValue))
             {
                 return timeValue;
             }
@@ -51,9 +50,8 @@ namespace SolbeTro
         private float GetFloat(string name, int id)
         {
             var str = GetProperty(name, id);
-            float value = default(float);
-            var flag = float.TryParse(str, out value);
-            if (flag)
+            float value;
+            if (float.TryParse(str, out value))
             {
                 return value;
             }
