@@ -70,7 +70,7 @@ public class BossHpUI : MonoBehaviour {
         {
             for (int i = 0; i < life; i++ )
             {
-                Image img = GameObject.Instantiate(image) as Image;
+                Image img = GameObject.Instantiate(image);
                 int index = 0;
                 if (i == 0) {
                     index = 0;

@@ -47,7 +47,7 @@ namespace SolbeTro
         public RectTransform CreateActivityEggAward(GameObject prefab, int itemId, string desc)
         {
             var itemConfig = Singleton<DBMgr>.Instance.GetConfigDic("Item");
-            var obj = GameObject.Instantiate(prefab) as GameObject;
+            var obj = GameObject.Instantiate(prefab);
             var mono = obj.GetComponent<ActivityEggAwardItemMono>();
 
             var trait = Singleton<ConfigData>.Instance.ItemConfig[itemId]["Trait"].ToInt();

@@ -201,7 +201,6 @@ namespace SolbeTro
                     GameObject partnerUIObj = canvasObj.transform.Find("PartnerUI").gameObject;
                     GameObject partnerObj = partnerUIObj.transform.Find("Partner").gameObject;
                     GameObject topPanelObj = partnerObj.transform.Find("TopPanel").gameObject;
-                    GameObject backButtonObj = topPanelObj.transform.Find("CloseBtn").gameObject;
                     partnerBackButton = topPanelObj.transform.Find("CloseBtn").gameObject;
                     scHighlightMask.SetMaskPartnerChoose(0.8f, partnerContent,null,
                         gameObject);

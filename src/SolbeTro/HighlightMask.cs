@@ -94,7 +94,7 @@ namespace SolbeTro
             }
             // A template is sized once and copied four times, then destroyed at the end so only
             // the copies stay.
-            GameObject newPre = (GameObject)Instantiate(mask);
+            GameObject newPre = Instantiate(mask);
 
              newPre.GetComponent<RectTransform>().sizeDelta=new Vector2(maskW, maskH);
             GameObject go1 = parentGo.AddChildToParent( Instantiate(newPre), null);

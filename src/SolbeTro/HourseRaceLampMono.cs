@@ -17,7 +17,7 @@ namespace SolbeTro
             GameObject prefab = Resources.Load("Prefabs/HourseRaceLampItem") as GameObject;
             float eachSpeed = 4;
             float eachWidth = 454;
-            GameObject go = GameObject.Instantiate(prefab) as GameObject;
+            GameObject go = GameObject.Instantiate(prefab);
             go.GetComponent<Text>().text = RandomTxt();
             t1 = go.transform;
             t1.SetParent(transform);
@@ -34,7 +34,7 @@ namespace SolbeTro
                     go.GetComponent<Text>().text = RandomTxt();
                 }).SetLoops(-1);
             });
-            GameObject go2 = GameObject.Instantiate(prefab) as GameObject;
+            GameObject go2 = GameObject.Instantiate(prefab);
             go2.GetComponent<Text>().text = RandomTxt();
             t2 = go2.transform;
             t2.SetParent(transform);

@@ -283,9 +283,9 @@ namespace SolbeTro{
 				GameObject plusNode = listPlus [i].transform.Find ("Node").gameObject;
 				GameObject effect = null;
 				if (info.listPlusWin [i] != 0f) {
-					effect = Instantiate (effectHuang) as GameObject;
+					effect = Instantiate (effectHuang);
 				} else {
-					effect = Instantiate (effectLan) as GameObject;
+					effect = Instantiate (effectLan);
 				}
 				effect.transform.parent = listPlus [i].transform;
 				effect.transform.localPosition = new Vector3 (180f, -7f, 0);
@@ -359,7 +359,7 @@ namespace SolbeTro{
 
 				//插入我到临时里，我先放在最后位置，在播放动画
 				GameObject playerTemp = panel.transform.Find ("PlayerTemp").gameObject;
-				meGO = Instantiate (listPlayerTempItems [tempIndex]) as GameObject;
+				meGO = Instantiate (listPlayerTempItems [tempIndex]);
 				meGO.transform.parent = playerTemp.transform;
 				meGO.transform.localPosition = new Vector2 (listPlayerTempItems [tempIndex].transform.localPosition.x, listPlayerTempItems [1].transform.localPosition.y + 150f);
 				//设置我的信息
@@ -424,7 +424,7 @@ namespace SolbeTro{
 		/// <param name="go">Go.</param>
 		/// <param name="index">Index.</param>
 		private void SetPlayerContext(GameObject go, int index){
-			GameObject goTemp = GameObjectExtendUtil.AddChildToParent (playerContent, Instantiate (go) as GameObject);
+			GameObject goTemp = GameObjectExtendUtil.AddChildToParent (playerContent, Instantiate (go));
 			goTemp.transform.SetSiblingIndex (index);
 			int count = goTemp.transform.childCount;
 			for (int i = 0; i < count; i++) {

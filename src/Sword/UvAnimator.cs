@@ -55,8 +55,8 @@ namespace Sword
                 int u = (int)(index % tileX);
                 int v = (int)(index / tileX);
                 // Flips the row so that row 0 of the grid gets the highest v offset, tileY-1.
-                v = (int)(((float)tileY) - ((float)v) - 1);
-                Vector2 offset = new Vector2((float)u * size.x, (float)v * size.y);
+                v = (int)(tileY - v - 1);
+                Vector2 offset = new Vector2(u * size.x, v * size.y);
                 GetComponent<Renderer>().material.SetTextureOffset("_MainTex", offset);
                 GetComponent<Renderer>().material.SetTextureScale("_MainTex", size);
             }
