@@ -211,7 +211,7 @@ namespace SolbeTro
             {
                 // A new clone gets its manager reference set once here; a reused container still
                 // holds the one set when it was cloned.
-                Item = Instantiate(ItemsListContainer) as Transform;
+                Item = Instantiate(ItemsListContainer);
                 Item.SetParent(this.transform);
                 DropItem = Item.GetComponent<DropItemsList>();
                 DropItem.DropItemManager = this;
@@ -241,7 +241,7 @@ namespace SolbeTro
             DropItemsList DropItem = null;
             if (ReadyToUseContainer.Count < 1)
             {
-                Item = Instantiate(ItemsListContainer) as Transform;
+                Item = Instantiate(ItemsListContainer);
                 Item.SetParent(this.transform);
                 DropItem = Item.GetComponent<DropItemsList>();
                 DropItem.DropItemManager = this;
