@@ -221,7 +221,7 @@ namespace SolbeTro
             //1背靠；2雷电；3天神；4鸿荒之力
             Dictionary<int, float> dicc;
             dicc = DressModel.Instance.GetPropertyAdd();
-            for (int i = 24; i <= 27; i++)
+            for (int i = (int)PropertyAddType.PropSkill_beiken; i <= (int)PropertyAddType.PropSkill_honghuang; i++)
             {
                 //有该技能
                 float num = dicc.ContainsKey(i) ? dicc[i] : 0;
