@@ -318,11 +318,11 @@ namespace SolbeTro {
 	        if (addNum <= 0f) {
 	            return;
 	        }
-	        float flag = Random.Range(0,1f);
-	        if (flag <= addNum) {
+	        float rand = Random.Range(0,1f);
+	        if (rand <= addNum) {
 	            MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp++;
 	        }
-            UnityEngine.Debug.Log("踩怪加血  概率：" + addNum + " flag : " + flag);
+            UnityEngine.Debug.Log("踩怪加血  概率：" + addNum + " rand : " + rand);
 	        recoverHpEnabled = false;
 	        ResetRecoverHpCool();
 	    }
