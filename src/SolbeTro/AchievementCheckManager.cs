@@ -110,13 +110,13 @@ namespace SolbeTro
             foreach (Dictionary<string, string> target in targetTypes)
             {
                 int id = target["Id"].ToInt();
-                if (everyDayTaskCurStateInfo[id].ToInt() == 1)
+                if (everyDayTaskCurStateInfo[id].ToInt() == (int)EveryDayTaskState.NotFinish)
                 {
                     int targetNum = configInfo[id]["targetNum"].ToInt();
 
                     if (cur >= targetNum)
                     {
-                        Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", id, 0.ToString());
+                        Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", id, ((int)EveryDayTaskState.FinishNotGeted).ToString());
                     }
                 }
             }
@@ -182,13 +182,13 @@ namespace SolbeTro
             foreach (Dictionary<string, string> target in targetTypes)
             {
                 int id = target["Id"].ToInt();
-                if (achievementCurStateInfo[id].ToInt() == 1)
+                if (achievementCurStateInfo[id].ToInt() == (int)AchievementState.NotFinish)
                 {
                     int targetNum = configInfo[id]["targetNum"].ToInt();
 
                     if (cur >= targetNum)
                     {
-                        Singleton<DBMgr>.Instance.SavePublicInfo("AchievementCurState", id, 0.ToString());
+                        Singleton<DBMgr>.Instance.SavePublicInfo("AchievementCurState", id, ((int)AchievementState.FinishNotGeted).ToString());
                     }
                 }
             }

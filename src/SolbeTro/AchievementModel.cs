@@ -58,13 +58,13 @@ namespace SolbeTro
                 {
                     Dictionary<string, string> dic = list[i];
                     int id = dic["Id"].ToInt();
-                    AchievementState achievemnentState = (AchievementState)achievementCurStateContext[id].ToInt();
-                    if (achievemnentState == AchievementState.NotFinish || achievemnentState == 0)
+                    AchievementState achievementState = (AchievementState)achievementCurStateContext[id].ToInt();
+                    if (achievementState == AchievementState.NotFinish || achievementState == AchievementState.FinishNotGeted)
                     {
                         meetConditions[id] = dic;
                         break;
                     }
-                    else if (achievemnentState == AchievementState.FinishAndGeted && i == list.Count - 1)
+                    else if (achievementState == AchievementState.FinishAndGeted && i == list.Count - 1)
                     {
                         meetConditions[id] = dic;
                         break;

@@ -139,11 +139,11 @@ namespace SolbeTro
 
         public ActivityEggState GetActivityEggState(int eggType)
         {
-            if (eggType == 1)
+            if (eggType == (int)ActivityEggType.ActivityEggSilver)
             {
                 return (ActivityEggState)Singleton<DBMgr>.Instance.GetGameInfo("ActivityEggSilverState").ToInt();
             }
-            else if (eggType == 2)
+            else if (eggType == (int)ActivityEggType.ActivityEggGolden)
             {
                 return (ActivityEggState)Singleton<DBMgr>.Instance.GetGameInfo("ActivityEggGoldenState").ToInt();
             }

@@ -19,7 +19,7 @@ namespace SolbeTro
 			Dictionary<string, string> week = null;
 			foreach (var item in configs.Values)
 			{
-				if (item["state"].ToInt() != -1)
+				if (item["state"].ToInt() != (int)GloryShopItemState.NotSelected)
 				{
 					week = item;
 					break;
@@ -29,7 +29,7 @@ namespace SolbeTro
 			List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
 			foreach (var item in listMap.Values)
 			{
-				if (item["state"].ToInt() != -1)
+				if (item["state"].ToInt() != (int)GloryShopItemState.NotSelected)
 				{
 					list.Add(item);
 				}
@@ -90,7 +90,7 @@ namespace SolbeTro
 			itemContext.isShowCount = CheckNeedShowCount(itemContext.itemId, itemContext.count);
 			int trait = Singleton<ConfigData>.Instance.ItemConfig[itemContext.itemId]["Trait"].ToInt();
 			itemContext.backGround = ImageLoad.Instance.NewSprite("Dress/box0" + (trait == 0 ? 6 : trait + 1));
-			itemContext.isBrought = (dict["state"].ToInt() == 1);
+			itemContext.isBrought = (dict["state"].ToInt() == (int)GloryShopItemState.Bought);
 			int glory = Singleton<DBMgr>.Instance.GetGameInfo("Glory").ToInt();
 			itemContext.isNotGray = (glory >= itemContext.cost) ? true : false;
 			itemContext.isPiece = ItemUtil.IsPiece(itemContext.itemId);
@@ -116,14 +116,14 @@ namespace SolbeTro
 				if (randList.Contains(item))
 				{
 					//被选中的设为0
-					if (item["state"].ToInt() != 0)
-						Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopDay", "state", item["Id"].ToInt(), 0.ToString());
+					if (item["state"].ToInt() != (int)GloryShopItemState.NotBought)
+						Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopDay", "state", item["Id"].ToInt(), ((int)GloryShopItemState.NotBought).ToString());
 				}
 				else 
 				{
 					//没被选中的设为-1
-					if (item["state"].ToInt() != -1)
-						Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopDay", "state", item["Id"].ToInt(), (-1).ToString());
+					if (item["state"].ToInt() != (int)GloryShopItemState.NotSelected)
+						Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopDay", "state", item["Id"].ToInt(), ((int)GloryShopItemState.NotSelected).ToString());
 				}
 			}
 			System.DateTime now = System.DateTime.Now;
@@ -143,7 +143,7 @@ namespace SolbeTro
 				Dictionary<string, string> config = null;
 				foreach (var item in week.Values)
 				{
-					if (item["state"].ToInt() != -1)
+					if (item["state"].ToInt() != (int)GloryShopItemState.NotSelected)
 					{
 						config = item;
 						break;
@@ -157,13 +157,13 @@ namespace SolbeTro
 				newId += 1;
 				if (newId == config["Id"].ToInt())
 				{
-					if (config["state"].ToInt() != 0)
-					Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopWeek", "state", config["Id"].ToInt(), 0.ToString());
+					if (config["state"].ToInt() != (int)GloryShopItemState.NotBought)
+					Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopWeek", "state", config["Id"].ToInt(), ((int)GloryShopItemState.NotBought).ToString());
 				}
 				else { 
 					//重置上次，保存这次
-					Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopWeek", "state", config["Id"].ToInt(), (-1).ToString());
-					Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopWeek", "state", newId, 0.ToString());
+					Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopWeek", "state", config["Id"].ToInt(), ((int)GloryShopItemState.NotSelected).ToString());
+					Singleton<DBMgr>.Instance.SaveConfigValue("GloryShopWeek", "state", newId, ((int)GloryShopItemState.NotBought).ToString());
 				}
 				Singleton<DBMgr>.Instance.SaveGameInfo("GloryShopWeekItemLastRefreshTime", System.DateTime.Now.GetDateTimeOfMonday().Ticks.ToString());
 			}

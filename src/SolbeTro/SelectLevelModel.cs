@@ -215,27 +215,27 @@ namespace SolbeTro
             var awardStates = Singleton<DBMgr>.Instance.GetPublicInfoDict("PartAwardsState");
             if (!canGet)
             {
-                c.awardsState = 0; // 0 灰态
+                c.awardsState = (int)PartAwardsState.NotFinish; // 0 灰态
             }
             else if (canGet)
             {
-                if (awardStates[part].ToInt() != 2)
+                if (awardStates[part].ToInt() != (int)PartAwardsState.FinishAndGeted)
                 {
-                    if (awardStates[part].ToInt() == 0)
+                    if (awardStates[part].ToInt() == (int)PartAwardsState.NotFinish)
                     {
-                        Singleton<DBMgr>.Instance.SavePublicInfo("PartAwardsState", part, 1.ToString()); // 1 可领
+                        Singleton<DBMgr>.Instance.SavePublicInfo("PartAwardsState", part, ((int)PartAwardsState.FinishNotGet).ToString()); // 1 可领
                     }
 
-                    c.awardsState = 1; // 1 可领态
+                    c.awardsState = (int)PartAwardsState.FinishNotGet; // 1 可领态
                 }
                 else
                 {
-                    if (awardStates[part].ToInt() != 2)
+                    if (awardStates[part].ToInt() != (int)PartAwardsState.FinishAndGeted)
                     {
-                        Singleton<DBMgr>.Instance.SavePublicInfo("PartAwardsState", part, 2.ToString()); // 2 已领
+                        Singleton<DBMgr>.Instance.SavePublicInfo("PartAwardsState", part, ((int)PartAwardsState.FinishAndGeted).ToString()); // 2 已领
                     }
 
-                    c.awardsState = 2; // 已领
+                    c.awardsState = (int)PartAwardsState.FinishAndGeted; // 已领
                 }
             }
 
