@@ -156,7 +156,7 @@ namespace SolbeTro
 
         public void GetCombineActivityAwards(EveryDayTaskActivityAwardContext activityAward, Dictionary<int, int> awards)
         {
-            if (activityAward.state == 0)
+            if (activityAward.state == AchievementState.FinishNotGeted)
             {
                 foreach (var award in activityAward.awards)
                 {
@@ -235,7 +235,7 @@ namespace SolbeTro
         //领取活跃度奖励
         public AchievementState GetActivityAward(EveryDayTaskActivityAwardContext context, bool show = true)
         {
-            if (context.state == 0)
+            if (context.state == AchievementState.FinishNotGeted)
             {
                 Dictionary<int,Dictionary<string, string>> itemDic = Singleton<DBMgr>.Instance.GetConfigDic("Item");
                 List<int> awardItemId=new List<int>();

@@ -175,7 +175,7 @@ namespace SolbeTro
 		{
 			ItemUtil.Add(itemId, count);
 			ItemUtil.Add("4", -cost);
-			Singleton<DBMgr>.Instance.SaveConfigValue(table, "state", id, 1.ToString());
+			Singleton<DBMgr>.Instance.SaveConfigValue(table, "state", id, ((int)GloryShopItemState.Bought).ToString());
 			MonoSingletonBase<ContextMgr>.Instance.GloryShop.OnShow();
 		}
 	}
